@@ -2,7 +2,6 @@ using System;
 using System.IO.Ports;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using TorvoLor.ar;
 
 namespace TorvoLor
 {

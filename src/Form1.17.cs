@@ -63,7 +63,7 @@ namespace TorvoLor
                             // write.
                             serialconnect.bufferSendAndReadAnalysisFunction(0x3000, textBox_instrumenttag, 8);
                             progressBarDisplay(5, 2, DisplayStatus.Display);
-                            if (runningParameter.currentActiveUser != USERTYPE.USER_PRODUCE)
+                            if (runningParameter.currentActiveUser != RunningParameter.User.USER)
                             {
                                 progressBarDisplay(5, 3, DisplayStatus.Display);
                                 serialconnect.bufferSendAndReadAnalysisFunction(0x19, textBox_dateofmanufacture, 8);

@@ -4,7 +4,6 @@ using System.Data.Common;
 using System.Drawing;
 using System.IO;         // Typically included for file I/O
 using System.IO.Ports;
-using System.Speech.Recognition;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;

@@ -27,6 +27,82 @@ namespace TorvoLor
         public byte flag;
         public string hart_FLAG;
         public int flagCRC485_ERROR;
+
+        // 浮点数转 4 字节，低字节在前（RS-485 按 [0]..[3] 发送，HART 按 [3]..[0] 发送）
+        public byte[] FloatToHex(float value)
+        {
+            return BitConverter.GetBytes(value);
+        }
+        public byte[] StringFloatToHex(string value)
+        {
+            return FloatToHex(Convert.ToSingle(value));
+        }
+        // RS-485 浮点数：低字节在前
+        public float ByteArrayToFloat(byte[] data, int startIndex)
+        {
+            return BitConverter.ToSingle(data, startIndex);
+        }
+        // HART 浮点数：高字节在前
+        public float Hart_ByteArrayToFloat(byte[] data, int startIndex)
+        {
+            return BitConverter.ToSingle(new byte[] { data[startIndex + 3], data[startIndex + 2], data[startIndex + 1], data[startIndex] }, 0);
+        }
+        // 表格显示用：无效数（NaN、无穷大）按 0 显示
+        public float ByteArrayToFloatLimit(byte[] data, int startIndex)
+        {
+            return FloatLimit(ByteArrayToFloat(data, startIndex));
+        }
+        public float Hart_ByteArrayToFloatLimit(byte[] data, int startIndex)
+        {
+            return FloatLimit(Hart_ByteArrayToFloat(data, startIndex));
+        }
+        private static float FloatLimit(float value)
+        {
+            return (float.IsNaN(value) || float.IsInfinity(value)) ? 0f : value;
+        }
+        // 两字节寄存器，高字节在前
+        public int byte2ToInt(byte[] data, int startIndex)
+        {
+            return (data[startIndex] << 8) | data[startIndex + 1];
+        }
+        // 整数转 4 字节，高字节在前（[2]、[3] 为寄存器的高、低字节）
+        public byte[] IntToByteArray2(int value)
+        {
+            return new byte[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
+        }
+        // 地址、数量拆成高、低两字节
+        public byte[] charToByte(char value)
+        {
+            return new byte[] { (byte)(value >> 8), (byte)value };
+        }
+        public string ByteArrayToHexString(byte[] data)
+        {
+            if (data == null)
+            {
+                return "";
+            }
+            return BitConverter.ToString(data).Replace("-", " ");
+        }
+        // ASCII 字节转字符串，去掉末尾补的 '\0'；stopAtNull 为 true 时读到第一个 '\0' 为止
+        public string ASCIIbyteArrayToASCIIString(byte[] data, int startIndex, int length)
+        {
+            return System.Text.Encoding.ASCII.GetString(data, startIndex, length).TrimEnd('\0');
+        }
+        public string ASCIIbyteArrayToASCIIString(byte[] data, int startIndex, int length, bool stopAtNull)
+        {
+            string text = ASCIIbyteArrayToASCIIString(data, startIndex, length);
+            return (stopAtNull && text.IndexOf('\0') >= 0) ? text.Substring(0, text.IndexOf('\0')) : text;
+        }
+        // 复制 data[startIndex .. startIndex+length-1]，源数据不够时补 0
+        public byte[] byteArrayToArray(byte[] data, int startIndex, int length)
+        {
+            byte[] result = new byte[length];
+            for (int i = 0; i < length && startIndex + i < data.Length; i++)
+            {
+                result[i] = data[startIndex + i];
+            }
+            return result;
+        }
     }
     public partial class Form1 : Form
     {

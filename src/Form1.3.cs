@@ -404,7 +404,7 @@ namespace TorvoLor
             // With radar_type_flag equal to 1, the list is refilled with seven entries and the
             // first one, "New curve", is selected by index. Any other flag value keeps the
             // five-entry list.
-            if (this.radar_type_flag == 1)
+            if (radar_type_flag == 1)
             {
                 value22 = new string[] { "New curve", "Add curve", "Add line", "Delete curve", "Threshold", "Display range", "Display default" };
                 comboBox_axisposition_value.Items.Clear();

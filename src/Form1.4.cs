@@ -637,7 +637,7 @@ namespace TorvoLor
             // relabelled only for roles other than User. Those tabs keep their previous captions
             // for a User, and the code indexes TabPages 1 to 5, so the tab control must hold at
             // least six pages when this branch runs.
-            if (runningParameter.currentActiveUser != PassWord.User)
+            if (runningParameter.currentActiveUser != RunningParameter.User.USER)
             {
                 tabControl3_system.TabPages[1].Text = "尾部设置";
                 groupBox_Customize3.Text = "尾部设置";

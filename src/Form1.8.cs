@@ -215,6 +215,11 @@ namespace TorvoLor
             buttonColorChangeFunction(10);
         }
 
+        // 信息记录页面没有要从设备读取的数据，页面位置“n/5”由 buttonColorChangeFunction(10) 显示
+        private void groupbox10_pageDisplay_Refresh()
+        {
+        }
+
         private void groupbox1_pageDisplay_Refresh()
         {
             // Task.Run immediately marshals back with Invoke, so the whole sequence, including

@@ -7,38 +7,6 @@ namespace TorvoLor
 {
     public partial class Form1 : Form
     {
-        public const int DELAY_200 = 500;
-
-        private System.Windows.Forms.Timer timer1;
-        private Button button_groupbox1_2_modify;
-        private System.Windows.Forms.DataVisualization.Charting.Chart chart1;
-        private Button button_groupbox1_2_download;
-        private Button button_groupbox1_2_upload;
-        private TextBox textBox_adjustmentmax_value;
-        private TextBox textBox_adjustmentmin_value;
-        private ComboBox comboBox_axisposition_value;
-        private TextBox textBox_axispositiony1_value;
-        private TextBox textBox_axispositionx2_value;
-        private TextBox textBox_axispositionx1_value;
-        private ComboBox comboBox_application_type_value;
-        private ComboBox comboBox_int_16_value;
-
-        bufferTransfer BT;
-        RunningParameter runningParameter;
-        serialConnect serialconnect;
-
-        public static HART_TYPE hart;
-
-        Boolean MultiReadFlag;
-
-        public static float curveStart;                        //图表当前显示的起点
-        public static float curveXMax;                          //图表当前显示的终点
-        public static string floatDisplayLength;                //图表显示的浮点数精度
-        public static byte com_port_flag;
-        public static byte radar_type_flag;
-
-        public static int SEND_CMD_CNT;                         //  需要发送的指令数量
-        public static int SEND_CMD_index;                       //  当前已发送的指令数量
 
         private void button_groupbox1_2_modifyFunction()
         {

@@ -7,6 +7,7 @@ namespace TorvoLor
 {
     public partial class Form1
     {
+        private void InitializeComponent() { } // 占位：窗体布局
         public bool Hart_WriteFunction_CMD161()
         {
            bool OverallSituation_TX = false;

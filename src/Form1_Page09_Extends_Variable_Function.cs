@@ -2,9 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Threading.Tasks;
-using SGL_LIB;
-using SGL_PLOT;
-using EXTERN_FUNC;
 using static TorvoLor.Form1;
 
 namespace TorvoLor

@@ -1,4 +1,3 @@
-using TorvoLorHelper;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Forms;
