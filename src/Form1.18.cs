@@ -138,6 +138,74 @@ namespace TorvoLor
 
             return returnFlag;
         }
+
+        // 设置 → 单位：1 为 m，0 为 ft
+        private void button_Unit_m_Click(object sender, EventArgs e)
+        {
+            UnitChange_BufferSend_Function(1);
+        }
+
+        private void button_Unit_ft_Click(object sender, EventArgs e)
+        {
+            UnitChange_BufferSend_Function(0);
+        }
+
+        // 设备 → 线性化 → 启用 / 禁用：HART 用 151 号指令，RS-485 写寄存器 18（1 为禁用），读回后打勾
+        private void button_lines_enable_Click(object sender, EventArgs e)
+        {
+            LinesEnableFunction(0);
+        }
+
+        private void button_lines_disable_Click(object sender, EventArgs e)
+        {
+            LinesEnableFunction(1);
+        }
+
+        private void LinesEnableFunction(byte disable)
+        {
+            if (serialConnect.COM.IsOpen == true)
+            {
+                timer1.Stop();
+                serialconnect.delay_ms(DELAY_200);
+                MultiReadFlag = true;
+                if (com_port_flag == 1)
+                {
+                    SEND_CMD_CNT = 1;
+                    SEND_CMD_index = 0;
+                    Hart_WriteFunction_CMD151(new byte[] { disable, (byte)hart.data_pulse.line_set.calibration_number, hart.data_pulse.line_set.ratio_adj_en, 0 });
+                }
+                else
+                {
+                    serialconnect.ModifyBufferSendFunction(serialconnect.ModifyByteArrayGenerate(18, disable));
+                    serialconnect.delay_ms(DELAY_200);
+                    serialconnect.ReadBufferSendFunction(serialconnect.readByteArrayGenerate(18, 1));
+                    serialconnect.delay_ms(300);
+                    bool disabled = BT.byte2ToInt(serialconnect.currentReciveBuffer, 3) == 1;
+                    groupBox4_linearization.Enabled = !disabled;
+                    button_lines_disable.Checked = disabled;
+                    button_lines_enable.Checked = !disabled;
+                }
+                MultiReadFlag = false;
+                timer1.Start();
+            }
+        }
+
+        // 文件 → 用户：依次切换 用户 → 工程师 → 专家
+        private void button_userChoose_Click(object sender, EventArgs e)
+        {
+            RunningParameter.User user = (RunningParameter.User)(((int)runningParameter.currentActiveUser + 1) % 3);
+            controlDisplayChoose(user);
+            user_change_flag = 1;
+            label_userDisplayName.Text = (Settings.Default.Language == "英语" ? new string[] { "User", "Engineer", "Master" } : new string[] { "用户", "工程师", "专家" })[(int)user];
+        }
+
+        // 文件 → 退出：关闭串口和窗口
+        private void button_quit_Click(object sender, EventArgs e)
+        {
+            COMPortClose();
+            Close();
+        }
+
         private void button_rs485_enable_Click(object sender, EventArgs e)
         {
             // Slot 0 of the config array holds the link type: 0 for RS-485, 1 for HART. It is

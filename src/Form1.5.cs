@@ -631,7 +631,7 @@ namespace TorvoLor
 					device_status_code_content = "设备故障";
 				}
 				break;
-			case 80:
+			case 16:
 				if (Settings.Default.Language == "中文")
 				{
 					device_status_code_content = "更多可用状态";

@@ -706,7 +706,7 @@ namespace TorvoLor
                                         // Non-numeric text makes Convert.ToSingle throw.
                                         label_status_2_value.Text = (Convert.ToSingle(textBox_interface_min_value.Text) - hart.data_guide.quick_set.first_refer_distance).ToString(floatDisplayLength) + runningParameter.DisplayUnit;
                                         label_status_3_value.Text = hart.data_guide.quick_set.percentValue.ToString(floatDisplayLength) + "%";
-                                        label_status_4_value.Text = hart.data_guide.quick_set.currentValue.ToString(floatDisplayLength) + "A";
+                                        label_status_4_value.Text = hart.data_guide.quick_set.currentValue.ToString(floatDisplayLength) + "mA";
                                         // The shown values are read back from the label text with
                                         // letters stripped, which removes the unit suffix. The
                                         // result is the difference of two rounded display values,

@@ -436,11 +436,11 @@ namespace TorvoLor
         #region 系统自检 清除
         private void button_groupbox7_clear_Click(object sender, EventArgs e)
         {
-            // The number in the text box selects one diagnostic value; each value spans 4 register
-            // addresses from base 1000, so entry 5 gives address 1020. Convert.ToInt32 throws on
+            // The number in the text box selects one diagnostic value; each value is a float of 2
+            // registers from base 1000, so entry 5 gives address 1010. Convert.ToInt32 throws on
             // empty or non-numeric text, so the KeyUp check below is what keeps this text
             // parseable.
-            pageValueClearFunction(1000 + Convert.ToInt32(textBox_clearnumber_value.Text) * 4);
+            pageValueClearFunction(1000 + Convert.ToInt32(textBox_clearnumber_value.Text) * 2);
         }
 
         private void button_groupbox7_clearall_Click(object sender, EventArgs e)
@@ -503,8 +503,8 @@ namespace TorvoLor
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
 
                                 // Clear-all is sent as 0xFF; otherwise the register offset is
-                                // turned back into an index, e.g. address 1020 gives (1020 - 1000)
-                                // / 4 = 5. Convert.ToByte throws if the index passes 255, which
+                                // turned back into an index, e.g. address 1010 gives (1010 - 1000)
+                                // / 2 = 5. Convert.ToByte throws if the index passes 255, which
                                 // the 200 limit on input keeps from happening.
                                 if (address == 1000)
                                 {
@@ -512,7 +512,7 @@ namespace TorvoLor
                                 }
                                 else
                                 {
-                                    Hart_WriteFunction_CMD179(Convert.ToByte((address - 1000) / 4));
+                                    Hart_WriteFunction_CMD179(Convert.ToByte((address - 1000) / 2));
                                 }
 
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
