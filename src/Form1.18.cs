@@ -190,13 +190,13 @@ namespace TorvoLor
             }
         }
 
-        // 文件 → 用户：依次切换 用户 → 工程师 → 专家
-        private void button_userChoose_Click(object sender, EventArgs e)
+        // 文件 → 用户 → 用户 / 工程师 / 专家
+        private void button_userChoose_DropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-            RunningParameter.User user = (RunningParameter.User)(((int)runningParameter.currentActiveUser + 1) % 3);
+            RunningParameter.User user = (RunningParameter.User)button_userChoose.DropDownItems.IndexOf(e.ClickedItem);
             controlDisplayChoose(user);
             user_change_flag = 1;
-            label_userDisplayName.Text = (Settings.Default.Language == "英语" ? new string[] { "User", "Engineer", "Master" } : new string[] { "用户", "工程师", "专家" })[(int)user];
+            label_userDisplayName.Text = e.ClickedItem.Text;
         }
 
         // 文件 → 退出：关闭串口和窗口
