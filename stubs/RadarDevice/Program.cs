@@ -6,7 +6,7 @@
 // 测量值（HART 1、2、9、184、185、186、190、191，RS-485 500、750、800、1000+、13568）由所持物位、
 // 写入的量程（HART 15/35，RS-485 50/52）和显示窗口（HART 188，RS-485 604/606）算出。响应码、状态字节恒为 0。
 // 用法：RadarDevice --port PATH [--guided] [--level 3.5] [--delay 50] [--quiet]
-// 运行中在标准输入打 "level 4.2" 可改物位。
+// 运行中在标准输入打 "level 4.2" 可改物位，"mute" / "unmute" 停止 / 恢复应答（线路仍在）。
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,6 +17,7 @@ using System.Threading;
 static class Program
 {
     static Device dev;
+    static volatile bool muted;
     static bool quiet;
     static int delayMs = 50;   // 程序写完才设接收长度（protocol.md §5 S1），回得太快会丢帧
 
@@ -78,7 +79,12 @@ static class Program
                 dev.Level = v;
                 Console.WriteLine($"level {v} m");
             }
-            else if (w.Length > 0) Console.WriteLine("commands: level <metres>");
+            else if (w.Length == 1 && (w[0] == "mute" || w[0] == "unmute"))
+            {
+                muted = w[0] == "mute";
+                Console.WriteLine(w[0]);
+            }
+            else if (w.Length > 0) Console.WriteLine("commands: level <metres>, mute, unmute");
         }
     }
 
@@ -140,6 +146,7 @@ static class Program
     static void Answer(Stream line, string what, byte[] request, byte[] reply)
     {
         Thread.Sleep(delayMs);
+        if (muted) return;
         line.Write(reply, 0, reply.Length);
         line.Flush();
         Log($"{what}: {Hex(request)}\n    -> {Hex(reply)}");
