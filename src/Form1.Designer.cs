@@ -4374,6 +4374,7 @@ namespace TorvoLor
             this.button_groupbox9_2_upload.Size = new System.Drawing.Size(80, 28);
             this.button_groupbox9_2_upload.TabIndex = 40;
             this.button_groupbox9_2_upload.Text = "上传";
+            this.button_groupbox9_2_upload.Click += new System.EventHandler(this.button9_externVariable_Click);
             this.comboBox_selectParity.Items.AddRange(new object[] {
                         "None", "Odd", "Even", "Mark", "Space"});
             this.comboBox_selectParity.Location = new System.Drawing.Point(180, 154);
@@ -8682,6 +8683,7 @@ namespace TorvoLor
             this.button_groupbox9_4_upload.Size = new System.Drawing.Size(80, 28);
             this.button_groupbox9_4_upload.TabIndex = 24;
             this.button_groupbox9_4_upload.Text = "上传";
+            this.button_groupbox9_4_upload.Click += new System.EventHandler(this.button9_externVariable_Click);
             this.textBox_float_04_value.Location = new System.Drawing.Point(185, 118);
             this.textBox_float_04_value.Name = "textBox_float_04_value";
             this.textBox_float_04_value.Size = new System.Drawing.Size(90, 21);
@@ -8861,11 +8863,13 @@ namespace TorvoLor
             this.button_groupbox9_3_download.Size = new System.Drawing.Size(80, 28);
             this.button_groupbox9_3_download.TabIndex = 38;
             this.button_groupbox9_3_download.Text = "下载";
+            this.button_groupbox9_3_download.Click += new System.EventHandler(this.button_groupbox9_1_download_Click);
             this.button_groupbox9_3_upload.Location = new System.Drawing.Point(510, 290);
             this.button_groupbox9_3_upload.Name = "button_groupbox9_3_upload";
             this.button_groupbox9_3_upload.Size = new System.Drawing.Size(80, 28);
             this.button_groupbox9_3_upload.TabIndex = 37;
             this.button_groupbox9_3_upload.Text = "上传";
+            this.button_groupbox9_3_upload.Click += new System.EventHandler(this.button_groupbox9_1_upload_Click);
             this.textBox_int_14_value.Location = new System.Drawing.Point(569, 182);
             this.textBox_int_14_value.Name = "textBox_int_14_value";
             this.textBox_int_14_value.Size = new System.Drawing.Size(90, 21);

@@ -1,0 +1,526 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace TorvoLor.Tests
+{
+    // 第 4–10 页（线性化、通信、安全、诊断、信息、扩展变量、消息记录）、角色选择和有代码的菜单项
+    [Collection("Form")]
+    public class Pages4to10Tests
+    {
+        readonly FormFixture f;
+        public Pages4to10Tests(FormFixture fixture) { f = fixture; }
+
+        static readonly bool[] Protocols = { true, false };   // HART、RS-485
+        static readonly Point Shown = new Point(138, 30);
+
+        // 文件 → 用户 → 0 用户 / 1 工程师 / 2 专家
+        void Role(int i)
+        {
+            f.Click(new[] { "toolStripMenuItem23", "toolStripMenuItem24", "toolStripMenuItem25" }[i]);
+        }
+
+        // 像用户那样键入：改文字，再发 KeyUp
+        void Type(string box, string text, string keyUp = null)
+        {
+            f.SetText(box, text);
+            f.Call(keyUp ?? box + "_KeyUp", null, new KeyEventArgs(Keys.D1));
+        }
+
+        // 下拉框选一项，再发它的 DropDownClosed（或 KeyUp）检查
+        void Pick(string combo, int index, string handler = null)
+        {
+            f.Do(() => f.Get<ComboBox>(combo).SelectedIndex = index);
+            f.Call(handler ?? combo + "_DropDownClosed", null, EventArgs.Empty);
+        }
+
+        int Index(string combo) => f.On(() => f.Get<ComboBox>(combo).SelectedIndex);
+        bool Visible(string name) => f.On(() => f.Get<Control>(name).Visible);
+        Point Where(string name) => f.On(() => f.Get<Control>(name).Location);
+
+        // 不等 UI 线程做完就开始（对话框是模态的），等对话框出现，返回它的文字并按 answer（"Yes"/"No"）回答，null 为关掉
+        string Answer(Action start, string answer = null)
+        {
+            f.Form.BeginInvoke(start);
+            Assert.True(f.WaitFor(() => Application.OpenForms.Cast<Form>().Any(o => o != f.Form), 15000), "no dialog");
+            return f.On(() =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().First(o => o != f.Form);
+                // Mono 的 MessageBox 把正文画出来，不放在控件里
+                string text = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(box) as string ?? box.Text;
+                if (answer == null) box.Close();
+                else box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer).PerformClick();
+                return text;
+            });
+        }
+
+        string Refused(string box, string text, string keyUp = null)
+        {
+            f.SetText(box, text);
+            return Answer(() => f.Call(keyUp ?? box + "_KeyUp", null, new KeyEventArgs(Keys.D1)));
+        }
+
+        static float Num(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+        // ---------------- 第 4 页 线性化 ----------------
+
+        [Fact]
+        public void LinearizationTableIsWrittenReadBackAndClearedAfterTheYesNoQuestion()
+        {
+            foreach (bool hart in Protocols)
+            {
+                f.Connect(hart);
+                f.Click("button4_linearization");
+                f.Click("button_lines_enable");   // 线性化禁用时本页不可用
+                Assert.True(f.On(() => f.Get<Control>("groupBox4_linearization").Enabled));
+                for (int n = 1; n <= 3; n++)
+                {
+                    Type("textBox_real" + n, (n + 0.25).ToString("0.00", CultureInfo.InvariantCulture));
+                    Type("textBox_measure" + n, (n + 0.5).ToString("0.00", CultureInfo.InvariantCulture));
+                }
+                f.Click("button_groupbox4_download");
+                for (int n = 1; n <= 20; n++)
+                {
+                    f.SetText("textBox_real" + n, "9");
+                    f.SetText("textBox_measure" + n, "9");
+                }
+                f.Click("button_groupbox4_upload");
+                Assert.Equal(3, Form1.hart.data_pulse.line_set.calibration_number);
+                for (int n = 1; n <= 3; n++)
+                {
+                    Assert.Equal(n + 0.25f, Num(f.Text("textBox_real" + n)));
+                    Assert.Equal(n + 0.5f, Num(f.Text("textBox_measure" + n)));
+                }
+
+                // 清除：先答“否”什么都不变，再答“是”
+                Answer(() => f.Get<Button>("button_groupbox4_clearall").PerformClick(), "No");
+                f.Settle();
+                Assert.Equal(1.25f, Num(f.Text("textBox_real1")));
+                Answer(() => f.Get<Button>("button_groupbox4_clearall").PerformClick(), "Yes");
+                f.Settle();
+                Assert.Equal(0f, Num(f.Text("textBox_real1")));
+                f.Click("button_groupbox4_upload");
+                Assert.Equal(0, Form1.hart.data_pulse.line_set.calibration_number);
+            }
+        }
+
+        // 下载的点数 = 设备已有点数与改过的最高行之大者；第 n 行写到第 n 个点
+        [Fact]
+        public void LinearizationDownloadSendsUpToTheHighestEditedRowAndNeverFewerThanTheDeviceHolds()
+        {
+            f.Connect(hart: true);
+            f.Click("button4_linearization");
+            f.Click("button_lines_enable");
+            Type("textBox_real4", "4.5");
+            Type("textBox_measure4", "4.75");
+            f.Click("button_groupbox4_download");
+            f.Click("button_groupbox4_upload");
+            Assert.Equal(4, Form1.hart.data_pulse.line_set.calibration_number);
+            Type("textBox_real2", "2.5");   // 只改第 2 行：点数仍为 4
+            f.Click("button_groupbox4_download");
+            f.Click("button_groupbox4_upload");
+            Assert.Equal(4, Form1.hart.data_pulse.line_set.calibration_number);
+            Assert.Equal(2.5f, Num(f.Text("textBox_real2")));
+            Assert.Equal(4.5f, Num(f.Text("textBox_real4")));
+            Assert.Equal(4.75f, Num(f.Text("textBox_measure4")));
+        }
+
+        // ---------------- 第 5 页 通信 ----------------
+
+        static string Check5(string combo) => combo == "comboBox_485address_value" ? "comboBox_address_value_DropDownClosed"
+            : combo == "comboBox_hartAddress_value" ? "comboBox_method_value_DropDownClosed" : combo + "_DropDownClosed";
+
+        [Fact]
+        public void CommunicationSettingsAreWrittenAndReadBack()
+        {
+            foreach (bool hart in Protocols)
+            {
+                f.Connect(hart);
+                f.Click("button5_communication");
+                Assert.Equal(Shown, Where("groupBox5_communication"));
+                string[] combos = hart ? new[] { "comboBox_hartAddress_value" }
+                    : new[] { "comboBox_485address_value", "comboBox_hartAddress_value", "comboBox_hartcom_value", "comboBox_selectBaud", "comboBox_selectParity" };
+                int[] values = { 3, 2, 1, 4, 2 };
+                for (int i = 0; i < combos.Length; i++) Pick(combos[i], values[i], Check5(combos[i]));
+                f.Click("button_groupbox5_download");
+                foreach (string c in combos) f.Do(() => f.Get<ComboBox>(c).SelectedIndex = 0);
+                f.Click("button_groupbox5_upload");
+                for (int i = 0; i < combos.Length; i++) Assert.True(values[i] == Index(combos[i]), combos[i] + " " + Index(combos[i]));
+                Pick("comboBox_hartAddress_value", 0, Check5("comboBox_hartAddress_value"));   // 轮询地址放回 0
+                f.Click("button_groupbox5_download");
+            }
+        }
+
+        [Fact]
+        public void GuidedDeviceCodesAreWrittenAndReadBackAndACodeWithFFIsRefused()
+        {
+            f.Connect(hart: true, guided: true);
+            Role(2);
+            f.Click("button5_communication");
+            Assert.Equal("601A", f.Text("textBox_Manufacturer_code_value"));
+            Assert.Equal("E53F", f.Text("textBox_Extende_device_type_code_value"));
+            Type("textBox_Manufacturer_code_value", "6022");
+            f.Click("button_groupbox5_download");
+            f.SetText("textBox_Manufacturer_code_value", "0000");
+            f.Click("button_groupbox5_upload");
+            Assert.Equal("6022", f.Text("textBox_Manufacturer_code_value"));
+            Assert.Equal(1, Form1.radar_type_flag);
+
+            // 任一字节为 FF：提示，不发送
+            Type("textBox_Manufacturer_code_value", "FF1A");
+            Assert.Contains("厂商编码输入格式有误", Answer(() => f.Get<Button>("button_groupbox5_download").PerformClick()));
+            Type("textBox_Manufacturer_code_value", "601A");
+            Type("textBox_Extende_device_type_code_value", "E5FF");
+            Assert.Contains("扩展设备类型编码输入格式有误", Answer(() => f.Get<Button>("button_groupbox5_download").PerformClick()));
+            Type("textBox_Extende_device_type_code_value", "E53F");
+            f.Click("button_groupbox5_upload");
+            Assert.Equal("6022", f.Text("textBox_Manufacturer_code_value"));
+            Assert.Equal("E53F", f.Text("textBox_Extende_device_type_code_value"));
+            Type("textBox_Manufacturer_code_value", "601A");
+            f.Click("button_groupbox5_download");
+            Role(0);
+        }
+
+        // ---------------- 第 6 页 安全 ----------------
+
+        [Fact]
+        public void PulseSecuritySettingsAreWrittenAndReadBack()
+        {
+            foreach (bool hart in Protocols)
+            {
+                f.Connect(hart);
+                f.Click("button6_security");
+                Assert.Equal(Shown, Where("groupBox6_security"));
+                // 回波丢失动作：第二项“指定位置”才显示指定距离
+                Pick("comboBox_echolostaction_value", 0);
+                Assert.False(Visible("textBox_assigndistance_value"));
+                Pick("comboBox_echolostaction_value", 1);
+                Assert.True(Visible("textBox_assigndistance_value") && Visible("label_assigndistance"));
+                Type("textBox_assigndistance_value", "2.5");
+                f.Click("button_groupbox6_1_assigndistance");
+                Pick("comboBox_jumpmethod_value", 2, "comboBox_methodofjump_value_DropDownClosed_1");
+                Type("textBox_gapdistance_value", "0.8");
+                Type("textBox_waitingtime_value", "12");
+                Type("textBox_speed_value", "0.3");
+                f.Click("button_groupbox6_3_speed");
+                Pick("comboBox_currentdirection_value", 1);
+                Pick("comboBox_alarmoutput_value", 2);
+                Pick("comboBox_bootcurrent_value", 3);
+                f.Click("button_groupbox6_2_bootcurrent");
+
+                foreach (string c in new[] { "comboBox_echolostaction_value", "comboBox_jumpmethod_value", "comboBox_currentdirection_value", "comboBox_alarmoutput_value", "comboBox_bootcurrent_value" })
+                    f.Do(() => f.Get<ComboBox>(c).SelectedIndex = 0);
+                foreach (string t in new[] { "textBox_assigndistance_value", "textBox_gapdistance_value", "textBox_waitingtime_value", "textBox_speed_value" })
+                    f.SetText(t, "0");
+                f.Click("button_groupbox6_dataupdate");
+                Assert.Equal(new[] { 1, 2, 1, 2, 3 }, new[] { "comboBox_echolostaction_value", "comboBox_jumpmethod_value", "comboBox_currentdirection_value", "comboBox_alarmoutput_value", "comboBox_bootcurrent_value" }.Select(Index).ToArray());
+                Assert.Equal(new[] { 2.5f, 0.8f, 12f, 0.3f }, new[] { "textBox_assigndistance_value", "textBox_gapdistance_value", "textBox_waitingtime_value", "textBox_speed_value" }.Select(t => Num(f.Text(t))).ToArray());
+                Assert.True(Visible("textBox_assigndistance_value"));
+            }
+        }
+
+        [Fact]
+        public void GuidedSecurityDownloadsAreReadBackByUpload()
+        {
+            f.Connect(hart: true, guided: true);
+            f.Click("button6_security");
+            Assert.Equal(Shown, Where("groupBox6_security_guide"));
+            Pick("comboBox_echolostaction_value_guide", 1);
+            Assert.True(Visible("textBox_assigndistance_value_guide"));
+            Type("textBox_assigndistance_value_guide", "2.5");
+            f.Click("button_wave_loss_download");
+            Pick("comboBox_jumpmethod_value_guide", 2);
+            Type("textBox_gapdistance_value_guide", "0.8");
+            Type("textBox_waitingtime_value_guide", "12");
+            Type("textBox_speed_value_guide", "0.3");
+            f.Click("button_jump_settings");
+            Pick("comboBox_echolostaction_value_guide_interface", 1);
+            Assert.True(Visible("textBox_assigndistance_value_guide_interface"));
+            Type("textBox_assigndistance_value_guide_interface", "1.5");
+            f.Click("button_wave_loss_download_interface");
+            Pick("comboBox_jumpmethod_value_guide_interface", 3);
+            Type("textBox_gapdistance_value_guide_interface", "0.6");
+            Type("textBox_waitingtime_value_guide_interface", "8");
+            Type("textBox_speed_value_guide_interface", "0.2");
+            f.Click("button_jump_settings_interface");
+            Pick("comboBox_currentdirection_value_guide", 1);
+            Pick("comboBox_alarmoutput_value_guide", 2);
+            Pick("comboBox_bootcurrent_value_guide", 3);
+            Pick("comboBox_max_current_value", 1);
+            Pick("comboBox_min_current_value", 2);
+            f.Click("button_current_output_download");
+
+            string[] combos = { "comboBox_echolostaction_value_guide", "comboBox_jumpmethod_value_guide", "comboBox_echolostaction_value_guide_interface", "comboBox_jumpmethod_value_guide_interface",
+                "comboBox_currentdirection_value_guide", "comboBox_alarmoutput_value_guide", "comboBox_bootcurrent_value_guide", "comboBox_max_current_value", "comboBox_min_current_value" };
+            string[] boxes = { "textBox_assigndistance_value_guide", "textBox_gapdistance_value_guide", "textBox_waitingtime_value_guide", "textBox_speed_value_guide",
+                "textBox_assigndistance_value_guide_interface", "textBox_gapdistance_value_guide_interface", "textBox_waitingtime_value_guide_interface", "textBox_speed_value_guide_interface" };
+            foreach (string c in combos) f.Do(() => f.Get<ComboBox>(c).SelectedIndex = 0);
+            foreach (string t in boxes) f.SetText(t, "0");
+            f.Click("button_security_setting");
+            Assert.Equal(new[] { 1, 2, 1, 3, 1, 2, 3, 1, 2 }, combos.Select(Index).ToArray());
+            Assert.Equal(new[] { 2.5f, 0.8f, 12f, 0.3f, 1.5f, 0.6f, 8f, 0.2f }, boxes.Select(t => Num(f.Text(t))).ToArray());
+        }
+
+        // ---------------- 第 7 页 诊断 ----------------
+
+        void LevelSeen(string level)
+        {
+            f.Tell("level " + level);
+            Assert.True(f.WaitFor(() => f.Text("Label_levelValue").StartsWith(level + ".0000"), 20000), f.Text("Label_levelValue"));
+        }
+
+        [Fact]
+        public void DiagnosisTablePagesClearsOneValueAndAllAndShowsTheEchoView()
+        {
+            f.Connect(hart: true, guided: true);   // 清除按钮只在导波布局里有
+            foreach (bool hart in Protocols)
+            {
+                f.Connect(hart, guided: true);
+                Role(1);
+                f.Click("button1_quickSet");
+                LevelSeen("1");
+                LevelSeen("8");
+                LevelSeen("3");   // 最大 8、最小 1
+                f.Click("button7_diagnosis");
+                Assert.Equal(Shown, Where("groupBox7_diagnosis"));
+                Assert.Equal("8.0000", f.Text("label_value_position5"));
+                Assert.Equal("1.0000", f.Text("label_value_position6"));
+
+                f.Click("button_groupbox7_nextpage");
+                Assert.Equal("050", f.Text("label_position0"));
+                Assert.Equal("099", f.Text("label_position49"));
+                f.Click("button_groupbox7_perpage");
+                Assert.Equal("000", f.Text("label_position0"));
+                Assert.Equal("8.0000", f.Text("label_value_position5"));
+
+                // 清除 006（最小物位）：只它变，005 不动
+                Type("textBox_clearnumber_value", "6");
+                f.Click("button_groupbox7_clear");
+                if (hart) f.Click("button_groupbox7_refresh");
+                Assert.NotEqual("1.0000", f.Text("label_value_position6"));
+                Assert.Equal("8.0000", f.Text("label_value_position5"));
+                f.Click("button_groupbox7_clearall");
+                if (hart) f.Click("button_groupbox7_refresh");
+                Assert.NotEqual("8.0000", f.Text("label_value_position5"));
+
+                if (hart)
+                {
+                    f.Click("button_switch_echo");
+                    Assert.Equal(Shown, Where("groupBox7_echo"));
+                    Assert.Equal(7f, Num(f.Text("textBox_distance_before_calibration_trigger_value")));   // 罐底 10 m − 物位 3 m
+                    f.Click("button_switch_performance");
+                    Assert.Equal(Shown, Where("groupBox7_diagnosis"));
+                }
+                else
+                {
+                    // timer2 每约 5 s 重读本页：物位变了，不按按钮也看得到
+                    f.Tell("level 5");
+                    Assert.True(f.WaitFor(() => f.Text("label_value_position0") == "5.0000", 20000), f.Text("label_value_position0"));
+                }
+                f.Tell("level 3.5");
+            }
+            Role(0);
+        }
+
+        [Fact]
+        public void ClearNumberAbove200AndLettersAreRefused()
+        {
+            Assert.Contains("数据大小超限", Refused("textBox_clearnumber_value", "201"));
+            Assert.Equal("200", f.Text("textBox_clearnumber_value"));
+            Assert.Contains("输入数据格式有误", Refused("textBox_clearnumber_value", "1a"));
+            Assert.Equal("00", f.Text("textBox_clearnumber_value"));
+            Assert.Contains("输入数据格式有误", Refused("textBox_real1", "1,5"));
+            Assert.Equal("0.0000", f.Text("textBox_real1"));
+            Assert.Contains("输入数据格式有误", Refused("textBox_Manufacturer_code_value", "GG"));
+            Assert.Equal("", f.Text("textBox_Manufacturer_code_value"));
+        }
+
+        // ---------------- 第 8 页 信息 ----------------
+
+        [Fact]
+        public void InfoIsWrittenAndReadBack()
+        {
+            foreach (bool hart in Protocols)
+            {
+                f.Connect(hart);
+                Role(1);
+                f.Click("button8_info");
+                Assert.Equal(Shown, Where("groupBox8_info"));
+                Assert.Contains("Ver", f.Text("textBox_softwareversion"));
+                string tag = hart ? "TANK0042" : "TANK0043", date = hart ? "20230615" : "20220101", serial = hart ? "SN12345678" : "SN87654321", model = hart ? "LEVEL-RADAR-X15" : "LEVEL-RADAR-R48";
+                Type("textBox_instrumenttag", tag);
+                Type("textBox_dateofmanufacture", date);
+                Type("textBox_serialnumber", serial);
+                Type("textBox_instumentmodel", model);
+                f.Click("button_groupbox8_download");
+                foreach (string t in new[] { "textBox_instrumenttag", "textBox_dateofmanufacture", "textBox_serialnumber", "textBox_instumentmodel" }) f.SetText(t, "");
+                f.Click("button_groupbox8_upload");
+                Assert.Equal(new[] { tag, date, serial, model }, new[] { "textBox_instrumenttag", "textBox_dateofmanufacture", "textBox_serialnumber", "textBox_instumentmodel" }.Select(t => f.Text(t).TrimEnd('\0', ' ')).ToArray());
+            }
+            Role(0);
+        }
+
+        // 用户角色：日期、序列号、型号不可改，RS-485 下载也跳过它们
+        [Fact]
+        public void UserRoleWritesOnlyTheTag()
+        {
+            f.Connect(hart: false);
+            Role(0);
+            f.Click("button8_info");
+            Assert.False(f.On(() => f.Get<Control>("textBox_dateofmanufacture").Enabled || f.Get<Control>("textBox_serialnumber").Enabled || f.Get<Control>("textBox_instumentmodel").Enabled));
+            string date = f.Text("textBox_dateofmanufacture");
+            Type("textBox_instrumenttag", "USERTAG1");
+            f.SetText("textBox_dateofmanufacture", "19990101");
+            f.Click("button_groupbox8_download");
+            f.Click("button_groupbox8_upload");
+            Assert.Equal("USERTAG1", f.Text("textBox_instrumenttag").TrimEnd('\0'));
+            Assert.Equal(date, f.Text("textBox_dateofmanufacture"));
+        }
+
+        // ---------------- 第 9 页 扩展变量 ----------------
+
+        [Fact]
+        public void PulseExtendedIntegersAreWrittenAndReadBackAndFloatsAreRead()
+        {
+            foreach (bool hart in Protocols)
+            {
+                f.Connect(hart);
+                Role(1);
+                f.Click("button9_externVariable");
+                Assert.Equal(Shown, Where("groupBox9_externVariable"));
+                Type("textBox_int_01", hart ? "7" : "8");
+                Type("textBox_int_05", "12");
+                f.SetText("textBox_int_40", "3");
+                f.Click("button_groupbox9_1_download");
+                foreach (string t in new[] { "textBox_int_01", "textBox_int_05", "textBox_int_40" }) f.SetText(t, "0");
+                f.SetText("textBox_float_01", "9");
+                f.Click("button_groupbox9_1_upload");
+                Assert.Equal(new[] { hart ? 7 : 8, 12, 3 }, new[] { "textBox_int_01", "textBox_int_05", "textBox_int_40" }.Select(t => int.Parse(f.Text(t))).ToArray());
+                f.Click("button9_externVariable");   // 整页：整数和浮点
+                Assert.Equal(0f, Num(f.Text("textBox_float_01")));
+                Assert.Equal(12, int.Parse(f.Text("textBox_int_05")));
+            }
+            Role(0);
+        }
+
+        [Fact]
+        public void GuidedExtendedVariablesAreWrittenAndReadBack()
+        {
+            f.Connect(hart: true, guided: true);
+            Role(1);
+            f.Click("button9_externVariable");
+            Assert.Equal(Shown, Where("groupBox9_externVariable_guide"));
+            f.Do(() => f.Get<ComboBox>("comboBox_int_01_value").SelectedIndex = 2);
+            f.SetText("textBox_int_02_value", "33");
+            f.Do(() => f.Get<ComboBox>("comboBox_int_16_value").SelectedIndex = 1);
+            f.Click("button_groupbox9_3_download");
+            f.Do(() => { f.Get<ComboBox>("comboBox_int_01_value").SelectedIndex = 0; f.Get<ComboBox>("comboBox_int_16_value").SelectedIndex = 0; });
+            f.SetText("textBox_int_02_value", "0");
+            f.SetText("textBox_float_01_value", "9");
+            f.Click("button_groupbox9_3_upload");
+            Assert.Equal(2, Index("comboBox_int_01_value"));
+            Assert.Equal(33, int.Parse(f.Text("textBox_int_02_value")));
+            Assert.Equal(1, Index("comboBox_int_16_value"));
+            f.Click("button_groupbox9_4_upload");
+            Assert.Equal(0f, Num(f.Text("textBox_float_01_value")));
+            Role(0);
+        }
+
+        // ---------------- 第 10 页、角色 ----------------
+
+        [Fact]
+        public void RoleChoiceShowsPagesAndTabsAndMasterReachesTheMessageRecord()
+        {
+            f.Connect(hart: false);
+            TabControl tabs = f.Get<TabControl>("tabControl3_system");
+            Role(0);
+            Assert.False(Visible("button7_diagnosis") || Visible("button9_externVariable") || Visible("button10_messageRecord"));
+            Assert.True(f.WaitFor(() => f.Get<TabPage>("tabPage2").Parent == null, 2000));
+            Assert.Equal("用户", f.Text("label_userDisplayName"));
+
+            Role(1);
+            Assert.True(Visible("button7_diagnosis") && Visible("button9_externVariable"));
+            Assert.False(Visible("button10_messageRecord"));
+            Assert.True(f.WaitFor(() => new[] { "tabPage2", "tabPage3", "tabPage4", "tabPage5", "tabPage6" }.All(p => f.Get<TabPage>(p).Parent == tabs), 2000));
+            Assert.Equal("工程师", f.Text("label_userDisplayName"));
+            Assert.False(f.On(() => f.Get<Control>("textBox_Manufacturer_code_value").Enabled));
+
+            Role(2);
+            Assert.True(Visible("button10_messageRecord"));
+            Assert.True(f.On(() => f.Get<Control>("textBox_Manufacturer_code_value").Enabled));
+            Assert.Equal("专家", f.Text("label_userDisplayName"));
+            f.Click("button10_messageRecord");
+            Assert.Equal(Shown, Where("groupBox10_messageRecord"));
+            Assert.Equal("1/5", f.Text("label_recordMessage_display"));
+
+            Role(0);
+            Assert.False(Visible("button10_messageRecord"));
+            Assert.True(f.WaitFor(() => f.Get<TabPage>("tabPage6").Parent == null, 2000));
+        }
+
+        // ---------------- 菜单 ----------------
+
+        [Fact]
+        public void UnitMenuWritesTheUnitAndRefreshesThePage()
+        {
+            foreach (bool hart in Protocols)
+            {
+                f.Connect(hart);
+                f.Click("button4_linearization");
+                f.Click("button_Unit_ft");
+                Assert.True(f.WaitFor(() => f.Get<ToolStripMenuItem>("button_Unit_ft").Checked && !f.Get<ToolStripMenuItem>("button_Unit_m").Checked, 20000));
+                f.Settle();
+                Assert.Equal("ft", f.Text("groupbox4_label_unit1"));
+                f.Connect(hart);   // 重新连接读回设备存的单位
+                Assert.True(f.On(() => f.Get<ToolStripMenuItem>("button_Unit_ft").Checked));
+                f.Click("button_Unit_m");
+                Assert.True(f.WaitFor(() => f.Get<ToolStripMenuItem>("button_Unit_m").Checked, 20000));
+                f.Settle();
+                Assert.Equal("m", f.Text("groupbox4_label_unit1"));
+            }
+        }
+
+        [Fact]
+        public void LinearizationMenuWritesTheFlagAndShowsTheCheckMarks()
+        {
+            foreach (bool hart in Protocols)
+            {
+                f.Connect(hart);
+                f.Click("button4_linearization");
+                f.Click("button_lines_disable");
+                Assert.True(f.On(() => f.Get<ToolStripMenuItem>("button_lines_disable").Checked && !f.Get<ToolStripMenuItem>("button_lines_enable").Checked));
+                Assert.False(f.On(() => f.Get<Control>("groupBox4_linearization").Enabled));
+                f.Click("button_lines_enable");
+                Assert.True(f.On(() => f.Get<ToolStripMenuItem>("button_lines_enable").Checked && !f.Get<ToolStripMenuItem>("button_lines_disable").Checked));
+                Assert.True(f.On(() => f.Get<Control>("groupBox4_linearization").Enabled));
+                f.Connect(hart);   // 设备存的是“启用”
+                if (hart) f.Click("button4_linearization");
+                Assert.True(f.On(() => f.Get<ToolStripMenuItem>("button_lines_enable").Checked));
+            }
+        }
+
+        [Fact]
+        public void QuitClosesThePortAndTheWindow()
+        {
+            f.Connect(hart: true);
+            bool closing = false;
+            FormClosingEventHandler keep = (s, e) => { closing = true; e.Cancel = true; };
+            f.Do(() => f.Form.FormClosing += keep);
+            try
+            {
+                f.Click("button_quit");
+                Assert.True(closing);
+                Assert.False(f.On(() => serialConnect.COM.IsOpen));
+            }
+            finally
+            {
+                f.Do(() => f.Form.FormClosing -= keep);
+            }
+        }
+    }
+}
