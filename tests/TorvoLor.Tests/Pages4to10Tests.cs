@@ -278,53 +278,59 @@ namespace TorvoLor.Tests
         public void DiagnosisTablePagesClearsOneValueAndAllAndShowsTheEchoView()
         {
             f.Connect(hart: true, guided: true);   // 清除按钮只在导波布局里有
-            foreach (bool hart in Protocols)
+            try
             {
-                f.Connect(hart, guided: true);
-                Role(1);
-                f.Click("button1_quickSet");
-                LevelSeen("1");
-                LevelSeen("8");
-                LevelSeen("3");   // 最大 8、最小 1
-                f.Click("button7_diagnosis");
-                Assert.Equal(Shown, Where("groupBox7_diagnosis"));
-                Assert.Equal("8.0000", f.Text("label_value_position5"));
-                Assert.Equal("1.0000", f.Text("label_value_position6"));
-
-                f.Click("button_groupbox7_nextpage");
-                Assert.Equal("050", f.Text("label_position0"));
-                Assert.Equal("099", f.Text("label_position49"));
-                f.Click("button_groupbox7_perpage");
-                Assert.Equal("000", f.Text("label_position0"));
-                Assert.Equal("8.0000", f.Text("label_value_position5"));
-
-                // 清除 006（最小物位）：只它变，005 不动
-                Type("textBox_clearnumber_value", "6");
-                f.Click("button_groupbox7_clear");
-                if (hart) f.Click("button_groupbox7_refresh");
-                Assert.NotEqual("1.0000", f.Text("label_value_position6"));
-                Assert.Equal("8.0000", f.Text("label_value_position5"));
-                f.Click("button_groupbox7_clearall");
-                if (hart) f.Click("button_groupbox7_refresh");
-                Assert.NotEqual("8.0000", f.Text("label_value_position5"));
-
-                if (hart)
+                foreach (bool hart in Protocols)
                 {
-                    f.Click("button_switch_echo");
-                    Assert.Equal(Shown, Where("groupBox7_echo"));
-                    Assert.Equal(7f, Num(f.Text("textBox_distance_before_calibration_trigger_value")));   // 罐底 10 m − 物位 3 m
-                    f.Click("button_switch_performance");
+                    f.Connect(hart, guided: true);
+                    Role(1);
+                    f.Click("button1_quickSet");
+                    LevelSeen("1");
+                    LevelSeen("8");
+                    LevelSeen("3");   // 最大 8、最小 1
+                    f.Click("button7_diagnosis");
                     Assert.Equal(Shown, Where("groupBox7_diagnosis"));
+                    Assert.Equal("8.0000", f.Text("label_value_position5"));
+                    Assert.Equal("1.0000", f.Text("label_value_position6"));
+
+                    f.Click("button_groupbox7_nextpage");
+                    Assert.Equal("050", f.Text("label_position0"));
+                    Assert.Equal("099", f.Text("label_position49"));
+                    f.Click("button_groupbox7_perpage");
+                    Assert.Equal("000", f.Text("label_position0"));
+                    Assert.Equal("8.0000", f.Text("label_value_position5"));
+
+                    // 清除 006（最小物位）：只它变，005 不动
+                    Type("textBox_clearnumber_value", "6");
+                    f.Click("button_groupbox7_clear");
+                    if (hart) f.Click("button_groupbox7_refresh");
+                    Assert.NotEqual("1.0000", f.Text("label_value_position6"));
+                    Assert.Equal("8.0000", f.Text("label_value_position5"));
+                    f.Click("button_groupbox7_clearall");
+                    if (hart) f.Click("button_groupbox7_refresh");
+                    Assert.NotEqual("8.0000", f.Text("label_value_position5"));
+
+                    if (hart)
+                    {
+                        f.Click("button_switch_echo");
+                        Assert.Equal(Shown, Where("groupBox7_echo"));
+                        Assert.Equal(7f, Num(f.Text("textBox_distance_before_calibration_trigger_value")));   // 罐底 10 m − 物位 3 m
+                        f.Click("button_switch_performance");
+                        Assert.Equal(Shown, Where("groupBox7_diagnosis"));
+                    }
+                    else
+                    {
+                        // timer2 每约 5 s 重读本页：物位变了，不按按钮也看得到
+                        f.Tell("level 5");
+                        Assert.True(f.WaitFor(() => f.Text("label_value_position0") == "5.0000", 20000), f.Text("label_value_position0"));
+                    }
                 }
-                else
-                {
-                    // timer2 每约 5 s 重读本页：物位变了，不按按钮也看得到
-                    f.Tell("level 5");
-                    Assert.True(f.WaitFor(() => f.Text("label_value_position0") == "5.0000", 20000), f.Text("label_value_position0"));
-                }
-                f.Tell("level 3.5");
             }
-            Role(0);
+            finally
+            {
+                f.Tell("level 3.5");
+                Role(0);
+            }
         }
 
         [Fact]
