@@ -215,6 +215,8 @@ namespace TorvoLor
                                 //定值更改
                                 if (com_port_flag == 1)
                                 {
+                                    curveStart = (float)(float.Parse(textBox_axispositionx1_value.Text));
+                                    curveXMax = (float)(float.Parse(textBox_axispositionx2_value.Text));
                                     SEND_CMD_CNT = 1;
                                     SEND_CMD_index = 0;
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
@@ -401,6 +403,8 @@ namespace TorvoLor
                                 //定值更改
                                 if (com_port_flag == 1)
                                 {
+                                    curveStart = (float)(float.Parse(textBox_axispositionx1_value.Text));
+                                    curveXMax = (float)(float.Parse(textBox_axispositionx2_value.Text));
                                     SEND_CMD_CNT = 1;
                                     SEND_CMD_index = 0;
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);

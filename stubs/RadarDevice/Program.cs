@@ -381,6 +381,7 @@ class Device
             PutRegs(addr, data);
             if (addr == 600 && data.Length >= 12) FalseEdit(LeF(data, 0), LeF(data, 4), LeF(data, 8));
             if ((addr == 604 || addr == 606) && data.Length >= 8) { winStart = LeF(data, 0); winEnd = LeF(data, 4); }
+            if (addr == 68 && data.Length >= 4) forcedCurrent = LeF(data, 0);   // 强制电流（0 = 不强制），同 HART 40
             if (addr < 54 && addr + (data.Length + 1) / 2 > 50)   // 量程 50（下限，0%）/ 52（上限，100%）
             {
                 Array.Copy(Be(LeF(regs, 100)), 0, store[15], 7, 4);
