@@ -641,9 +641,9 @@ namespace TorvoLor
                                 }
                             }
                         }
-                        // The simulation box colour is reset on every path through the open-port
-                        // branch, including when the value was empty.
-                        textBox_sumulation_value.BackColor = SystemColors.Window;
+                        // The forced-current box colour is reset on every path through the
+                        // open-port branch, including when the value was empty.
+                        textBox_force_current_value.BackColor = SystemColors.Window;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
 
                         MultiReadFlag = false;
@@ -856,9 +856,7 @@ namespace TorvoLor
                                 }
                             }
                         }
-                        // This resets the same simulation box as the main guide, not a separate
-                        // interface box.
-                        textBox_sumulation_value.BackColor = SystemColors.Window;
+                        textBox_force_current_value_interface.BackColor = SystemColors.Window;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         
                         MultiReadFlag = false;

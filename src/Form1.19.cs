@@ -296,6 +296,9 @@ namespace TorvoLor
                         //回波判决确认时间
                         textBox_confirmtime_value_guide.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 20).ToString(Form1.floatDisplayLength);
                         textBox_confirmtime_value_guide.BackColor = System.Drawing.SystemColors.Window;
+                        //回波判决分辨率（CMD134 写的同一位置）
+                        textBox_minresolution_value_guide.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 24).ToString(Form1.floatDisplayLength);
+                        textBox_minresolution_value_guide.BackColor = System.Drawing.SystemColors.Window;
                         //回波判决跟踪速度
                         textBox_following_value_guide.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 28).ToString(Form1.floatDisplayLength);
                         textBox_following_value_guide.BackColor = System.Drawing.SystemColors.Window;
