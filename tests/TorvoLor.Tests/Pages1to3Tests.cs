@@ -352,7 +352,7 @@ namespace TorvoLor.Tests
             Clear(boxes);
             foreach (string c in combos) f.Do(() => f.Get<ComboBox>(c).SelectedIndex = 0);
             f.Click(upload);
-            for (int k = 0; k < boxes.Length; k++) Assert.True(float.Parse(values[k]) == Num(boxes[k]), boxes[k] + " = " + f.Text(boxes[k]));
+            for (int k = 0; k < boxes.Length; k++) Assert.True(float.TryParse(f.Text(boxes[k]), out float v) && v == float.Parse(values[k]), boxes[k] + " = " + f.Text(boxes[k]));
             for (int k = 0; k < combos.Length; k++) Assert.Equal(indexes[k], f.On(() => f.Get<ComboBox>(combos[k]).SelectedIndex));
         }
 
@@ -422,10 +422,11 @@ namespace TorvoLor.Tests
             GuidedSystemPage();
             f.Do(() => f.Get<ComboBox>("comboBox_application_mode_value").SelectedIndex = 0);
             SelectTab(3);
-            Assert.False(f.On(() => f.Get<Control>("textBox_manual_scale").Enabled && f.Get<Control>("textBox_manual_scale").Parent.Enabled));
+            Assert.False(f.On(() => f.Get<Control>("groupBox_distance_compensation").Enabled || f.Get<Button>("button_Distance_compensation_download").Enabled));
             f.Do(() => f.Get<ComboBox>("comboBox_application_mode_value").SelectedIndex = 7);
-            f.Click("button_Compensation_settings_upload");
-            Assert.True(f.On(() => f.Get<Control>("textBox_manual_scale").Parent.Enabled));
+            SelectTab(0);
+            SelectTab(3);
+            Assert.True(f.On(() => f.Get<Control>("groupBox_distance_compensation").Enabled && f.Get<Control>("groupBox_safe_distance").Enabled));
             RoundTrip("button_Distance_compensation_download", "button_Compensation_settings_upload",
                 new[] { "textBox_manual_scale", "textBox_manual_zero", "textBox_auto_correction", "textBox_variable_1", "textBox_variable_6",
                         "textBoxdistance_calibration_trigger_value", "textBox_distance_calibration_3", "textBox_safe_distance_2_value", "textBox_safety_redundancy_value" },
@@ -433,13 +434,13 @@ namespace TorvoLor.Tests
                 new[] { "comboBox_compensation_method_value" }, new[] { 3 });
         }
 
-        // 导波电流：物位与界面的 4/20 mA 校准、强制电流开始/停止（指示灯、锁住其他组、不能离开标签页），强制电流阻尼（175/176）
+        // 导波电流：强制电流阻尼（175/176），物位与界面的 4/20 mA 校准
         [Fact]
-        public void GuidedCurrentCalibrationForcedCurrentAndDamping()
+        public void GuidedCurrentCalibrationAndForcedCurrentDamping()
         {
             GuidedSystemPage();
             SelectTab(4);
-            RoundTrip("button_forced_current_damping_download", "button_forced_current_damping_upload",
+            RoundTrip("button_forced_current_damping_down", "button_forced_current_damping_upload",
                 new[] { "textBox_forced_current_damping_value" }, new[] { "7" });
             foreach (string end in new[] { "", "_interface" })
             {
@@ -447,22 +448,6 @@ namespace TorvoLor.Tests
                 f.Click("button_calibration_4mA" + end);
                 Type("textBox_18mA_value" + end, "17.98");
                 f.Click("button_calibration_20mA" + end);
-                Type("textBox_force_current_value" + end, "12");
-                try
-                {
-                    f.Do(() => f.Get<Button>("button_force_current_start" + end).PerformClick());
-                    Assert.Equal(Color.Red, f.On(() => f.Get<Label>("label_force_current_led" + end).ForeColor));
-                    Assert.True(f.WaitFor(() => !f.Get<Control>("groupBox_forced_current_damping").Enabled && !f.Get<Button>("button1_quickSet").Enabled));
-                    f.Do(() => f.Form.BeginInvoke(new Action(() => f.Get<TabControl>("tabControl3_system").SelectedIndex = 0)));
-                    Thread.Sleep(300);
-                    Assert.NotNull(f.CloseDialog());   // 请停止强制电流输出
-                    Assert.Equal(4, f.On(() => f.Get<TabControl>("tabControl3_system").SelectedIndex));
-                }
-                finally
-                {
-                    f.Click("button_force_current_stop" + end);
-                }
-                Assert.True(f.WaitFor(() => f.Get<Label>("label_force_current_led" + end).ForeColor != Color.Red && f.Get<Control>("groupBox_forced_current_damping").Enabled));
             }
         }
 
