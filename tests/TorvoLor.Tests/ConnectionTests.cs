@@ -109,22 +109,23 @@ namespace TorvoLor.Tests
         public void HartReceiverTakesOnlyFramesAfterFivePreamblesWithAGoodChecksum()
         {
             f.Disconnect();
-            var socat = Process.Start("socat", "pty,raw,echo=0,link=/tmp/torvolor-rx pty,raw,echo=0,link=/tmp/torvolor-tx");
+            string rx = "/tmp/torvolor-rx" + Process.GetCurrentProcess().Id, tx = "/tmp/torvolor-tx" + Process.GetCurrentProcess().Id;
+            var socat = Process.Start("socat", "pty,raw,echo=0,link=" + rx + " pty,raw,echo=0,link=" + tx);
             try
             {
-                for (int i = 0; i < 50 && !File.Exists("/tmp/torvolor-tx"); i++) Thread.Sleep(100);
+                for (int i = 0; i < 300 && !(File.Exists(rx) && File.Exists(tx)); i++) Thread.Sleep(100);
                 var handler = (System.IO.Ports.SerialDataReceivedEventHandler)Delegate.CreateDelegate(typeof(System.IO.Ports.SerialDataReceivedEventHandler), f.Form, "Com_DataRecived");
                 var multiRead = typeof(Form1).GetField("MultiReadFlag", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                 var sc = f.Get<serialConnect>("serialconnect");
                 f.Do(() =>
                 {
                     Form1.com_port_flag = 1;
-                    serialConnect.COM.PortName = "/tmp/torvolor-rx";
+                    serialConnect.COM.PortName = rx;
                     serialConnect.COM.Open();
                     serialConnect.COM.DataReceived += handler;
                     multiRead.SetValue(f.Form, true);
                 });
-                using (var device = new FileStream("/tmp/torvolor-tx", FileMode.Open, FileAccess.Write))
+                using (var device = new FileStream(tx, FileMode.Open, FileAccess.Write))
                 {
                     Func<string, byte[]> receive = hex =>
                     {

@@ -416,7 +416,7 @@ namespace TorvoLor.Tests
         }
 
         // 导波补偿（166+168 ↔ 167+169）：只有应用七时可用
-        [Fact(Skip = "补偿页下载后读回为空且程序一直忙（MultiReadFlag 未放下），原因未查明")]
+        [Fact]
         public void GuidedCompensationIsWrittenAndReadBackOnlyForApplicationSeven()
         {
             GuidedSystemPage();
@@ -432,6 +432,7 @@ namespace TorvoLor.Tests
             SelectTab(0);
             SelectTab(3);
             Assert.True(f.On(() => f.Get<Control>("groupBox_distance_compensation").Enabled && f.Get<Control>("groupBox_safe_distance").Enabled));
+            Type("textBox_actual_distance_value", "2");   // CMD169 送出、不读回；空着则下载转换失败
             RoundTrip("button_Distance_compensation_download", "button_Compensation_settings_upload",
                 new[] { "textBox_manual_scale", "textBox_manual_zero", "textBox_auto_correction", "textBox_variable_1", "textBox_variable_6",
                         "textBoxdistance_calibration_trigger_value", "textBox_distance_calibration_3", "textBox_safe_distance_2_value", "textBox_safety_redundancy_value" },
@@ -453,6 +454,33 @@ namespace TorvoLor.Tests
                 f.Click("button_calibration_4mA" + end);
                 Type("textBox_18mA_value" + end, "17.98");
                 f.Click("button_calibration_20mA" + end);
+            }
+        }
+
+        // 导波强制电流（物位 CMD40、界面 CMD174）：启动时锁住换页和另一组，停止后放开
+        [Fact]
+        public void GuidedForcedCurrentLocksThePagesUntilStopped()
+        {
+            GuidedSystemPage();
+            SelectTab(4);
+            foreach (string end in new[] { "", "_interface" })
+            {
+                string other = end == "" ? "groupBox_current_calibration_interface" : "groupBox_current_calibration_position";
+                Type("textBox_force_current_value" + end, "12");
+                try
+                {
+                    f.Do(() => f.Get<Button>("button_force_current_start" + end).PerformClick());
+                    Assert.Equal(Color.Red, f.On(() => f.Get<Label>("label_force_current_led" + end).ForeColor));
+                    Assert.True(f.WaitFor(() => !f.Get<Control>(other).Enabled && !f.Get<Control>("groupBox_forced_current_damping").Enabled
+                        && !f.Get<Button>("button1_quickSet").Enabled && f.Get<Button>("button_force_current_stop" + end).Enabled));
+                    Assert.Equal("12.0000", f.Text("textBox_force_current_value" + end));
+                }
+                finally
+                {
+                    f.Click("button_force_current_stop" + end);
+                }
+                Assert.Equal(Color.Black, f.On(() => f.Get<Label>("label_force_current_led" + end).ForeColor));
+                Assert.True(f.WaitFor(() => f.Get<Control>(other).Enabled && f.Get<Control>("groupBox_forced_current_damping").Enabled));
             }
         }
 
