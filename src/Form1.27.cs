@@ -179,52 +179,7 @@ namespace TorvoLor
             {
                 if (serialconnect.currentReciveBuffer[11] == SEND_CMD_code && serialconnect.currentReciveBuffer[12] > 0x02)
                 {
-                    //二次滤波
-                    hart.data_guide.base_set.sec_damping = serialconnect.currentReciveBuffer[15];
-                    textBox_sec_damping_value.Text = hart.data_guide.base_set.sec_damping.ToString();
-                    textBox_sec_damping_value.BackColor = SystemColors.Window;
-
-                    //介质类型（下拉框选项未在代码中设置，越界时只保存不选中）
-                    hart.data_guide.base_set.medium_type = serialconnect.currentReciveBuffer[16];
-                    if (hart.data_guide.base_set.medium_type < comboBox26.Items.Count)
-                    {
-                        comboBox26.SelectedIndex = hart.data_guide.base_set.medium_type;
-                    }
-                    comboBox26.BackColor = SystemColors.Window;
-
-                    //应用模式（快速设置页的应用类型同步）
-                    hart.data_guide.base_set.application_mode = serialconnect.currentReciveBuffer[17];
-                    comboBox_application_mode_value.SelectedIndex = hart.data_guide.base_set.application_mode;
-                    comboBox_application_mode_value.BackColor = SystemColors.Window;
-                    comboBox_application_type_value.SelectedIndex = hart.data_guide.base_set.application_mode;
-                    comboBox_application_type_value.BackColor = SystemColors.Window;
-
-                    //介电常数选择：0 上层液体介电常数，1 实际界面距离
-                    if (serialconnect.currentReciveBuffer[18] == 0)
-                    {
-                        radioButton_dielectricconstant_set.Checked = true;
-                        radioButton_dielectricconstant_cal.Checked = false;
-                    }
-                    else
-                    {
-                        radioButton_dielectricconstant_set.Checked = false;
-                        radioButton_dielectricconstant_cal.Checked = true;
-                    }
-
-                    //气相区介电常数
-                    hart.data_guide.base_set.dielectricconstant_gas_phase = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 19);
-                    textBox104.Text = hart.data_guide.base_set.dielectricconstant_gas_phase.ToString(floatDisplayLength);
-                    textBox104.BackColor = SystemColors.Window;
-
-                    //上层液体介电常数
-                    hart.data_guide.base_set.dielectricconstant_set = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 23);
-                    textBox_dielectricconstant_set_value.Text = hart.data_guide.base_set.dielectricconstant_set.ToString(floatDisplayLength);
-                    textBox_dielectricconstant_set_value.BackColor = SystemColors.Window;
-
-                    //实际界面距离
-                    hart.data_guide.base_set.dielectricconstant_cal = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 27);
-                    textBox_dielectricconstant_cal_value.Text = hart.data_guide.base_set.dielectricconstant_cal.ToString(floatDisplayLength);
-                    textBox_dielectricconstant_cal_value.BackColor = SystemColors.Window;
+                    Hart_ReplyShowFunction_CMD156();
 
                     return true;
                 }
@@ -290,52 +245,7 @@ namespace TorvoLor
             {
                 if (serialconnect.currentReciveBuffer[11] == SEND_CMD_code && serialconnect.currentReciveBuffer[12] > 0x02)
                 {
-                    //二次滤波
-                    hart.data_guide.base_set.sec_damping = serialconnect.currentReciveBuffer[15];
-                    textBox_sec_damping_value.Text = hart.data_guide.base_set.sec_damping.ToString();
-                    textBox_sec_damping_value.BackColor = SystemColors.Window;
-
-                    //介质类型（下拉框选项未在代码中设置，越界时只保存不选中）
-                    hart.data_guide.base_set.medium_type = serialconnect.currentReciveBuffer[16];
-                    if (hart.data_guide.base_set.medium_type < comboBox26.Items.Count)
-                    {
-                        comboBox26.SelectedIndex = hart.data_guide.base_set.medium_type;
-                    }
-                    comboBox26.BackColor = SystemColors.Window;
-
-                    //应用模式（快速设置页的应用类型同步）
-                    hart.data_guide.base_set.application_mode = serialconnect.currentReciveBuffer[17];
-                    comboBox_application_mode_value.SelectedIndex = hart.data_guide.base_set.application_mode;
-                    comboBox_application_mode_value.BackColor = SystemColors.Window;
-                    comboBox_application_type_value.SelectedIndex = hart.data_guide.base_set.application_mode;
-                    comboBox_application_type_value.BackColor = SystemColors.Window;
-
-                    //介电常数选择：0 上层液体介电常数，1 实际界面距离
-                    if (serialconnect.currentReciveBuffer[18] == 0)
-                    {
-                        radioButton_dielectricconstant_set.Checked = true;
-                        radioButton_dielectricconstant_cal.Checked = false;
-                    }
-                    else
-                    {
-                        radioButton_dielectricconstant_set.Checked = false;
-                        radioButton_dielectricconstant_cal.Checked = true;
-                    }
-
-                    //气相区介电常数
-                    hart.data_guide.base_set.dielectricconstant_gas_phase = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 19);
-                    textBox104.Text = hart.data_guide.base_set.dielectricconstant_gas_phase.ToString(floatDisplayLength);
-                    textBox104.BackColor = SystemColors.Window;
-
-                    //上层液体介电常数
-                    hart.data_guide.base_set.dielectricconstant_set = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 23);
-                    textBox_dielectricconstant_set_value.Text = hart.data_guide.base_set.dielectricconstant_set.ToString(floatDisplayLength);
-                    textBox_dielectricconstant_set_value.BackColor = SystemColors.Window;
-
-                    //实际界面距离
-                    hart.data_guide.base_set.dielectricconstant_cal = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 27);
-                    textBox_dielectricconstant_cal_value.Text = hart.data_guide.base_set.dielectricconstant_cal.ToString(floatDisplayLength);
-                    textBox_dielectricconstant_cal_value.BackColor = SystemColors.Window;
+                    Hart_ReplyShowFunction_CMD156();
 
                     return true;
                 }
@@ -348,6 +258,57 @@ namespace TorvoLor
             {
                 return false;
             }
+        }
+
+        //156/157应答相同：显示基本设置（导波）
+        private void Hart_ReplyShowFunction_CMD156()
+        {
+            //二次滤波
+            hart.data_guide.base_set.sec_damping = serialconnect.currentReciveBuffer[15];
+            textBox_sec_damping_value.Text = hart.data_guide.base_set.sec_damping.ToString();
+            textBox_sec_damping_value.BackColor = SystemColors.Window;
+
+            //介质类型（下拉框选项未在代码中设置，越界时只保存不选中）
+            hart.data_guide.base_set.medium_type = serialconnect.currentReciveBuffer[16];
+            if (hart.data_guide.base_set.medium_type < comboBox26.Items.Count)
+            {
+                comboBox26.SelectedIndex = hart.data_guide.base_set.medium_type;
+            }
+            comboBox26.BackColor = SystemColors.Window;
+
+            //应用模式（快速设置页的应用类型同步）
+            hart.data_guide.base_set.application_mode = serialconnect.currentReciveBuffer[17];
+            comboBox_application_mode_value.SelectedIndex = hart.data_guide.base_set.application_mode;
+            comboBox_application_mode_value.BackColor = SystemColors.Window;
+            comboBox_application_type_value.SelectedIndex = hart.data_guide.base_set.application_mode;
+            comboBox_application_type_value.BackColor = SystemColors.Window;
+
+            //介电常数选择：0 上层液体介电常数，1 实际界面距离
+            if (serialconnect.currentReciveBuffer[18] == 0)
+            {
+                radioButton_dielectricconstant_set.Checked = true;
+                radioButton_dielectricconstant_cal.Checked = false;
+            }
+            else
+            {
+                radioButton_dielectricconstant_set.Checked = false;
+                radioButton_dielectricconstant_cal.Checked = true;
+            }
+
+            //气相区介电常数
+            hart.data_guide.base_set.dielectricconstant_gas_phase = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 19);
+            textBox104.Text = hart.data_guide.base_set.dielectricconstant_gas_phase.ToString(floatDisplayLength);
+            textBox104.BackColor = SystemColors.Window;
+
+            //上层液体介电常数
+            hart.data_guide.base_set.dielectricconstant_set = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 23);
+            textBox_dielectricconstant_set_value.Text = hart.data_guide.base_set.dielectricconstant_set.ToString(floatDisplayLength);
+            textBox_dielectricconstant_set_value.BackColor = SystemColors.Window;
+
+            //实际界面距离
+            hart.data_guide.base_set.dielectricconstant_cal = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 27);
+            textBox_dielectricconstant_cal_value.Text = hart.data_guide.base_set.dielectricconstant_cal.ToString(floatDisplayLength);
+            textBox_dielectricconstant_cal_value.BackColor = SystemColors.Window;
         }
 
         //158读取回波判决相关参数2（导波）：幅度上下限、分辨率、宽度、回波个数等
@@ -366,41 +327,7 @@ namespace TorvoLor
             {
                 if (serialconnect.currentReciveBuffer[11] == SEND_CMD_code && serialconnect.currentReciveBuffer[12] > 0x02)
                 {
-                    //回波评估阈值（曲线上的幅度上下限）
-                    hart.data_guide.system_set.echo_judge.amplitude_upper = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 15);
-                    textBox_amplitude_upper_value.Text = hart.data_guide.system_set.echo_judge.amplitude_upper.ToString(floatDisplayLength);
-                    textBox_amplitude_upper_value.BackColor = SystemColors.Window;
-
-                    hart.data_guide.system_set.echo_judge.amplitude_lower = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 19);
-                    textBox_amplitude_lower_value.Text = hart.data_guide.system_set.echo_judge.amplitude_lower.ToString(floatDisplayLength);
-                    textBox_amplitude_lower_value.BackColor = SystemColors.Window;
-
-                    textBox_maxresolution_value_guide.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 23).ToString(floatDisplayLength);
-                    textBox_maxresolution_value_guide.BackColor = SystemColors.Window;
-
-                    textBox_front_max_resolution_value.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 27).ToString(floatDisplayLength);
-                    textBox_front_max_resolution_value.BackColor = SystemColors.Window;
-
-                    textBox_front_min_resolution_value.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 31).ToString(floatDisplayLength);
-                    textBox_front_min_resolution_value.BackColor = SystemColors.Window;
-
-                    textBox_max_with_value.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 35).ToString(floatDisplayLength);
-                    textBox_max_with_value.BackColor = SystemColors.Window;
-
-                    textBox_min_with_value.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 39).ToString(floatDisplayLength);
-                    textBox_min_with_value.BackColor = SystemColors.Window;
-
-                    comboBox_resolution_selection_value.SelectedIndex = serialconnect.currentReciveBuffer[43];
-                    comboBox_resolution_selection_value.BackColor = SystemColors.Window;
-
-                    comboBox_echo_number_value.SelectedIndex = serialconnect.currentReciveBuffer[44];
-                    comboBox_echo_number_value.BackColor = SystemColors.Window;
-
-                    comboBox_front_back_value.SelectedIndex = serialconnect.currentReciveBuffer[45];
-                    comboBox_front_back_value.BackColor = SystemColors.Window;
-
-                    textBox_variable_one_value.Text = serialconnect.currentReciveBuffer[46].ToString();
-                    textBox_variable_one_value.BackColor = SystemColors.Window;
+                    Hart_ReplyShowFunction_CMD158();
 
                     return true;
                 }
@@ -471,41 +398,7 @@ namespace TorvoLor
             {
                 if (serialconnect.currentReciveBuffer[11] == SEND_CMD_code && serialconnect.currentReciveBuffer[12] > 0x02)
                 {
-                    //回波评估阈值（曲线上的幅度上下限）
-                    hart.data_guide.system_set.echo_judge.amplitude_upper = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 15);
-                    textBox_amplitude_upper_value.Text = hart.data_guide.system_set.echo_judge.amplitude_upper.ToString(floatDisplayLength);
-                    textBox_amplitude_upper_value.BackColor = SystemColors.Window;
-
-                    hart.data_guide.system_set.echo_judge.amplitude_lower = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 19);
-                    textBox_amplitude_lower_value.Text = hart.data_guide.system_set.echo_judge.amplitude_lower.ToString(floatDisplayLength);
-                    textBox_amplitude_lower_value.BackColor = SystemColors.Window;
-
-                    textBox_maxresolution_value_guide.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 23).ToString(floatDisplayLength);
-                    textBox_maxresolution_value_guide.BackColor = SystemColors.Window;
-
-                    textBox_front_max_resolution_value.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 27).ToString(floatDisplayLength);
-                    textBox_front_max_resolution_value.BackColor = SystemColors.Window;
-
-                    textBox_front_min_resolution_value.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 31).ToString(floatDisplayLength);
-                    textBox_front_min_resolution_value.BackColor = SystemColors.Window;
-
-                    textBox_max_with_value.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 35).ToString(floatDisplayLength);
-                    textBox_max_with_value.BackColor = SystemColors.Window;
-
-                    textBox_min_with_value.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 39).ToString(floatDisplayLength);
-                    textBox_min_with_value.BackColor = SystemColors.Window;
-
-                    comboBox_resolution_selection_value.SelectedIndex = serialconnect.currentReciveBuffer[43];
-                    comboBox_resolution_selection_value.BackColor = SystemColors.Window;
-
-                    comboBox_echo_number_value.SelectedIndex = serialconnect.currentReciveBuffer[44];
-                    comboBox_echo_number_value.BackColor = SystemColors.Window;
-
-                    comboBox_front_back_value.SelectedIndex = serialconnect.currentReciveBuffer[45];
-                    comboBox_front_back_value.BackColor = SystemColors.Window;
-
-                    textBox_variable_one_value.Text = serialconnect.currentReciveBuffer[46].ToString();
-                    textBox_variable_one_value.BackColor = SystemColors.Window;
+                    Hart_ReplyShowFunction_CMD158();
 
                     return true;
                 }
@@ -518,6 +411,46 @@ namespace TorvoLor
             {
                 return false;
             }
+        }
+
+        //158/159应答相同：显示回波判决相关参数2（导波）
+        private void Hart_ReplyShowFunction_CMD158()
+        {
+            //回波评估阈值（曲线上的幅度上下限）
+            hart.data_guide.system_set.echo_judge.amplitude_upper = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 15);
+            textBox_amplitude_upper_value.Text = hart.data_guide.system_set.echo_judge.amplitude_upper.ToString(floatDisplayLength);
+            textBox_amplitude_upper_value.BackColor = SystemColors.Window;
+
+            hart.data_guide.system_set.echo_judge.amplitude_lower = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 19);
+            textBox_amplitude_lower_value.Text = hart.data_guide.system_set.echo_judge.amplitude_lower.ToString(floatDisplayLength);
+            textBox_amplitude_lower_value.BackColor = SystemColors.Window;
+
+            textBox_maxresolution_value_guide.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 23).ToString(floatDisplayLength);
+            textBox_maxresolution_value_guide.BackColor = SystemColors.Window;
+
+            textBox_front_max_resolution_value.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 27).ToString(floatDisplayLength);
+            textBox_front_max_resolution_value.BackColor = SystemColors.Window;
+
+            textBox_front_min_resolution_value.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 31).ToString(floatDisplayLength);
+            textBox_front_min_resolution_value.BackColor = SystemColors.Window;
+
+            textBox_max_with_value.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 35).ToString(floatDisplayLength);
+            textBox_max_with_value.BackColor = SystemColors.Window;
+
+            textBox_min_with_value.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 39).ToString(floatDisplayLength);
+            textBox_min_with_value.BackColor = SystemColors.Window;
+
+            comboBox_resolution_selection_value.SelectedIndex = serialconnect.currentReciveBuffer[43];
+            comboBox_resolution_selection_value.BackColor = SystemColors.Window;
+
+            comboBox_echo_number_value.SelectedIndex = serialconnect.currentReciveBuffer[44];
+            comboBox_echo_number_value.BackColor = SystemColors.Window;
+
+            comboBox_front_back_value.SelectedIndex = serialconnect.currentReciveBuffer[45];
+            comboBox_front_back_value.BackColor = SystemColors.Window;
+
+            textBox_variable_one_value.Text = serialconnect.currentReciveBuffer[46].ToString();
+            textBox_variable_one_value.BackColor = SystemColors.Window;
         }
 
         //178写跳变设置（导波界面）：跳变方式、间隔距离、等待时间、波速

@@ -151,21 +151,28 @@ namespace TorvoLor.Tests
             }
         }
 
-        // 程序弹出的对话框（MessageBox）：关掉它，返回它的文字；没有时返回 null
-        public string CloseDialog()
+        // 程序弹出的对话框（MessageBox）：按 answer（"Yes"/"No"）回答，null 为关掉；返回它的标题与正文，没有时返回 null
+        public string CloseDialog(string answer = null)
         {
             return On(() =>
             {
-                foreach (Form open in Application.OpenForms)
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o != Form);
+                if (box == null)
                 {
-                    if (open != Form)
-                    {
-                        string text = open.Text + ": " + string.Join(" ", open.Controls.Cast<Control>().Select(c => c.Text));
-                        open.Close();
-                        return text;
-                    }
+                    return null;
                 }
-                return null;
+                // Mono 的 MessageBox 把正文画出来，不放在控件里
+                string text = box.Text + ": " + (box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box) as string
+                    ?? string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)));
+                if (answer == null)
+                {
+                    box.Close();
+                }
+                else
+                {
+                    box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer).PerformClick();
+                }
+                return text;
             });
         }
 

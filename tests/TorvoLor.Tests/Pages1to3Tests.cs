@@ -244,6 +244,35 @@ namespace TorvoLor.Tests
             }
         }
 
+        // 波位“修改”（导波）：空管到固液先读 CMD145，保持电流时写 CMD146(15,1)，再 CMD189；固液最后放开 (15,0)；定值更改移动曲线窗口（CMD188）
+        [Fact]
+        public void GuidedAxisPositionModifyHoldsTheCurrentAndMovesTheWindow()
+        {
+            f.Connect(hart: true, guided: true);
+            Role("toolStripMenuItem24");   // 导波的“修改”只给 USER 以上
+            f.Click("button1_quickSet");
+            var combo = f.Get<ComboBox>("comboBox_axisposition_value");
+            var hold = f.Get<ComboBox>("comboBox_int_16_value");
+            f.Do(() => f.Get<CheckBox>("checkBox_modifyechoCurve").Checked = true);
+            f.Settle();
+            foreach (int item in new[] { 0, 3 })
+            {
+                f.Do(() => { combo.SelectedIndex = item; hold.SelectedIndex = 0; });
+                f.SetText("textBox_axispositionx1_value", "1");
+                f.SetText("textBox_axispositionx2_value", "3");
+                f.SetText("textBox_axispositiony1_value", "0.5");
+                f.Click("button_groupbox1_2_modify");
+                Assert.Equal(item == 3 ? 0 : 1, f.On(() => hold.SelectedIndex));
+            }
+            f.Do(() => combo.SelectedIndex = 5);
+            f.SetText("textBox_axispositionx1_value", "2");
+            f.SetText("textBox_axispositionx2_value", "9");
+            f.Click("button_groupbox1_2_modify");
+            Assert.Equal(2f, Field<float>("curveStart"));
+            Assert.Equal(9f, Field<float>("curveXMax"));
+            f.Do(() => f.Get<CheckBox>("checkBox_modifyechoCurve").Checked = false);
+        }
+
         // 导波参数（CMD170/171）：缆长、界面上下限；界面上限 + 0.2 须小于下限，否则不发
         [Fact]
         public void GuidedQuickSetupParametersAreWrittenAndReadBackOnlyWhenMaxIsWellBelowMin()
@@ -365,9 +394,12 @@ namespace TorvoLor.Tests
             f.Click("button3_System");
         }
 
+        // 换到第 index 个标签页（已在该页时先换走：只有换页才读该页）
         void SelectTab(int index)
         {
-            f.Do(() => f.Get<TabControl>("tabControl3_system").SelectedIndex = index);
+            var tabs = f.Get<TabControl>("tabControl3_system");
+            if (f.On(() => tabs.SelectedIndex == index)) SelectTab(index == 0 ? 1 : 0);
+            f.Do(() => tabs.SelectedIndex = index);
             f.Settle();
         }
 
@@ -429,7 +461,6 @@ namespace TorvoLor.Tests
             f.Click("button_groupbox2_2_download");
             Assert.Equal(7, f.On(() => f.Get<ComboBox>("comboBox_application_mode_value").SelectedIndex));
             f.Click("button3_System");
-            SelectTab(0);
             SelectTab(3);
             Assert.True(f.On(() => f.Get<Control>("groupBox_distance_compensation").Enabled && f.Get<Control>("groupBox_safe_distance").Enabled));
             Type("textBox_actual_distance_value", "2");   // CMD169 送出、不读回；空着则下载转换失败

@@ -48,15 +48,7 @@ namespace TorvoLor.Tests
         {
             f.Form.BeginInvoke(start);
             Assert.True(f.WaitFor(() => Application.OpenForms.Cast<Form>().Any(o => o != f.Form), 15000), "no dialog");
-            return f.On(() =>
-            {
-                Form box = Application.OpenForms.Cast<Form>().First(o => o != f.Form);
-                // Mono 的 MessageBox 把正文画出来，不放在控件里
-                string text = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(box) as string ?? box.Text;
-                if (answer == null) box.Close();
-                else box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer).PerformClick();
-                return text;
-            });
+            return f.CloseDialog(answer);
         }
 
         string Refused(string box, string text, string keyUp = null)
@@ -74,6 +66,8 @@ namespace TorvoLor.Tests
         {
             foreach (bool hart in Protocols)
             {
+                f.Disconnect();
+                f.StopDevice();   // 替身从空表开始：下载点数不少于设备已有的
                 f.Connect(hart);
                 f.Click("button4_linearization");
                 f.Click("button_lines_enable");   // 线性化禁用时本页不可用
