@@ -150,7 +150,9 @@ namespace TorvoLor.Tests
             }
             finally
             {
-                socat.Kill();
+                socat.Kill();   // SIGKILL：socat 来不及删链接
+                File.Delete(rx);
+                File.Delete(tx);
             }
         }
     }
