@@ -58,13 +58,8 @@ namespace TorvoLor.Tests
             {
                 f.Connect(hart);
                 f.Click("button1_quickSet");
-                Type("textBox_adjustmentmin_value", hart ? "1.5" : "2.5");
-                Type("textBox_adjustmentmax_value", hart ? "8.25" : "9.25");
-                f.Click("button_groupbox1_1_download");
-                Clear("textBox_adjustmentmin_value", "textBox_adjustmentmax_value");
-                f.Click("button_groupbox1_1_upload");
-                Assert.Equal(hart ? 1.5f : 2.5f, Num("textBox_adjustmentmin_value"));
-                Assert.Equal(hart ? 8.25f : 9.25f, Num("textBox_adjustmentmax_value"));
+                RoundTrip("button_groupbox1_1_download", "button_groupbox1_1_upload",
+                    new[] { "textBox_adjustmentmin_value", "textBox_adjustmentmax_value" }, new[] { hart ? "1.5" : "2.5", hart ? "8.25" : "9.25" });
             }
         }
 
@@ -75,23 +70,10 @@ namespace TorvoLor.Tests
             {
                 f.Connect(hart);
                 f.Click("button2_basicSet");
-                Type("textBox_damping_value", "3");
-                Type("textBox_maxdeadzone_value", "0.3");
-                Type("textBox_mindeadzone_value", hart ? "1.25" : "1.75");
-                Type("textBox_changespeed_value", "2.5");
-                Type("textBox_falseechoinc_value", "7");
-                f.Do(() => f.Get<ComboBox>("comboBox_dielectricconstant_value").SelectedIndex = 4);
-                f.Call("comboBox_dielectricconstant_value_DropDownClosed", null, EventArgs.Empty);
-                f.Click("button_groupbox2_download");
-                Clear("textBox_damping_value", "textBox_maxdeadzone_value", "textBox_mindeadzone_value", "textBox_changespeed_value", "textBox_falseechoinc_value");
-                f.Do(() => f.Get<ComboBox>("comboBox_dielectricconstant_value").SelectedIndex = 0);
-                f.Click("button_groupbox2_upload");
-                Assert.Equal(3f, Num("textBox_damping_value"));
-                Assert.Equal(0.3f, Num("textBox_maxdeadzone_value"));
-                Assert.Equal(hart ? 1.25f : 1.75f, Num("textBox_mindeadzone_value"));
-                Assert.Equal(2.5f, Num("textBox_changespeed_value"));
-                Assert.Equal(7f, Num("textBox_falseechoinc_value"));
-                Assert.Equal(4, f.On(() => f.Get<ComboBox>("comboBox_dielectricconstant_value").SelectedIndex));
+                RoundTrip("button_groupbox2_download", "button_groupbox2_upload",
+                    new[] { "textBox_damping_value", "textBox_maxdeadzone_value", "textBox_mindeadzone_value", "textBox_changespeed_value", "textBox_falseechoinc_value" },
+                    new[] { "3", "0.3", hart ? "1.25" : "1.75", "2.5", "7" },
+                    new[] { "comboBox_dielectricconstant_value" }, new[] { 4 });
             }
         }
 
@@ -102,20 +84,10 @@ namespace TorvoLor.Tests
             {
                 f.Connect(hart);
                 f.Click("button3_System");
-                f.Do(() => f.Get<ComboBox>("comboBox_logicselect_value").SelectedIndex = 2);
-                Type("textBox_superiority_value", "1.5");
-                Type("textBox_confirmtime_value", "2.5");
-                Type("textBox_minresolution_value", "0.75");
-                Type("textBox_following_value", hart ? "4.5" : "5.5");
-                f.Click("button_groupbox3_1_download");
-                Clear("textBox_superiority_value", "textBox_confirmtime_value", "textBox_minresolution_value", "textBox_following_value");
-                f.Do(() => f.Get<ComboBox>("comboBox_logicselect_value").SelectedIndex = 0);
-                f.Click("button_groupbox3_1_upload");
-                Assert.Equal(2, f.On(() => f.Get<ComboBox>("comboBox_logicselect_value").SelectedIndex));
-                Assert.Equal(1.5f, Num("textBox_superiority_value"));
-                Assert.Equal(2.5f, Num("textBox_confirmtime_value"));
-                Assert.Equal(0.75f, Num("textBox_minresolution_value"));
-                Assert.Equal(hart ? 4.5f : 5.5f, Num("textBox_following_value"));
+                RoundTrip("button_groupbox3_1_download", "button_groupbox3_1_upload",
+                    new[] { "textBox_superiority_value", "textBox_confirmtime_value", "textBox_minresolution_value", "textBox_following_value" },
+                    new[] { "1.5", "2.5", "0.75", hart ? "4.5" : "5.5" },
+                    new[] { "comboBox_logicselect_value" }, new[] { 2 });
             }
         }
 
@@ -126,13 +98,8 @@ namespace TorvoLor.Tests
             {
                 f.Connect(hart);
                 f.Click("button3_System");
-                Type("textBox_zero_value", hart ? "0.25" : "0.5");
-                Type("textBox_scale_value", "1.125");
-                f.Click("button_groupbox3_3_download");
-                Clear("textBox_zero_value", "textBox_scale_value");
-                f.Click("button_groupbox3_3_upload");
-                Assert.Equal(hart ? 0.25f : 0.5f, Num("textBox_zero_value"));
-                Assert.Equal(1.125f, Num("textBox_scale_value"));
+                RoundTrip("button_groupbox3_3_download", "button_groupbox3_3_upload",
+                    new[] { "textBox_zero_value", "textBox_scale_value" }, new[] { hart ? "0.25" : "0.5", "1.125" });
             }
         }
 
@@ -376,7 +343,13 @@ namespace TorvoLor.Tests
         {
             combos = combos ?? new string[0];
             for (int k = 0; k < boxes.Length; k++) Type(boxes[k], values[k]);
-            for (int k = 0; k < combos.Length; k++) { int n = indexes[k]; string c = combos[k]; f.Do(() => f.Get<ComboBox>(c).SelectedIndex = n); }
+            for (int k = 0; k < combos.Length; k++)
+            {
+                int n = indexes[k];
+                string c = combos[k];
+                f.Do(() => f.Get<ComboBox>(c).SelectedIndex = n);
+                f.Call(c + "_DropDownClosed", null, EventArgs.Empty);   // 像用户选过一样标记
+            }
             f.Click(download);
             Clear(boxes);
             foreach (string c in combos) f.Do(() => f.Get<ComboBox>(c).SelectedIndex = 0);
