@@ -4369,6 +4369,7 @@ namespace TorvoLor
             this.button_groupbox9_2_download.Size = new System.Drawing.Size(80, 28);
             this.button_groupbox9_2_download.TabIndex = 41;
             this.button_groupbox9_2_download.Text = "下载";
+            this.button_groupbox9_2_download.Click += new System.EventHandler(this.button_groupbox9_2_download_Click);
             this.button_groupbox9_2_upload.Location = new System.Drawing.Point(232, 410);
             this.button_groupbox9_2_upload.Name = "button_groupbox9_2_upload";
             this.button_groupbox9_2_upload.Size = new System.Drawing.Size(80, 28);
@@ -8678,6 +8679,7 @@ namespace TorvoLor
             this.button_groupbox9_4_download.Size = new System.Drawing.Size(80, 28);
             this.button_groupbox9_4_download.TabIndex = 25;
             this.button_groupbox9_4_download.Text = "下载";
+            this.button_groupbox9_4_download.Click += new System.EventHandler(this.button_groupbox9_2_download_Click);
             this.button_groupbox9_4_upload.Location = new System.Drawing.Point(148, 290);
             this.button_groupbox9_4_upload.Name = "button_groupbox9_4_upload";
             this.button_groupbox9_4_upload.Size = new System.Drawing.Size(80, 28);

@@ -804,6 +804,80 @@ namespace TorvoLor
             });
         }
         /// <summary>
+        /// 下载扩展浮点型变量：HART 用 CMD148 只写入与 extend_var_float 不同的值，
+        /// 其他接口把 20 个浮点数逐个写入 8192 起的寄存器并读回显示
+        /// </summary>
+        private void button_groupbox9_2_download_Click(object sender, EventArgs e)
+        {
+            Task CheckConnectFunction = Task.Run(() =>
+            {
+                this.Invoke((EventHandler)(delegate
+                {
+                    buttonPageChooseEnableFunction(false);
+                    if (serialConnect.COM.IsOpen)
+                    {
+                        // thread lock
+                        Button upload = radar_type_flag == 1 ? button_groupbox9_4_upload : button_groupbox9_2_upload;
+                        Button download = radar_type_flag == 1 ? button_groupbox9_4_download : button_groupbox9_2_download;
+                        upload.Enabled = false;
+                        download.Enabled = false;
+                        timer1.Stop();
+                        serialconnect.delay_ms(DELAY_200);
+
+                        MultiReadFlag = true;
+                        serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
+                        serialconnect.LogRecordFunction("Set extern variable float data!");
+
+                        TextBox[] floatBoxes = { textBox_float_01, textBox_float_02, textBox_float_03, textBox_float_04, textBox_float_05,
+                                                 textBox_float_06, textBox_float_07, textBox_float_08, textBox_float_09, textBox_float_10,
+                                                 textBox_float_11, textBox_float_12, textBox_float_13, textBox_float_14, textBox_float_15,
+                                                 textBox_float_16, textBox_float_17, textBox_float_18, textBox_float_19, textBox_float_20 };
+                        if (com_port_flag == 1)
+                        {
+                            // 导波雷达只显示 8 个浮点数，序号同 CMD148 的应答显示
+                            if (radar_type_flag == 1)
+                            {
+                                floatBoxes = new TextBox[] { textBox_float_01_value, textBox_float_02_value, textBox_float_03_value, textBox_float_04_value,
+                                                             textBox_float_05_value, textBox_float_06_value, textBox_float_07_value, textBox_float_08_value };
+                            }
+                            for (byte i = 0; i < floatBoxes.Length; i++)
+                            {
+                                progressBarDisplay(floatBoxes.Length, i, DisplayStatus.Display);
+                                float data = Convert.ToSingle(floatBoxes[i].Text);
+                                if (data != hart.data_pulse.extend_var_float[i])
+                                {
+                                    Hart_WriteFunction_CMD148(i, data);
+                                }
+                                else
+                                {
+                                    floatBoxes[i].BackColor = SystemColors.Window;
+                                }
+                            }
+                        }
+                        else
+                        {
+                            // 每个浮点数占两个寄存器，第 N 个在 8192 + 2 × (N − 1)
+                            for (int i = 0; i < floatBoxes.Length; i++)
+                            {
+                                progressBarDisplay(floatBoxes.Length, i, DisplayStatus.Display);
+                                serialconnect.bufferSendAndReadAnalysisFunction(8192 + 2 * i, floatBoxes[i]);
+                            }
+                        }
+                        progressBarDisplay(floatBoxes.Length, floatBoxes.Length, DisplayStatus.NotDisplay);
+
+                        serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
+                        MultiReadFlag = false;
+                        timer1.Start();
+                        // thread release
+                        upload.Enabled = true;
+                        download.Enabled = true;
+                    }
+                    buttonPageChooseEnableFunction(true);
+                    buttonColorChangeFunction(9);
+                }));
+            });
+        }
+        /// <summary>
         /// Checks the text after every key release, so invalid characters are handled before the
         /// value is used by download.
         /// </summary>

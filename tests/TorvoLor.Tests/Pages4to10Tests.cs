@@ -385,7 +385,7 @@ namespace TorvoLor.Tests
         // ---------------- 第 9 页 扩展变量 ----------------
 
         [Fact]
-        public void PulseExtendedIntegersAreWrittenAndReadBackAndFloatsAreRead()
+        public void PulseExtendedIntegersAndFloatsAreWrittenAndReadBack()
         {
             foreach (bool hart in Protocols)
             {
@@ -398,11 +398,15 @@ namespace TorvoLor.Tests
                 f.SetText("textBox_int_40", "3");
                 f.Click("button_groupbox9_1_download");
                 foreach (string t in new[] { "textBox_int_01", "textBox_int_05", "textBox_int_40" }) f.SetText(t, "0");
-                f.SetText("textBox_float_01", "9");
                 f.Click("button_groupbox9_1_upload");
                 Assert.Equal(new[] { hart ? 7 : 8, 12, 3 }, new[] { "textBox_int_01", "textBox_int_05", "textBox_int_40" }.Select(t => int.Parse(f.Text(t))).ToArray());
-                f.Click("button9_externVariable");   // 整页：整数和浮点
-                Assert.Equal(0f, Num(f.Text("textBox_float_01")));
+                f.SetText("textBox_float_01", hart ? "2.5" : "1.5");
+                f.SetText("textBox_float_20", "-0.75");
+                f.Click("button_groupbox9_2_download");
+                f.SetText("textBox_float_01", "9");
+                f.SetText("textBox_float_20", "9");
+                f.Click("button_groupbox9_2_upload");   // 整页：整数和浮点
+                Assert.Equal(new[] { hart ? 2.5f : 1.5f, -0.75f }, new[] { "textBox_float_01", "textBox_float_20" }.Select(t => Num(f.Text(t))).ToArray());
                 Assert.Equal(12, int.Parse(f.Text("textBox_int_05")));
             }
             Role(0);
@@ -421,13 +425,17 @@ namespace TorvoLor.Tests
             f.Click("button_groupbox9_3_download");
             f.Do(() => { f.Get<ComboBox>("comboBox_int_01_value").SelectedIndex = 0; f.Get<ComboBox>("comboBox_int_16_value").SelectedIndex = 0; });
             f.SetText("textBox_int_02_value", "0");
-            f.SetText("textBox_float_01_value", "9");
             f.Click("button_groupbox9_3_upload");
             Assert.Equal(2, Index("comboBox_int_01_value"));
             Assert.Equal(33, int.Parse(f.Text("textBox_int_02_value")));
             Assert.Equal(1, Index("comboBox_int_16_value"));
+            f.SetText("textBox_float_01_value", "1.25");
+            f.SetText("textBox_float_08_value", "-4.5");
+            f.Click("button_groupbox9_4_download");
+            f.SetText("textBox_float_01_value", "9");
+            f.SetText("textBox_float_08_value", "9");
             f.Click("button_groupbox9_4_upload");
-            Assert.Equal(0f, Num(f.Text("textBox_float_01_value")));
+            Assert.Equal(new[] { 1.25f, -4.5f }, new[] { "textBox_float_01_value", "textBox_float_08_value" }.Select(t => Num(f.Text(t))).ToArray());
             Role(0);
         }
 
