@@ -587,6 +587,23 @@ namespace TorvoLor
             }
         }
         /// <summary>
+        /// 发送前检验浮点型输入框可否转换（空或不完整的数如 "." 不可）；不可时提示并返回 false
+        /// </summary>
+        /// <param name="textboxes"></param>
+        public bool FloatInput_ValueCheck_Function(params TextBox[] textboxes)
+        {
+            float value;
+            foreach (TextBox textbox in textboxes)
+            {
+                if (!float.TryParse(textbox.Text, out value))
+                {
+                    MessageBox.Show(Properties.Settings.Default.Language == "中文" ? "输入数据格式有误，请重新输入！" : "The number format is error, please input again!");
+                    return false;
+                }
+            }
+            return true;
+        }
+        /// <summary>
         /// 浮点型输入检验,支持负数
         /// </summary>
         /// <param name="textbox"></param>
