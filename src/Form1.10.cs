@@ -24,12 +24,12 @@ namespace TorvoLor
                     // Page switching is locked for the whole exchange and unlocked at the end
                     // whether or not the port was open.
                     buttonPageChooseEnableFunction(false);
-                    if (serialConnect.COM.IsOpen == true)
+                    // The boxes this send parses (CMD171 also sends the cable length) are checked
+                    // first; empty or partial text shows the format message and nothing is sent.
+                    if (serialConnect.COM.IsOpen == true && serialconnect.FloatInput_ValueCheck_Function(textBox_interface_max_value, textBox_interface_min_value, textBox_cable_length_value))
                     {
                         // Max must sit at least 0.2 below Min. For example, max 1.0 with min 1.3
-                        // passes because 1.2 < 1.3, while min 1.2 is rejected. float.Parse throws
-                        // on text that is not a number, so this relies on the KeyUp checks having
-                        // kept the boxes numeric.
+                        // passes because 1.2 < 1.3, while min 1.2 is rejected.
                         if (float.Parse(textBox_interface_max_value.Text) + 0.2f < float.Parse(textBox_interface_min_value.Text))
                         {
                             button1.Enabled = false;
@@ -254,10 +254,11 @@ namespace TorvoLor
                 this.Invoke(new EventHandler((c, e) =>
                 {
                     buttonPageChooseEnableFunction(false);
-                    if (serialConnect.COM.IsOpen == true)
+                    // The float boxes both paths send are checked first, as for the interface limits.
+                    if (serialConnect.COM.IsOpen == true && serialconnect.FloatInput_ValueCheck_Function(textBox_maxdeadzone_value, textBox_mindeadzone_value, textBox_damping_value, textBox_changespeed_value))
                     {
                         // Dead zones follow the same rule as the interface limits: max + 0.2 must
-                        // be below min, and float.Parse throws on non-numeric text.
+                        // be below min.
                         if (float.Parse(textBox_maxdeadzone_value.Text) + 0.2f < float.Parse(textBox_mindeadzone_value.Text))
                         {
                             button_groupbox2_download.Enabled = false;
@@ -452,7 +453,8 @@ namespace TorvoLor
                 this.Invoke(new EventHandler((c, e) =>
                 {
                     buttonPageChooseEnableFunction(false);
-                    if (serialConnect.COM.IsOpen == true)
+                    // The HART writes parse the guide float boxes, so those are checked first.
+                    if (serialConnect.COM.IsOpen == true && (com_port_flag != 1 || serialconnect.FloatInput_ValueCheck_Function(textBox_damping_guide_value, textBox_maxdeadzone_guide_value, textBox_mindeadzone_guide_value, textBox_changespeed_guide_value, textBox104, textBox_dielectricconstant_set_value, textBox_dielectricconstant_cal_value)))
                     {
                         button_groupbox2_2_download.Enabled = false;
                         timer1.Stop();

@@ -103,7 +103,9 @@ namespace TorvoLor
                 this.Invoke(new EventHandler(delegate
                 {
                     buttonPageChooseEnableFunction(false);
-                    if ((serialConnect.COM.IsOpen))
+                    // CMD45 sends the 4 mA box; the register path sends the 18 mA box as well.
+                    // Text that does not parse shows the format message and nothing is sent.
+                    if ((serialConnect.COM.IsOpen) && serialconnect.FloatInput_ValueCheck_Function(textBox_currentCal_4mA_value) && (Form1.com_port_flag == 1 || serialconnect.FloatInput_ValueCheck_Function(textBox_currentCal_18mA_value)))
                     {
                         // Both calibration buttons are disabled so that the 4/18 mA run and the 18
                         // mA-only run cannot overlap.
@@ -118,7 +120,7 @@ namespace TorvoLor
                         if (Form1.com_port_flag == 1)
                         {
                             // 等待
-                            SEND_CMD_CNT = 4; // 指定发送数量
+                            SEND_CMD_CNT = 1; // 指定发送数量
                             SEND_CMD_index = 0; // 发送计量
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
 
@@ -202,7 +204,7 @@ namespace TorvoLor
                 this.Invoke(new EventHandler(delegate
                 {
                     buttonPageChooseEnableFunction(false);
-                    if ((serialConnect.COM.IsOpen))
+                    if ((serialConnect.COM.IsOpen) && serialconnect.FloatInput_ValueCheck_Function(textBox_currentCal_18mA_value))
                     {
                         button_groupbox3_2_calibrate.Enabled = false;
                         button_groupbox3_2_calibrate_20mA.Enabled = false;
@@ -215,7 +217,7 @@ namespace TorvoLor
                         if (Form1.com_port_flag == 1)
                         {
                             // 等待
-                            SEND_CMD_CNT = 4; // 指定发送数量
+                            SEND_CMD_CNT = 1; // 指定发送数量
                             SEND_CMD_index = 0; // 发送计量
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
 
@@ -333,13 +335,13 @@ namespace TorvoLor
                             if (com_port_flag == 1)
                             {
 
-                                // Only the HART start path rejects an empty value. The register
-                                // path instead lets float.Parse throw on empty text.
+                                // An empty value is rejected with its own message, other text that
+                                // does not parse with the format message; nothing is sent.
                                 if ((textBox_sumulation_value.Text == ""))
                                 {
                                     MessageBox.Show("强制电流不能为空！", "警告");
                                 }
-                                else
+                                else if (serialconnect.FloatInput_ValueCheck_Function(textBox_sumulation_value))
                                 {
                                     // 等待
                                     SEND_CMD_CNT = 1; // 指定发送数量
@@ -362,7 +364,7 @@ namespace TorvoLor
                                 }
 
                             }
-                            else
+                            else if (serialconnect.FloatInput_ValueCheck_Function(textBox_sumulation_value))
                             {
                                 //设定校准电流或者强制电流,(68,1)
                                 txBuffer = serialconnect.ModifyByteArrayGenerate(68, float.Parse(textBox_sumulation_value.Text));
@@ -538,8 +540,12 @@ namespace TorvoLor
         // 校准
         private void button_groupbox3_4_calibration_Click(object sender, EventArgs e)
         {
-            // float.Parse throws on empty or non-numeric text. The key-up checks do not stop this
-            // method from being reached with such text.
+            // Empty or non-numeric text in a point box, or in the zero or scale box read below,
+            // shows the format message and nothing happens.
+            if (!serialconnect.FloatInput_ValueCheck_Function(textBox_distancecalibration_real1_value, textBox_distancecalibration_real2_value, textBox_distancecalibration_measure1_value, textBox_distancecalibration_measure2_value, textBox_zero_value, textBox_scale_value))
+            {
+                return;
+            }
             float real1 = float.Parse(textBox_distancecalibration_real1_value.Text);
             float real2 = float.Parse(textBox_distancecalibration_real2_value.Text);
             float measure1 = float.Parse(textBox_distancecalibration_measure1_value.Text);
@@ -548,9 +554,10 @@ namespace TorvoLor
             float scale = 1.0F;
 
             // Calibration runs only when the two real distances are ordered the same way as the
-            // two measured ones. Otherwise nothing is computed, nothing is sent and the zero and
-            // scale boxes keep their values.
-            if ((((measure1 >= measure2) && (real1 >= real2)) || ((measure1 < measure2) && (real1 < real2))))
+            // two measured ones, and the measured ones differ (equal ones leave no span to divide
+            // by). Otherwise nothing is computed, nothing is sent and the zero and scale boxes
+            // keep their values.
+            if ((((measure1 > measure2) && (real1 >= real2)) || ((measure1 < measure2) && (real1 < real2))))
             {
                 // Each measured reading is converted with the zero and scale currently shown, so
                 // this pair of points refines the existing coefficients rather than replacing them
@@ -561,20 +568,16 @@ namespace TorvoLor
 
                 // The new scale is the slope of the real distances over the corrected readings.
                 // With real 2.5 and 9.5 against k1 2.0 and k2 8.0, this gives 7.0 / 6.0 ≈ 1.1667.
-                // If the two measured values are equal, k1 - k2 is zero and the float division
-                // yields infinity or NaN.
                 scale = (real1 - real2) / (k1 - k2);
-                // A scale outside 0.5 to 10.0 is reset to 1.0. A NaN scale fails both comparisons
-                // and is kept.
+                // A scale outside 0.5 to 10.0 is reset to 1.0.
                 if (scale < 0.5 || scale > 10.0)
                 {
                     scale = 1.0F;
                 }
-                // The zero is derived from the unclamped slope, not from the clamped scale. In the
-                // example, 7.0 * 2.0 / 6.0 - 2.5 ≈ -0.1667. A scale reset on the line above does
-                // not reset this value.
-                zero = (real1 - real2) * k1 / (k1 - k2) - real1;
-                // A zero outside ±20 is reset to 0.0. A NaN zero passes through, as with scale.
+                // The zero is derived from the stored scale, so the pair reproduces point 1 even
+                // after a reset of the scale. In the example, 1.1667 * 2.0 - 2.5 ≈ -0.1667.
+                zero = scale * k1 - real1;
+                // A zero outside ±20 is reset to 0.0.
                 if (zero < -20 || zero > 20)
                 {
                     zero = 0.0F;

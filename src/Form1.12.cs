@@ -463,7 +463,7 @@ namespace TorvoLor
                 {
                     buttonPageChooseEnableFunction(false);
 
-                    if (serialConnect.COM.IsOpen)
+                    if (serialConnect.COM.IsOpen && serialconnect.FloatInput_ValueCheck_Function(textBox_4mA_value))
                     {
                         button_calibration_4mA.Enabled = false;
                         button_calibration_20mA.Enabled = false;
@@ -476,7 +476,7 @@ namespace TorvoLor
 
                         if (com_port_flag == 1)
                         {
-                            SEND_CMD_CNT = 3;
+                            SEND_CMD_CNT = 1;
                             SEND_CMD_index = 0;
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                             Hart_WriteFunction_CMD45();
@@ -516,7 +516,7 @@ namespace TorvoLor
                 {
                     buttonPageChooseEnableFunction(false);
 
-                    if (serialConnect.COM.IsOpen)
+                    if (serialConnect.COM.IsOpen && serialconnect.FloatInput_ValueCheck_Function(textBox_18mA_value))
                     {
                         button_calibration_4mA.Enabled = false;
                         button_calibration_20mA.Enabled = false;
@@ -529,7 +529,7 @@ namespace TorvoLor
 
                         if (com_port_flag == 1)
                         {
-                            SEND_CMD_CNT = 3;
+                            SEND_CMD_CNT = 1;
                             SEND_CMD_index = 0;
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                             Hart_WriteFunction_CMD46();
@@ -622,7 +622,7 @@ namespace TorvoLor
                                 {
                                     MessageBox.Show("强制电流不能为空！", "警告");
                                 }
-                                else
+                                else if (serialconnect.FloatInput_ValueCheck_Function(textBox_force_current_value))
                                 {
                                     SEND_CMD_CNT = 1;
                                     SEND_CMD_index = 0;
@@ -690,7 +690,7 @@ namespace TorvoLor
                 {
                     buttonPageChooseEnableFunction(false);
 
-                    if (serialConnect.COM.IsOpen)
+                    if (serialConnect.COM.IsOpen && serialconnect.FloatInput_ValueCheck_Function(textBox_4mA_value_interface))
                     {
                         button_calibration_4mA_interface.Enabled = false;
                         button_calibration_20mA_interface.Enabled = false;
@@ -703,7 +703,7 @@ namespace TorvoLor
 
                         if (com_port_flag == 1)
                         {
-                            SEND_CMD_CNT = 3;
+                            SEND_CMD_CNT = 1;
                             SEND_CMD_index = 0;
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                             Hart_WriteFunction_CMD172();
@@ -743,7 +743,7 @@ namespace TorvoLor
                 {
                     buttonPageChooseEnableFunction(false);
 
-                    if (serialConnect.COM.IsOpen)
+                    if (serialConnect.COM.IsOpen && serialconnect.FloatInput_ValueCheck_Function(textBox_18mA_value_interface))
                     {
                         button_calibration_4mA_interface.Enabled = false;
                         button_calibration_20mA_interface.Enabled = false;
@@ -756,7 +756,7 @@ namespace TorvoLor
 
                         if (com_port_flag == 1)
                         {
-                            SEND_CMD_CNT = 3;
+                            SEND_CMD_CNT = 1;
                             SEND_CMD_index = 0;
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                             Hart_WriteFunction_CMD173();
@@ -840,7 +840,7 @@ namespace TorvoLor
                                 {
                                     MessageBox.Show("强制电流不能为空！", "警告");
                                 }
-                                else
+                                else if (serialconnect.FloatInput_ValueCheck_Function(textBox_force_current_value_interface))
                                 {
                                     SEND_CMD_CNT = 1;
                                     SEND_CMD_index = 0;
@@ -952,7 +952,7 @@ namespace TorvoLor
 
                         if (com_port_flag == 1)
                         {
-                            SEND_CMD_CNT = 4;
+                            SEND_CMD_CNT = 1;
                             SEND_CMD_index = 0;
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                             Hart_WriteFunction_CMD176();

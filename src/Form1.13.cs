@@ -15,8 +15,12 @@ namespace TorvoLor
         /*子函数:按键_系统距离校准*/
         private void button_distance_correction_position_Click(object sender, EventArgs e)
         {
-            // float.Parse throws on empty or non-numeric text, so all four point boxes must hold
-            // numbers before this button is pressed; nothing here catches the exception.
+            // Empty or non-numeric text in a point box, or in the zero or scale box read below,
+            // shows the format message and nothing happens.
+            if (!serialconnect.FloatInput_ValueCheck_Function(textBox_real_data_1, textBox_real_data_2, textBox_measure_data_1, textBox_measure_data_2, textBox_zero_correction_value, textBox_scale_correction_value))
+            {
+                return;
+            }
             float real_data_1 = (float)float.Parse(textBox_real_data_1.Text);
             float real_data_2 = (float)float.Parse(textBox_real_data_2.Text);
             float measure_data_1 = (float)float.Parse(textBox_measure_data_1.Text);
@@ -26,15 +30,15 @@ namespace TorvoLor
 
 
             // Calibration only goes ahead when both pairs run the same way: the measured values
-            // and the real values must both fall, or both rise, from point 1 to point 2. A pair
-            // that runs opposite ways would give a negative scale, so the handler does nothing and
-            // the boxes keep their values.
-            if (((measure_data_1 >= measure_data_2) && (real_data_1 >= real_data_2)) || ((measure_data_1 < measure_data_2) && (real_data_1 < real_data_2)))
+            // must fall or rise from point 1 to point 2, and the real values must not run the
+            // other way. A pair that runs opposite ways would give a negative scale, and two
+            // equal measured values leave no span to divide by (zero over zero gives NaN), so the
+            // handler does nothing and the boxes keep their values.
+            if (((measure_data_1 > measure_data_2) && (real_data_1 >= real_data_2)) || ((measure_data_1 < measure_data_2) && (real_data_1 < real_data_2)))
             {
                 // k1 and k2 turn each measured reading back into the raw reading by undoing the
                 // correction now shown in the boxes. For example, with zero 0, scale 1 and
-                // measure_data_1 10, k1 is 10. Both boxes are parsed again here, so a bad entry in
-                // either one throws before anything is written.
+                // measure_data_1 10, k1 is 10.
                 float k1 = (measure_data_1 + Convert.ToSingle(textBox_zero_correction_value.Text)) / Convert.ToSingle(textBox_scale_correction_value.Text);
                 float k2 = (measure_data_2 + Convert.ToSingle(textBox_zero_correction_value.Text)) / Convert.ToSingle(textBox_scale_correction_value.Text);
 
@@ -49,10 +53,10 @@ namespace TorvoLor
                 }
 
                 // The new zero makes real = k * raw - zero hold at point 1. With the numbers
-                // above, zero = 6 * 10 / 5 - 12 = 0, and 1.2 * 10 - 0 = 12. With reals 11 and 6, k
-                // = 1 and zero = -1, so 10 - (-1) = 11. The zero uses the raw span, not the
-                // clamped k, so it still follows the entered points when k has fallen back to 1.
-                zero = (real_data_1 - real_data_2) * k1 / (k1 - k2) - real_data_1;
+                // above, zero = 1.2 * 10 - 12 = 0, and 1.2 * 10 - 0 = 12. With reals 11 and 6, k
+                // = 1 and zero = -1, so 10 - (-1) = 11. The zero uses the stored k, so when k has
+                // fallen back to 1 the pair still reproduces point 1.
+                zero = k * k1 - real_data_1;
                 // A zero outside -20 to 20 is replaced by 1, not by 0.
                 if (zero < -20.0 || 20.0 < zero)
                 {
@@ -170,7 +174,11 @@ namespace TorvoLor
         private void button_distance_correction_interface_Click(object sender, EventArgs e)
         {
             // This is the same calculation as the handler above, applied to the second set of
-            // point and correction boxes. Unparsable text in any box throws here.
+            // point and correction boxes, with the same check of those boxes.
+            if (!serialconnect.FloatInput_ValueCheck_Function(textBox_real_data_1_interface, textBox_real_data_2_interface, textBox_measure_data_1_interface, textBox_measure_data_2_interface, textBox_zero_correction_value_interface, textBox_scale_correction_value_interface))
+            {
+                return;
+            }
             float real_data_1_interface = (float)float.Parse(textBox_real_data_1_interface.Text);
             float real_data_2_interface = (float)float.Parse(textBox_real_data_2_interface.Text);
             float measure_data_1_interface = (float)float.Parse(textBox_measure_data_1_interface.Text);
@@ -179,8 +187,9 @@ namespace TorvoLor
             float k_interface = 1;
 
 
-            // Both pairs must run the same way (both falling or both rising), or nothing happens.
-            if (((measure_data_1_interface >= measure_data_2_interface) && (real_data_1_interface >= real_data_2_interface)) || ((measure_data_1_interface < measure_data_2_interface) && (real_data_1_interface < real_data_2_interface)))
+            // Both pairs must run the same way (both falling or both rising), and the measured
+            // values must differ, or nothing happens.
+            if (((measure_data_1_interface > measure_data_2_interface) && (real_data_1_interface >= real_data_2_interface)) || ((measure_data_1_interface < measure_data_2_interface) && (real_data_1_interface < real_data_2_interface)))
             {
                 // These undo the correction now shown in the second set of boxes to get back the
                 // raw readings.
@@ -195,9 +204,9 @@ namespace TorvoLor
                     k_interface = 1;
                 }
 
-                // The zero is solved at point 1 from the raw span. When it falls outside -20 to
+                // The zero is solved at point 1 from the stored scale. When it falls outside -20 to
                 // 20, it is replaced by 1.
-                zero_interface = (real_data_1_interface - real_data_2_interface) * k1_interface / (k1_interface - k2_interface) - real_data_1_interface;
+                zero_interface = k_interface * k1_interface - real_data_1_interface;
                 if (zero_interface < -20.0 || 20.0 < zero_interface)
                 {
                     zero_interface = 1;
@@ -592,7 +601,7 @@ namespace TorvoLor
         private void textBox_zero_correction_value_KeyUp(object sender, KeyEventArgs e)
         {
             // These two boxes feed the calibration directly. Their text is parsed as the current
-            // zero and scale, so a non-numeric value makes the calibration throw.
+            // zero and scale, so a non-numeric value makes the calibration show the format message.
             serialconnect.FloatInput_TextCheck_Function(textBox_zero_correction_value);
         }
 
@@ -862,8 +871,8 @@ namespace TorvoLor
         private void textBox_real_data_1_KeyUp(object sender, KeyEventArgs e)
         {
             // The four point boxes below are parsed with float.Parse when calibration runs. This
-            // check runs only on key release, so text pasted without a key release is never
-            // checked.
+            // check runs only on key release, so text pasted without a key release is checked
+            // only by the calibration handler before it parses.
             serialconnect.FloatInput_TextCheck_Function(textBox_real_data_1);
         }
 

@@ -51,6 +51,15 @@ namespace TorvoLor.Tests
 
         float Num(string name) { return float.Parse(f.Text(name)); }
 
+        // 框里是不完整的数（如 "."，KeyUp 检查放过）时按钮：弹出“输入数据格式有误”，不发，页面与按钮照常可用
+        void RejectsPartialNumber(string box, string button)
+        {
+            Type(box, ".");
+            string text = ClickToDialog(button);
+            Assert.True(text != null && (text.Contains("输入数据格式有误") || text.Contains("number format")), box + ": " + text);
+            Assert.True(f.On(() => f.Get<Button>(button).Enabled && f.Get<Button>("button1_quickSet").Enabled && !f.Get<bool>("MultiReadFlag")), box);
+        }
+
         [Fact]
         public void QuickSetupRangeIsWrittenAndReadBack()
         {
@@ -118,6 +127,13 @@ namespace TorvoLor.Tests
                 Type("textBox_distancecalibration_real2_value", "9.5");
                 Type("textBox_distancecalibration_measure1_value", "2");
                 Type("textBox_distancecalibration_measure2_value", "8");
+                f.Click("button_groupbox3_4_calibration");
+                Assert.Equal(7f / 6f, Num("textBox_scale_value"), 3);
+                Assert.Equal(7f * 2f / 6f - 2.5f, Num("textBox_zero_value"), 3);
+                // 点框不完整：提示，不校准；两点相同（0/0）：不校准，零点、比例保持，替身里仍是上面的值
+                RejectsPartialNumber("textBox_distancecalibration_measure2_value", "button_groupbox3_4_calibration");
+                Type("textBox_distancecalibration_real2_value", "2.5");
+                Type("textBox_distancecalibration_measure2_value", "2");
                 f.Click("button_groupbox3_4_calibration");
                 Assert.Equal(7f / 6f, Num("textBox_scale_value"), 3);
                 Assert.Equal(7f * 2f / 6f - 2.5f, Num("textBox_zero_value"), 3);
@@ -257,6 +273,7 @@ namespace TorvoLor.Tests
             Assert.Equal(12.5f, Num("textBox_cable_length_value"));
             Assert.Equal(9.5f, Num("textBox_interface_min_value"));
             Assert.Equal(1.25f, Num("textBox_interface_max_value"));
+            RejectsPartialNumber("textBox_interface_max_value", "button_groupbox1_2_download");
         }
 
         // 脉冲基本设置：最大盲区 + 0.2 须小于最小盲区，否则什么都不写
@@ -274,6 +291,7 @@ namespace TorvoLor.Tests
             f.Click("button_groupbox2_upload");
             Assert.Equal(0.4f, Num("textBox_maxdeadzone_value"));
             Assert.NotEqual(9f, Num("textBox_damping_value"));
+            RejectsPartialNumber("textBox_mindeadzone_value", "button_groupbox2_download");
         }
 
         // 输入检查：浮点框里的非数字弹出提示、框复位为 0.0000；下拉框没选时选第一项
@@ -335,6 +353,9 @@ namespace TorvoLor.Tests
                 {
                     Assert.True(f.WaitFor(() => f.Text("Label_currentValue").StartsWith("9.6000")), f.Text("Label_currentValue"));
                 }
+                RejectsPartialNumber("textBox_currentCal_4mA_value", "button_groupbox3_2_calibrate");
+                RejectsPartialNumber("textBox_sumulation_value", "button_simulation_start");
+                f.Click("button_simulation_stop");
             }
         }
 
@@ -389,6 +410,7 @@ namespace TorvoLor.Tests
                 new[] { "comboBox_magnification_guide_value", "comboBox_dielectricconstant_guide_value", "comboBox_application_mode_value" },
                 new[] { 3, 2, 7 });
             Assert.Equal(7, f.On(() => f.Get<ComboBox>("comboBox_application_type_value").SelectedIndex));
+            RejectsPartialNumber("textBox_damping_guide_value", "button_groupbox2_2_download");
         }
 
         // 导波系统页：回波判决（133/158/160 ↔ 134/159/161）、尾波（162/163）、距离系数（143+164 ↔ 144+165）；换标签页读该页
@@ -454,6 +476,7 @@ namespace TorvoLor.Tests
                 new[] { "textBox_forced_current_damping_value" }, new[] { "7" });
             foreach (string end in new[] { "", "_interface" })
             {
+                RejectsPartialNumber("textBox_4mA_value" + end, "button_calibration_4mA" + end);
                 Type("textBox_4mA_value" + end, "4.02");
                 f.Click("button_calibration_4mA" + end);
                 Type("textBox_18mA_value" + end, "17.98");
@@ -470,6 +493,7 @@ namespace TorvoLor.Tests
             foreach (string end in new[] { "", "_interface" })
             {
                 string other = end == "" ? "groupBox_current_calibration_interface" : "groupBox_current_calibration_position";
+                RejectsPartialNumber("textBox_force_current_value" + end, "button_force_current_start" + end);
                 Type("textBox_force_current_value" + end, "12");
                 try
                 {
@@ -504,6 +528,13 @@ namespace TorvoLor.Tests
                 Type("textBox_real_data_2" + end, "9.5");
                 Type("textBox_measure_data_1" + end, "2");
                 Type("textBox_measure_data_2" + end, "8");
+                f.Click(end == "" ? "button_distance_correction_position" : "button_distance_correction_interface");
+                Assert.Equal(7f / 6f, Num("textBox_scale_correction_value" + end), 3);
+                Assert.Equal(7f * 2f / 6f - 2.5f, Num("textBox_zero_correction_value" + end), 3);
+                // 点框不完整：提示，不校准；两点相同（0/0）：不校准，零点、比例保持
+                RejectsPartialNumber("textBox_measure_data_2" + end, end == "" ? "button_distance_correction_position" : "button_distance_correction_interface");
+                Type("textBox_real_data_2" + end, "2.5");
+                Type("textBox_measure_data_2" + end, "2");
                 f.Click(end == "" ? "button_distance_correction_position" : "button_distance_correction_interface");
                 Assert.Equal(7f / 6f, Num("textBox_scale_correction_value" + end), 3);
                 Assert.Equal(7f * 2f / 6f - 2.5f, Num("textBox_zero_correction_value" + end), 3);
