@@ -102,8 +102,9 @@ namespace TorvoLor
                         textBox_confirmtime_value_guide.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 20).ToString(Form1.floatDisplayLength);
                         textBox_confirmtime_value_guide.BackColor = SystemColors.Window;
 
-                        // Only these fields are refreshed in this branch. The minimum resolution
-                        // box keeps the typed text and its background colour.
+                        textBox_minresolution_value_guide.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 24).ToString(Form1.floatDisplayLength);
+                        textBox_minresolution_value_guide.BackColor = SystemColors.Window;
+
                         textBox_following_value_guide.Text = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 28).ToString(Form1.floatDisplayLength);
                         textBox_following_value_guide.BackColor = SystemColors.Window;
                     }
@@ -325,13 +326,16 @@ namespace TorvoLor
             // The threshold byte comes from one of two places. If threshold_select is 1, the last
             // value the device reported is sent back unchanged. Otherwise the volts typed in the
             // box are scaled from 0–3.3 V onto 0–255. For example, 1.0 V gives 1.0*255/3.3 =
-            // 77.27, which "f0" formats as "77", so 77 is sent. A value above 3.3 V or below zero
-            // formats to a number outside 0–255, and byte.Parse then throws OverflowException.
-            // Non-numeric text makes float.Parse throw FormatException.
+            // 77.27, which "f0" formats as "77", so 77 is sent. A value above 3.3 V formats to a
+            // number outside 0–255; it is refused with a message and nothing is sent. The caller
+            // has checked that the box holds a number.
             if (hart.data_pulse.safe_set.threshold_select == 1)
                 currentSendBuffer_SAFE[3] = hart.data_guide.safe_set.threshold_read;
-            else
-                currentSendBuffer_SAFE[3] = byte.Parse((float.Parse(textBox_axispositiony1_value.Text) * 255f / 3.3f).ToString("f0"));
+            else if (!byte.TryParse((float.Parse(textBox_axispositiony1_value.Text) * 255f / 3.3f).ToString("f0"), out currentSendBuffer_SAFE[3]))
+            {
+                MessageBox.Show(Properties.Settings.Default.Language == "中文" ? "阈值须在 0 到 3.3 之间！" : "The threshold must be between 0 and 3.3!");
+                return false;
+            }
 
 
             if (serialconnect.Hart_ByteFrameArraySend(SEND_CMD_code, SEND_CMD_show, currentSendBuffer_SAFE) == true)

@@ -11,9 +11,9 @@ namespace TorvoLor
         #region 语言中文界面修改
         /// <summary>
         /// Switches every visible string on the form to Chinese and persists the choice. It never
-        /// touches device values: it only rewrites captions and refills option lists. Several combo
-        /// boxes are reset to a fixed index before their list is rebuilt, so a selection shown
-        /// before the switch is not carried over.
+        /// touches device values: it only rewrites captions and refills option lists. Each combo
+        /// box keeps the index it showed before its list is rebuilt; only a box with no selection
+        /// starts on a fixed entry.
         /// </summary>
         private void Language_chinese_Display()
         {
@@ -219,10 +219,10 @@ namespace TorvoLor
 
             groupBox6_1_echolostsetting.Text = "失波设置";
             label_echolostaction.Text = "失波设置";
-            // The selection is forced to 0 before it is read back, so the saved index is always 0
-            // and the list restarts on its first entry. This assignment requires the box to
-            // already hold at least one item, or it throws.
-            comboBox_echolostaction_value.SelectedIndex = 0;
+            // The current selection is captured before the list is rebuilt; a box with no
+            // selection starts on entry 0. That assignment requires the box to already hold at
+            // least one item, or it throws.
+            if (comboBox_echolostaction_value.SelectedIndex < 0) comboBox_echolostaction_value.SelectedIndex = 0;
 
             int echolostaction_flag_temp;
             echolostaction_flag_temp = comboBox_echolostaction_value.SelectedIndex;
@@ -242,9 +242,9 @@ namespace TorvoLor
 
             groupBox6_3_jumpsetting.Text = "跳变设置";
             label_methordofjump.Text = "跳变方式";
-            // Same pattern as the lost-echo list: index forced to 0, captured, list rebuilt, first
+            // Same pattern as the lost-echo list: index captured (0 if none), list rebuilt, same
             // entry restored.
-            comboBox_jumpmethod_value.SelectedIndex = 0;
+            if (comboBox_jumpmethod_value.SelectedIndex < 0) comboBox_jumpmethod_value.SelectedIndex = 0;
 
             int jumpmethod_flag_temp;
             jumpmethod_flag_temp = comboBox_jumpmethod_value.SelectedIndex;
@@ -260,7 +260,7 @@ namespace TorvoLor
             groupBox6_2_currentoutput.Text = "电流输出";
             label_currentdirection.Text = "电流方向";
             label_alarmoutput.Text = "报警电流";
-            comboBox_alarmoutput_value.SelectedIndex = 0;
+            if (comboBox_alarmoutput_value.SelectedIndex < 0) comboBox_alarmoutput_value.SelectedIndex = 0;
             
             int alarmoutput_flag_temp;
             alarmoutput_flag_temp = comboBox_alarmoutput_value.SelectedIndex;
@@ -271,7 +271,7 @@ namespace TorvoLor
             comboBox_alarmoutput_value.Items.AddRange(alarmoutput);
             comboBox_alarmoutput_value.SelectedIndex = alarmoutput_flag_temp;
             label_bootcurrent.Text = "启动电流";
-            comboBox_bootcurrent_value.SelectedIndex = 0;
+            if (comboBox_bootcurrent_value.SelectedIndex < 0) comboBox_bootcurrent_value.SelectedIndex = 0;
             
             int bootcurrent_flag_temp;
             bootcurrent_flag_temp = comboBox_bootcurrent_value.SelectedIndex;
@@ -288,12 +288,12 @@ namespace TorvoLor
             #region 导波失波设置
             groupBox_wave_loss_setting.Text = "物位失波设置";
             label_wave_loss_operation.Text = "失波操作";
-            comboBox_echolostaction_value_guide.SelectedIndex = 0;
+            if (comboBox_echolostaction_value_guide.SelectedIndex < 0 || (hart.data_guide.base_set.application_mode != 6 && comboBox_echolostaction_value_guide.SelectedIndex > 5)) comboBox_echolostaction_value_guide.SelectedIndex = 0;
             int echolost_temp;
             echolost_temp = comboBox_echolostaction_value_guide.SelectedIndex;
 
-            // In application mode 6 the lost-echo list gains a seventh option; the captured index
-            // is always 0, so it exists in both variants.
+            // In application mode 6 the lost-echo list gains a seventh option; outside mode 6 that
+            // option falls back to entry 0, so the captured index exists in the list built below.
             if (hart.data_guide.base_set.application_mode == 6)
             {
                 string[] echolost_guide = { "保持不变", "指定位置", "输出空", "输出满", "趋势移动", "报警输出", "输出界面" };
@@ -313,7 +313,7 @@ namespace TorvoLor
             button_wave_loss_download.Text = "下载";
             groupBox_jump_Settings.Text = "物位跳变设置";
             label_jump_mode.Text = "跳变方式";
-            comboBox_jumpmethod_value_guide.SelectedIndex = 0;
+            if (comboBox_jumpmethod_value_guide.SelectedIndex < 0) comboBox_jumpmethod_value_guide.SelectedIndex = 0;
             int jump_temp;
             jump_temp = comboBox_jumpmethod_value_guide.SelectedIndex;
             string[] jumpmethod_guide = { "直接跳变", "等待跳变", "速度跳变", "趋势移动" };
@@ -327,7 +327,7 @@ namespace TorvoLor
 
             groupBox_wave_loss_setting_interface.Text = "界面失波设置";
             label_wave_loss_operation_interface.Text = "失波操作";
-            comboBox_echolostaction_value_guide_interface.SelectedIndex = 0;
+            if (comboBox_echolostaction_value_guide_interface.SelectedIndex < 0) comboBox_echolostaction_value_guide_interface.SelectedIndex = 0;
             int echolost_temp_interface;
             echolost_temp_interface = comboBox_echolostaction_value_guide_interface.SelectedIndex;
             string[] echolost_guide_interface = { "保持不变", "指定位置", "输出空", "输出满", "趋势移动", "报警输出" };
@@ -339,7 +339,7 @@ namespace TorvoLor
 
             groupBox_jump_Settings_interface.Text = "界面跳变设置";
             label_jump_mode_interface.Text = "跳变方式";
-            comboBox_jumpmethod_value_guide_interface.SelectedIndex = 0;
+            if (comboBox_jumpmethod_value_guide_interface.SelectedIndex < 0) comboBox_jumpmethod_value_guide_interface.SelectedIndex = 0;
             int jump_temp_interface;
             jump_temp_interface = comboBox_jumpmethod_value_guide_interface.SelectedIndex;
             string[] jumpmethod_guide_interface = { "直接跳变", "等待跳变", "速度跳变", "趋势移动" };
@@ -356,7 +356,7 @@ namespace TorvoLor
             label_warning_current.Text = "报警电流";
             // The guided-wave current lists carry seven entries, unlike the four on the radar
             // page, so index positions are not interchangeable between the two pages.
-            comboBox_alarmoutput_value_guide.SelectedIndex = 0;
+            if (comboBox_alarmoutput_value_guide.SelectedIndex < 0) comboBox_alarmoutput_value_guide.SelectedIndex = 0;
             int alarm_temp;
             alarm_temp = comboBox_alarmoutput_value_guide.SelectedIndex;
             string[] alarmoutput_guide = { "保持不变", "3.5mA", "4mA", "12mA", "20mA", "20.5mA", "22mA" };
@@ -364,7 +364,7 @@ namespace TorvoLor
             comboBox_alarmoutput_value_guide.Items.AddRange(alarmoutput_guide);
             comboBox_alarmoutput_value_guide.Text = alarmoutput_guide[alarm_temp];
             label_starting_current.Text = "启动电流";
-            comboBox_bootcurrent_value_guide.SelectedIndex = 0;
+            if (comboBox_bootcurrent_value_guide.SelectedIndex < 0) comboBox_bootcurrent_value_guide.SelectedIndex = 0;
             int bootcum_temp;
             bootcum_temp = comboBox_bootcurrent_value_guide.SelectedIndex;
             string[] bootcurrent_guide = { "保持不变", "3.5mA", "4mA", "12mA", "20mA", "20.5mA", "22mA" };
@@ -391,9 +391,8 @@ namespace TorvoLor
             label_selectParity.Text = "校验位";
 
 
-            // The HART switch list has only two entries; the captured index of 0 maps to the first
-            // entry.
-            comboBox_hartcom_value.SelectedIndex = 0;
+            // The HART switch list has only two entries; the captured index maps to the same entry.
+            if (comboBox_hartcom_value.SelectedIndex < 0) comboBox_hartcom_value.SelectedIndex = 0;
 
             int rscomtemp;
             rscomtemp = comboBox_hartcom_value.SelectedIndex;
@@ -435,7 +434,7 @@ namespace TorvoLor
             label354.Text = "气相介电常数";
 
             // The amplification levels run from six down to one, so index 0 is the highest level.
-            comboBox_magnification_guide_value.SelectedIndex = 0;
+            if (comboBox_magnification_guide_value.SelectedIndex < 0) comboBox_magnification_guide_value.SelectedIndex = 0;
             int magnificationtemp;
             magnificationtemp = comboBox_magnification_guide_value.SelectedIndex;
             string[] magnification = { "六级", "五级", "四级", "三级", "二级", "一级" };
@@ -493,11 +492,11 @@ namespace TorvoLor
             button_groupbox1_2_upload.Text = "上传";
             button_groupbox1_2_download.Text = "下载";
 
-            comboBox_application_type_value.SelectedIndex = 0;
+            if (comboBox_application_type_value.SelectedIndex < 0) comboBox_application_type_value.SelectedIndex = 0;
             int applicationtypetemp;
             applicationtypetemp = comboBox_application_type_value.SelectedIndex;
             // The same nine-entry array feeds both application combo boxes, and both show the
-            // entry at the index captured from the first box, always 0 here.
+            // entry at the index captured from the first box (0 if it had none).
             string[] applicationtype = { "标准", "应用一", "应用二", "应用三", "应用四", "应用五", "应用六", "应用七", "测试" };
             comboBox_application_type_value.Items.Clear();
             comboBox_application_type_value.Items.AddRange(applicationtype);
@@ -509,7 +508,7 @@ namespace TorvoLor
 
             groupBox3_1_waveparams.Text = "回波判决";
 
-            comboBox_logicselect_value.SelectedIndex = 0;
+            if (comboBox_logicselect_value.SelectedIndex < 0) comboBox_logicselect_value.SelectedIndex = 0;
             int logicselecttemp;
             logicselecttemp = comboBox_logicselect_value.SelectedIndex;
             string[] logicselect = { "最大优先", "最前优先", "回波连续", "分辨率优先" };
@@ -548,9 +547,9 @@ namespace TorvoLor
             tabControl3_system.TabPages[0].Text = "回波判决";
             groupBox_Customize2.Text = "回波判决";
             label_logicselect_guide.Text = "逻辑选择";
-            // This box starts at index 3 rather than 0, so after the switch it shows the fourth
+            // With no selection this box starts at index 3 rather than 0, so it shows the fourth
             // option.
-            comboBox_logicselect_value_guide.SelectedIndex = 3;
+            if (comboBox_logicselect_value_guide.SelectedIndex < 0) comboBox_logicselect_value_guide.SelectedIndex = 3;
 
             int logicselecttemp_guide;
             logicselecttemp_guide = comboBox_logicselect_value_guide.SelectedIndex;
@@ -570,7 +569,7 @@ namespace TorvoLor
             label_front_min_resolution.Text = "最小分辨率一";
             label_resolution_selection.Text = "分辨率选择";
 
-            comboBox_resolution_selection_value.SelectedIndex = 0;
+            if (comboBox_resolution_selection_value.SelectedIndex < 0) comboBox_resolution_selection_value.SelectedIndex = 0;
             int scattemp;
             scattemp = comboBox_resolution_selection_value.SelectedIndex;
             string[] sca = { "后沿分辨率优先", "前沿分辨率优先" };
@@ -582,7 +581,7 @@ namespace TorvoLor
             label_min_with.Text = "最小宽度";
             label_echo_number.Text = "回波数量";
 
-            comboBox_echo_number_value.SelectedIndex = 0;
+            if (comboBox_echo_number_value.SelectedIndex < 0) comboBox_echo_number_value.SelectedIndex = 0;
             int num;
             num = comboBox_echo_number_value.SelectedIndex;
             string[] nu = { "二", "三", "四", "五" };
@@ -592,7 +591,7 @@ namespace TorvoLor
 
             label_front_back.Text = "前后选择";
 
-            comboBox_front_back_value.SelectedIndex = 0;
+            if (comboBox_front_back_value.SelectedIndex < 0) comboBox_front_back_value.SelectedIndex = 0;
             int selec;
             selec = comboBox_front_back_value.SelectedIndex;
             string[] sele = { "幅度", "分辨率" };
@@ -643,7 +642,7 @@ namespace TorvoLor
                 groupBox_Customize3.Text = "尾部设置";
                 label_tail_control.Text = "尾部控制";
 
-                comboBox_tail_control_value.SelectedIndex = 0;
+                if (comboBox_tail_control_value.SelectedIndex < 0) comboBox_tail_control_value.SelectedIndex = 0;
                 int tail;
                 tail = comboBox_tail_control_value.SelectedIndex;
                 string[] tai = { "不使用", "强制判空", "辅助判空", "辅助判满", "辅助空满", "辅助计算" };
@@ -654,9 +653,8 @@ namespace TorvoLor
 
                 label_judgement_method.Text = "判决方法";
 
-                // The judgement method is forced to index 1, so the second method is shown after
-                // the switch.
-                comboBox_judgement_method_value.SelectedIndex = 1;
+                // With no selection the judgement method starts at index 1, the second method.
+                if (comboBox_judgement_method_value.SelectedIndex < 0) comboBox_judgement_method_value.SelectedIndex = 1;
                 int judge;
                 judge = comboBox_judgement_method_value.SelectedIndex;
                 string[] judg = { "方法一", "方法二", "方法三", "方法四" };
@@ -666,7 +664,7 @@ namespace TorvoLor
 
                 label_bottom_settings.Text = "底部设置";
 
-                comboBox_bottom_settings_value.SelectedIndex = 0;
+                if (comboBox_bottom_settings_value.SelectedIndex < 0) comboBox_bottom_settings_value.SelectedIndex = 0;
                 int bottom;
                 bottom = comboBox_bottom_settings_value.SelectedIndex;
                 string[] bott = { "开路", "短路" };
@@ -707,7 +705,7 @@ namespace TorvoLor
                 groupBox_distance_compensation.Text = "距离补偿";
                 label_compensation_method.Text = "补偿方式";
 
-                comboBox_compensation_method_value.SelectedIndex = 0;
+                if (comboBox_compensation_method_value.SelectedIndex < 0) comboBox_compensation_method_value.SelectedIndex = 0;
                 int compen;
                 compen = comboBox_compensation_method_value.SelectedIndex;
                 string[] comp = { "不补偿", "手动补偿", "单参考补偿", "双参考补偿", "三参考补偿" };
@@ -740,7 +738,7 @@ namespace TorvoLor
                 label_actual_distance.Text = "实际距离";
                 label_calculation_number.Text = "计算序号";
 
-                comboBox_calculation_number_value.SelectedIndex = 0;
+                if (comboBox_calculation_number_value.SelectedIndex < 0) comboBox_calculation_number_value.SelectedIndex = 0;
                 int calc;
                 calc = comboBox_calculation_number_value.SelectedIndex;
                 // The calculation numbers are digit strings, so they are identical in every
@@ -800,8 +798,8 @@ namespace TorvoLor
             label_int_01.Text = "启动界面（A）";
 
             // Extended integer variables are mostly plain captions; only A, M and P get translated
-            // option lists, and each is reset to its first entry.
-            comboBox_int_01_value.SelectedIndex = 0;
+            // option lists, and each keeps its selection (the first entry if it had none).
+            if (comboBox_int_01_value.SelectedIndex < 0) comboBox_int_01_value.SelectedIndex = 0;
             int int_01;
             int_01 = comboBox_int_01_value.SelectedIndex;
             string[] int_01_temp = { "不使用", "正常启动界面", "二号启动界面" };
@@ -823,7 +821,7 @@ namespace TorvoLor
             label_int_12.Text = "参考回波阈值回差（L）";
             label_int_13.Text = "导波类型（M）";
 
-            comboBox_int_13_value.SelectedIndex = 0;
+            if (comboBox_int_13_value.SelectedIndex < 0) comboBox_int_13_value.SelectedIndex = 0;
             int int_13;
             int_13 = comboBox_int_13_value.SelectedIndex;
             string[] int_13_temp = { "普通导波", "分体导波" };
@@ -837,7 +835,7 @@ namespace TorvoLor
             label_int_15.Text = "通讯方式选择（O）";
             label_int_16.Text = "回波修正功能（P）";
 
-            comboBox_int_16_value.SelectedIndex = 0;
+            if (comboBox_int_16_value.SelectedIndex < 0) comboBox_int_16_value.SelectedIndex = 0;
             int int_16;
             int_16 = comboBox_int_16_value.SelectedIndex;
             string[] int_16_temp = { "不使用", "使用" };

@@ -284,20 +284,27 @@ namespace TorvoLor
                                 progressBarDisplay(25, (10 + i), DisplayStatus.Display);
                                 serialconnect.delay_ms(100);
                             }
-                            // Unlike the upload path, this reads bytes 3 and 7 without checking
-                            // the reply length, so a short or missing reply throws inside the
-                            // UI-thread delegate.
-                            textBox_adjustmentmin_value.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                            textBox_adjustmentmax_value.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
-                            textBox_adjustmentmax_value.BackColor = SystemColors.Window;
-                            textBox_adjustmentmin_value.BackColor = SystemColors.Window;
+                            // Bytes 3 and 7 are read only when a reply passed its CRC check
+                            // (rs485_com_rcv_sign); a short or missing reply leaves the boxes and
+                            // the curve bounds unchanged and asks the user to read again.
+                            if (rs485_com_rcv_sign == 1)
+                            {
+                                textBox_adjustmentmin_value.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                textBox_adjustmentmax_value.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                textBox_adjustmentmax_value.BackColor = SystemColors.Window;
+                                textBox_adjustmentmin_value.BackColor = SystemColors.Window;
 
-                            // The curve starts at the upper range value and its X axis extends 0.5
-                            // past the lower range value; for a range of 0.2 to 10.0 this gives
-                            // curveStart 10.0 and curveXMax 0.7. The same derivation is repeated
-                            // after a range write in button_groupbox1_1_SendFunction.
-                            curveStart = float.Parse(textBox_adjustmentmax_value.Text);
-                            curveXMax = float.Parse(textBox_adjustmentmin_value.Text) + 0.5f;
+                                // The curve starts at the upper range value and its X axis extends 0.5
+                                // past the lower range value; for a range of 0.2 to 10.0 this gives
+                                // curveStart 10.0 and curveXMax 0.7. The same derivation is repeated
+                                // after a range write in button_groupbox1_1_SendFunction.
+                                curveStart = float.Parse(textBox_adjustmentmax_value.Text);
+                                curveXMax = float.Parse(textBox_adjustmentmin_value.Text) + 0.5f;
+                            }
+                            else
+                            {
+                                MessageBox.Show("信息获取失败，请重新获取！", "提示");
+                            }
                             progressBarDisplay(25, 25, DisplayStatus.NotDisplay);
                         }
 
@@ -484,8 +491,10 @@ namespace TorvoLor
                         }
                         Console.WriteLine("threshold" + BT.ByteArrayToHexString(serialconnect.currentReciveBuffer));
                         // The two bytes at offset 3 are scaled by 3/250, so a raw value of 250
-                        // gives a threshold of 3.0 and 500 gives 6.0.
-                        threshold = BT.byte2ToInt(serialconnect.currentReciveBuffer, 3) * 3.0f / 250f;
+                        // gives a threshold of 3.0 and 500 gives 6.0. They are read only when the
+                        // reply passed its CRC check; otherwise the last threshold is kept.
+                        if (rs485_com_rcv_sign == 1)
+                            threshold = BT.byte2ToInt(serialconnect.currentReciveBuffer, 3) * 3.0f / 250f;
 
                         buffer = serialconnect.readByteArrayGenerate(750, 0x38);              //    CMD 190      读虚假回波曲线
                         Console.WriteLine("\r\n读取虚假回波曲线信息，(0x02EE, 0x38):" + BT.ByteArrayToHexString(buffer));
@@ -510,9 +519,11 @@ namespace TorvoLor
                             progressBarDisplay(305, 200 + i, DisplayStatus.Display);
                             serialconnect.delay_ms(100);
                         }
-                        // Takes 100 points starting at byte 3 of the last reply; offset 3 is the
-                        // same payload start used for every other reply parsed in this file.
-                        falseEchoCurveBuffer = BT.byteArrayToArray(serialconnect.currentReciveBuffer, 3, 100);
+                        // Takes 100 points starting at byte 3 of the last reply, when it passed its
+                        // CRC check; offset 3 is the same payload start used for every other reply
+                        // parsed in this file.
+                        if (rs485_com_rcv_sign == 1)
+                            falseEchoCurveBuffer = BT.byteArrayToArray(serialconnect.currentReciveBuffer, 3, 100);
                         progressBarDisplay(305, 305, DisplayStatus.NotDisplay);
                     }
 
@@ -674,10 +685,13 @@ namespace TorvoLor
             if (Form1.radar_type_flag == 1)
             {
                 // The range entry differs by radar type: index 5 for type 1 and item 3 for others.
-                // For that entry only, X1 must be strictly below X2. float.Parse throws on text
-                // that is not a number.
+                // For that entry only, X1 and X2 must be numbers and X1 must be strictly below X2.
                 if (comboBox_axisposition_value.SelectedIndex == 5)
                 {
+                    if (!serialconnect.FloatInput_ValueCheck_Function(textBox_axispositionx1_value, textBox_axispositionx2_value))
+                    {
+                        return;
+                    }
                     if (float.Parse(textBox_axispositionx1_value.Text) < float.Parse(textBox_axispositionx2_value.Text))
                     {
                         button_groupbox1_2_modifyFunction();
@@ -696,6 +710,10 @@ namespace TorvoLor
             {
                 if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[3].ToString())
                 {
+                    if (!serialconnect.FloatInput_ValueCheck_Function(textBox_axispositionx1_value, textBox_axispositionx2_value))
+                    {
+                        return;
+                    }
                     if (float.Parse(textBox_axispositionx1_value.Text) < float.Parse(textBox_axispositionx2_value.Text))
                     {
                         button_groupbox1_2_modifyFunction();

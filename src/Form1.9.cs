@@ -48,10 +48,13 @@ namespace TorvoLor
                         {
                             //Guided wave radar
                             /*--------------------------------------------------引导波雷达快速设置波位-----------------------------------------------------*/
+                            // Over HART the branches that send axis boxes (CMD189, CMD140) check
+                            // them first; a box that is not a number shows a message and nothing
+                            // is sent.
                             if (comboBox_axisposition_value.SelectedIndex == 0)
                             {
                                 //空管
-                                if (com_port_flag == 1)
+                                if (com_port_flag == 1 && serialconnect.FloatInput_ValueCheck_Function(textBox_axispositionx1_value, textBox_axispositionx2_value, textBox_axispositiony1_value))
                                 {
                                     // The count covers the read plus up to two writes, giving 3.
                                     // The same count and index are passed to the progress bar
@@ -90,7 +93,7 @@ namespace TorvoLor
                             else if (comboBox_axisposition_value.SelectedIndex == 1)
                             {
                                 //满管
-                                if (com_port_flag == 1)
+                                if (com_port_flag == 1 && serialconnect.FloatInput_ValueCheck_Function(textBox_axispositionx1_value, textBox_axispositionx2_value, textBox_axispositiony1_value))
                                 {
                                     SEND_CMD_CNT = 3;
                                     SEND_CMD_index = 0;
@@ -121,7 +124,7 @@ namespace TorvoLor
                             else if (comboBox_axisposition_value.SelectedIndex == 2)
                             {
                                 //界面
-                                if (com_port_flag == 1)
+                                if (com_port_flag == 1 && serialconnect.FloatInput_ValueCheck_Function(textBox_axispositionx1_value, textBox_axispositionx2_value, textBox_axispositiony1_value))
                                 {
                                     SEND_CMD_CNT = 3;
                                     SEND_CMD_index = 0;
@@ -152,7 +155,7 @@ namespace TorvoLor
                             else if (comboBox_axisposition_value.SelectedIndex == 3)
                             {
                                 //固液
-                                if (com_port_flag == 1)
+                                if (com_port_flag == 1 && serialconnect.FloatInput_ValueCheck_Function(textBox_axispositionx1_value, textBox_axispositionx2_value, textBox_axispositiony1_value))
                                 {
                                     // This branch sends up to four commands. After CMD189 it
                                     // always writes CMD146 with (15, 0) as the last step.
@@ -192,7 +195,7 @@ namespace TorvoLor
                             else if (comboBox_axisposition_value.SelectedIndex == 4)
                             {
                                 //闭环阈值
-                                if (com_port_flag == 1)
+                                if (com_port_flag == 1 && serialconnect.FloatInput_ValueCheck_Function(textBox_axispositiony1_value))
                                 {
                                     SEND_CMD_CNT = 1;
                                     SEND_CMD_index = 0;
@@ -318,7 +321,11 @@ namespace TorvoLor
                         {
                             //非导波雷达设置模式
                             /*--------------------------------------------------非导波雷达快速设置波位-----------------------------------------------------*/
-                            if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.IndexUP10m].ToString())
+                            // Each branch that parses an axis box first checks that box with
+                            // FloatInput_ValueCheck_Function; a box that is not a number shows a
+                            // message, nothing is sent and the sequence ends normally below.
+                            if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.IndexUP10m].ToString()
+                                && serialconnect.FloatInput_ValueCheck_Function(textBox_axispositionx1_value))
                             {
                                 //上扫描10m
                                 //发送指令
@@ -338,13 +345,14 @@ namespace TorvoLor
                                     // value has been taken.
                                     textBox_axispositionx1_value.BackColor = System.Drawing.SystemColors.Window;
                                     // The first and last values are fixed. Only the X1 text is
-                                    // sent, and float.Parse throws if that text is not a number.
+                                    // sent; the branch condition has checked that it is a number.
                                     Byte[] buffer_send_CMD189 = serialconnect.ModifyByteArrayGenerate(600, (float)1001, float.Parse(textBox_axispositionx1_value.Text), (float)0);        //属性内固定指令暂不作修改
                                     Console.WriteLine("\r\n设置虚假回波起点,(600,3)\r\n" + BT.ByteArrayToHexString(buffer_send_CMD189));
                                     serialconnect.ModifyBufferSendFunction(buffer_send_CMD189);
                                 }
                             }
-                            else if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.IndexUP30m].ToString())
+                            else if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.IndexUP30m].ToString()
+                                && serialconnect.FloatInput_ValueCheck_Function(textBox_axispositionx1_value, textBox_axispositionx2_value, textBox_axispositiony1_value))
                             {
                                 //上扫描30m
                                 //发送指令
@@ -369,7 +377,8 @@ namespace TorvoLor
                                     serialconnect.ModifyBufferSendFunction(buffer_send_CMD189);
                                 }
                             }
-                            else if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.ClosedCircuitThreshold].ToString())
+                            else if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.ClosedCircuitThreshold].ToString()
+                                && serialconnect.FloatInput_ValueCheck_Function(textBox_axispositiony1_value))
                             {
                                 //闭环阈值
                                 if (com_port_flag == 1)
@@ -387,15 +396,23 @@ namespace TorvoLor
                                 {
                                     textBox_axispositiony1_value.BackColor = System.Drawing.SystemColors.Window;
                                     // The threshold is scaled by 250/3 and rounded to a whole
-                                    // number, then parsed as a byte. For example, 1.2 gives 100.
-                                    // Results above 255 or below 0 make byte.Parse throw.
-                                    Byte[] buffer_send_valueUpdate = serialconnect.ModifyByteArrayGenerate(22, byte.Parse((float.Parse(textBox_axispositiony1_value.Text) * 250F / 3F).ToString("f0")));    //闭环阈值更改
-                                    Console.WriteLine("\r\n设置阈值,(22,1)\r\n" + BT.ByteArrayToHexString(buffer_send_valueUpdate));
-                                    // The progress bar uses fixed steps (5, 2, then 5, 5) rather
-                                    // than SEND_CMD_CNT.
-                                    progressBarDisplay(5, 2, DisplayStatus.Display);
-                                    serialconnect.ModifyBufferSendFunction(buffer_send_valueUpdate);
-                                    progressBarDisplay(5, 5, DisplayStatus.NotDisplay);
+                                    // number, which must fit in a byte. For example, 1.2 gives
+                                    // 100; a value above 3.06 is refused with a message.
+                                    byte thresholdByte;
+                                    if (byte.TryParse((float.Parse(textBox_axispositiony1_value.Text) * 250F / 3F).ToString("f0"), out thresholdByte))
+                                    {
+                                        Byte[] buffer_send_valueUpdate = serialconnect.ModifyByteArrayGenerate(22, thresholdByte);    //闭环阈值更改
+                                        Console.WriteLine("\r\n设置阈值,(22,1)\r\n" + BT.ByteArrayToHexString(buffer_send_valueUpdate));
+                                        // The progress bar uses fixed steps (5, 2, then 5, 5) rather
+                                        // than SEND_CMD_CNT.
+                                        progressBarDisplay(5, 2, DisplayStatus.Display);
+                                        serialconnect.ModifyBufferSendFunction(buffer_send_valueUpdate);
+                                        progressBarDisplay(5, 5, DisplayStatus.NotDisplay);
+                                    }
+                                    else
+                                    {
+                                        MessageBox.Show(Properties.Settings.Default.Language == "中文" ? "阈值须在 0 到 3.06 之间！" : "The threshold must be between 0 and 3.06!");
+                                    }
                                 }
                             }
                             else if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.ClosedCircuitAdjustment].ToString())
@@ -735,6 +752,13 @@ namespace TorvoLor
                 textBox_axispositionx1_value.BackColor = System.Drawing.SystemColors.Highlight;
             }
 
+            // Enter and the increment/decrement keys parse the axis boxes (ChartDisplay parses
+            // all three); a box that is not a number, such as ".", shows a message instead.
+            if ((e.KeyChar == (char)13 || e.KeyChar == (char)39 || e.KeyChar == '(' || e.KeyChar == '%' || e.KeyChar == '&')
+                && !serialconnect.FloatInput_ValueCheck_Function(textBox_axispositionx1_value, textBox_axispositionx2_value, textBox_axispositiony1_value))
+            {
+                return;
+            }
             if (e.KeyChar == (char)13)      //回车
             {
                 ChartDisplay();
@@ -764,6 +788,11 @@ namespace TorvoLor
                 textBox_axispositionx2_value.BackColor = System.Drawing.SystemColors.Highlight;
             }
 
+            if ((e.KeyChar == (char)13 || e.KeyChar == (char)39 || e.KeyChar == '(' || e.KeyChar == '%' || e.KeyChar == '&')
+                && !serialconnect.FloatInput_ValueCheck_Function(textBox_axispositionx1_value, textBox_axispositionx2_value, textBox_axispositiony1_value))
+            {
+                return;
+            }
             if (e.KeyChar == (char)13)      //回车
             {
                 ChartDisplay();
@@ -790,6 +819,11 @@ namespace TorvoLor
             }
 
 
+            if ((e.KeyChar == (char)13 || e.KeyChar == (char)39 || e.KeyChar == '(' || e.KeyChar == '%' || e.KeyChar == '&')
+                && !serialconnect.FloatInput_ValueCheck_Function(textBox_axispositionx1_value, textBox_axispositionx2_value, textBox_axispositiony1_value))
+            {
+                return;
+            }
             if (e.KeyChar == (char)13)      //回车
             {
                 ChartDisplay();

@@ -40,6 +40,16 @@ namespace TorvoLor.Tests
             return text;
         }
 
+        // 在框里按键（回车、增减键），等程序弹出的提示框，关掉它，返回它的标题与文字
+        string KeyToDialog(string name, char key)
+        {
+            MethodInfo m = typeof(Form1).GetMethod(name + "_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
+            f.Form.BeginInvoke(new Action(() => m.Invoke(f.Form, new object[] { null, new KeyPressEventArgs(key) })));
+            string text = null;
+            for (int i = 0; i < 100 && text == null; i++) { Thread.Sleep(100); text = f.CloseDialog(); }
+            return text;
+        }
+
         // 开始刷新曲线：按“开始”，等读完虚假回波与阈值
         void StartCurve()
         {
@@ -152,6 +162,27 @@ namespace TorvoLor.Tests
                 f.Click("button_groupbox1_1_refresh");
                 Assert.Equal("开始", f.Text("button_groupbox1_1_refresh"));
                 Assert.False(Field<bool>("autoReadCurveBufferFlag"));
+                if (!hart)
+                {
+                    // 替身不应答：打开第 1 页提示读取失败，不解码上次的应答（量程读 (50, 4)）；
+                    // 刷新曲线走完、放开页面，阈值与虚假回波保留上次读到的
+                    f.Click("button_groupbox1_1_upload");
+                    float threshold = Field<float>("threshold");
+                    byte[] falseEcho = Field<byte[]>("falseEchoCurveBuffer");
+                    f.Tell("mute");
+                    try
+                    {
+                        Assert.Contains("信息获取失败", ClickToDialog("button1_quickSet"));
+                        StartCurve();
+                        Assert.Equal(threshold, Field<float>("threshold"));
+                        Assert.Equal(falseEcho, Field<byte[]>("falseEchoCurveBuffer"));
+                    }
+                    finally
+                    {
+                        f.Tell("unmute");
+                        f.Call("StopAutoReadCruve");
+                    }
+                }
             }
         }
 
@@ -182,12 +213,30 @@ namespace TorvoLor.Tests
                 f.Call("textBox_axispositiony1_value_KeyPress", null, new KeyPressEventArgs((char)13));
                 var chart = f.Get<System.Windows.Forms.DataVisualization.Charting.Chart>("chart1");
                 Assert.True(f.On(() => chart.Series[4].Points.Count > 0 && chart.Series[4].Points.All(p => Math.Abs(p.Y - 1.2) < 1e-6)));
+                // 框里是 "."：回车、增减键提示格式有误，不抛异常
+                f.SetText("textBox_axispositiony1_value", ".");
+                Assert.Contains("输入数据格式有误", KeyToDialog("textBox_axispositiony1_value", (char)13));
+                Assert.Contains("输入数据格式有误", KeyToDialog("textBox_axispositiony1_value", '('));
                 modify(2, null, null, "1.2");
                 // 显示范围：X1 须小于 X2
                 f.Do(() => combo.SelectedIndex = 3);
                 f.SetText("textBox_axispositionx1_value", "8");
                 f.SetText("textBox_axispositionx2_value", "1");
                 Assert.NotNull(ClickToDialog("button_groupbox1_2_modify"));   // "X1 should be less than X2"
+                // 要发的框不是数（"."）或阈值超出一个字节：提示，什么都不发，页面放开
+                Func<int, string, string, string, string> refused = (item, x1, x2, y1) =>
+                {
+                    f.Do(() => combo.SelectedIndex = item);
+                    if (x1 != null) f.SetText("textBox_axispositionx1_value", x1);
+                    if (x2 != null) f.SetText("textBox_axispositionx2_value", x2);
+                    if (y1 != null) f.SetText("textBox_axispositiony1_value", y1);
+                    string text = ClickToDialog("button_groupbox1_2_modify");
+                    Assert.True(f.On(() => !f.Get<bool>("MultiReadFlag") && f.Get<Button>("button1_quickSet").Enabled && f.Get<Button>("button_groupbox1_2_modify").Enabled));
+                    return text;
+                };
+                Assert.Contains("输入数据格式有误", refused(3, ".", "8", null));
+                Assert.Contains("输入数据格式有误", refused(0, ".", null, null));
+                Assert.Contains("阈值", refused(2, null, null, "3.5"));
                 modify(3, "1", "8", null);
                 modify(0, "5", null, null);          // 新建虚假回波：记下 1..5 m 的回波
                 modify(1, "6", "7", "2");            // 更改虚假回波：6..7 m 设为 2 V

@@ -451,10 +451,17 @@ namespace TorvoLor.Tests
             Assert.True(f.WaitFor(() => f.Get<TabPage>("tabPage2").Parent == null, 2000));
             Assert.Equal("用户", f.Text("label_userDisplayName"));
 
+            // 换到工程师时重新套用界面语言、重建下拉框：已选的失波动作、报警电流、应用类型、判决方法都保留
+            string[] kept = { "comboBox_echolostaction_value", "comboBox_alarmoutput_value", "comboBox_application_type_value", "comboBox_judgement_method_value" };
+            int[] was = kept.Select(Index).ToArray();
+            int[] chosen = { 2, 3, 7, 3 };
+            for (int k = 0; k < kept.Length; k++) { int i = chosen[k]; string c = kept[k]; f.Do(() => f.Get<ComboBox>(c).SelectedIndex = i); }
             Role(1);
             Assert.True(Visible("button7_diagnosis") && Visible("button9_externVariable"));
             Assert.False(Visible("button10_messageRecord"));
             Assert.True(f.WaitFor(() => new[] { "tabPage2", "tabPage3", "tabPage4", "tabPage5", "tabPage6" }.All(p => f.Get<TabPage>(p).Parent == tabs), 2000));
+            Assert.Equal(chosen, kept.Select(Index).ToArray());
+            for (int k = 0; k < kept.Length; k++) { int i = was[k]; string c = kept[k]; f.Do(() => f.Get<ComboBox>(c).SelectedIndex = i); }
             Assert.Equal("工程师", f.Text("label_userDisplayName"));
             Assert.False(f.On(() => f.Get<Control>("textBox_Manufacturer_code_value").Enabled));
 
