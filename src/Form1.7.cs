@@ -210,6 +210,9 @@ namespace TorvoLor
                                             // the inner catch closes it so the next combination is
                                             // tried.
                                             serialConnect.COM.Open();
+                                            // The handler is taken off before it is added, so each
+                                            // open leaves exactly one on the shared port.
+                                            serialConnect.COM.DataReceived -= new SerialDataReceivedEventHandler(Com_DataRecived);
                                             serialConnect.COM.DataReceived += new SerialDataReceivedEventHandler(Com_DataRecived);
 
 
@@ -534,6 +537,7 @@ namespace TorvoLor
                             try
                             {
                                 serialConnect.COM.Open();
+                                serialConnect.COM.DataReceived -= new SerialDataReceivedEventHandler(Com_DataRecived);
                                 serialConnect.COM.DataReceived += new SerialDataReceivedEventHandler(Com_DataRecived);
 
                                 // Eight HART commands are counted for the progress bar.
@@ -605,6 +609,7 @@ namespace TorvoLor
                                     try
                                     {
                                         serialConnect.COM.Open();
+                                        serialConnect.COM.DataReceived -= new SerialDataReceivedEventHandler(Com_DataRecived);
                                         serialConnect.COM.DataReceived += new SerialDataReceivedEventHandler(Com_DataRecived);
 
                                         data = serialconnect.readByteArrayGenerate(42, 2);
@@ -817,6 +822,7 @@ namespace TorvoLor
                         // Unlike the auto scan, this path does not push the range into the hart
                         // adjustment fields.
                         textBox_adjustmentmin_value.BackColor = System.Drawing.SystemColors.Window;
+                        textBox_adjustmentmax_value.BackColor = System.Drawing.SystemColors.Window;
 
                         progressBarDisplay(25, 25, DisplayStatus.NotDisplay);
                     }

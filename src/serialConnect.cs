@@ -56,7 +56,7 @@ namespace TorvoLor
                     // day needs no separate create step.
                     System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Append);
                     System.IO.StreamWriter sw = new System.IO.StreamWriter(fs);
-                    sw.WriteLine(DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "  :  " + buffer);
+                    sw.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "  :  " + buffer);
                     sw.Close();
                     fs.Close();
                 }
@@ -422,15 +422,17 @@ namespace TorvoLor
         /// <returns> 经过转换的</returns>
         public byte[] ModifyByteArrayGenerate(int address, string inputBuffer, int length)
         {
-            byte[] buffer = new byte[7 + length];
+            // An odd length is rounded up to whole registers, as the read-back does; the last data
+            // byte then stays '\0'. For length 5 that is 3 registers, 6 bytes.
+            byte[] buffer = new byte[7 + (length + 1) / 2 * 2];
             char Address = (char)(address);
             buffer[0] = (byte)(0xaa);
             buffer[1] = (byte)(0x10);
             buffer[2] = (byte)(BT.charToByte(Address)[0]);
             buffer[3] = (byte)(BT.charToByte(Address)[1]);
             buffer[4] = (byte)(0x00);
-            buffer[5] = (byte)(length / 2);
-            buffer[6] = (byte)(length);
+            buffer[5] = (byte)((length + 1) / 2);
+            buffer[6] = (byte)((length + 1) / 2 * 2);
             // Padding makes buff at least length long. Text longer than length is cut at length by
             // the copy loop below.
             byte[] buff = System.Text.Encoding.ASCII.GetBytes(inputBuffer.PadRight(length, '\0'));  //将字符串转换为ASCII字节数组
@@ -490,6 +492,7 @@ namespace TorvoLor
                 }
                 catch (System.Exception msg)
                 {
+                    ModifyBufferFlag = false;
                     MessageBox.Show(msg.ToString());
                 }
             }
@@ -509,8 +512,8 @@ namespace TorvoLor
                 try
                 {
                     // The button stays disabled for the whole exchange, so it cannot be clicked
-                    // again while DoEvents pumps messages. If Write throws, the button is not
-                    // enabled again here.
+                    // again while DoEvents pumps messages. If Write throws, the catch enables it
+                    // again.
                     button.Enabled = false;
                     ModifyBufferFlag = true;
                     delay_ms(500);
@@ -523,6 +526,8 @@ namespace TorvoLor
                 }
                 catch (System.Exception msg)
                 {
+                    ModifyBufferFlag = false;
+                    button.Enabled = true;
                     MessageBox.Show(msg.ToString());
                 }
             }
@@ -693,10 +698,11 @@ namespace TorvoLor
                     MessageBox.Show("The number format is error, please input again!");
                 }
             }
-            // Digits that exceed Int32 make Parse throw. The catch leaves the text unchanged.
+            // Digits that exceed Int32 count as over the limit as well.
             try
             {
-                if (Int32.Parse(textbox.Text) > valueMax)
+                int value;
+                if (!Int32.TryParse(textbox.Text, out value) || value > valueMax)
                 {
                     textbox.Text = valueMax.ToString();
                     if (Properties.Settings.Default.Language == "中文")
@@ -722,7 +728,7 @@ namespace TorvoLor
             {
                 textbox.BackColor = SystemColors.Highlight;
             }
-            if (!Regex.IsMatch(textbox.Text, @"[A-Fa-f0-9]+$"))
+            if (!Regex.IsMatch(textbox.Text, @"^[A-Fa-f0-9]+$"))
             {
                 textbox.Text = "";
                 if (Properties.Settings.Default.Language == "中文")
@@ -808,9 +814,13 @@ namespace TorvoLor
                         delay_ms(500);
                         byteData = readByteArrayGenerate(address, 1);
                         ReadBufferSendFunction(byteData);
-                        // The result of the 2000-pump wait is ignored. On a timeout, the bytes at
-                        // [3] and [4] are whatever the buffer holds at that point.
-                        delay_ms(2000);
+                        // Without a good reply in time (timeout, failed check, or a send that
+                        // threw) the buffer still holds an earlier frame: nothing is decoded, the
+                        // box keeps its text and colour, and false is returned.
+                        if (!delay_ms(2000) || Form1.rs485_com_rcv_sign != 1)
+                        {
+                            return false;
+                        }
                         // The value starts at offset 3, just after the address, function and byte
                         // count.
                         int currentConverValue = BT.byte2ToInt(currentReciveBuffer, 3);
@@ -852,7 +862,10 @@ namespace TorvoLor
                         delay_ms(500);
                         byteData = readByteArrayGenerate(address,1);
                        ReadBufferSendFunction(byteData);
-                        delay_ms(2000);
+                        if (!delay_ms(2000) || Form1.rs485_com_rcv_sign != 1)
+                        {
+                            return false;
+                        }
                         int currentConverValue = BT.byte2ToInt(currentReciveBuffer, 3);
                         if (textbox.BackColor == SystemColors.Highlight)
                         {
@@ -899,6 +912,11 @@ namespace TorvoLor
                     byteData = readByteArrayGenerate(address, 2);
                     ReadBufferSendFunction(byteData);
                     bool limttimeflag = delay_ms(2000);
+                    // As in the int read-back: without a good reply in time nothing is decoded.
+                    if (!limttimeflag || Form1.rs485_com_rcv_sign != 1)
+                    {
+                        return false;
+                    }
                     float currentConverValue = BT.ByteArrayToFloat(currentReciveBuffer, 3);
                     if (textbox.BackColor == SystemColors.Highlight)
                     {
@@ -941,7 +959,10 @@ namespace TorvoLor
                     delay_ms(500);
                     byteData = readByteArrayGenerate(address, 4);
                     ReadBufferSendFunction(byteData);
-                    delay_ms(1000);
+                    if (!delay_ms(1000) || Form1.rs485_com_rcv_sign != 1)
+                    {
+                        return false;
+                    }
                     // Consecutive floats sit 4 bytes apart in the reply, at offsets 3 and 7, and
                     // 11 for a third.
                     float currentConverValue_1 = BT.ByteArrayToFloat(currentReciveBuffer, 3);
@@ -998,7 +1019,10 @@ namespace TorvoLor
                     byteData = readByteArrayGenerate(address, 6);
                     ReadBufferSendFunction(byteData);
 
-                    delay_ms(1000);
+                    if (!delay_ms(1000) || Form1.rs485_com_rcv_sign != 1)
+                    {
+                        return false;
+                    }
                     float currentConverValue_1 = BT.ByteArrayToFloat(currentReciveBuffer, 3);
                     float currentConverValue_2 = BT.ByteArrayToFloat(currentReciveBuffer, 7);
                     float currentConverValue_3 = BT.ByteArrayToFloat(currentReciveBuffer, 11);
@@ -1065,7 +1089,10 @@ namespace TorvoLor
                     delay_ms(500);
                     byteData = readByteArrayGenerate(address, 1);
                     ReadBufferSendFunction(byteData);
-                    delay_ms(1000);
+                    if (!delay_ms(1000) || Form1.rs485_com_rcv_sign != 1)
+                    {
+                        return false;
+                    }
                     // The selection is sent as the low byte of a single register, so the read-back
                     // index is at [4]. An index at or beyond the item count throws and returns
                     // false.
@@ -1102,7 +1129,10 @@ namespace TorvoLor
                     delay_ms(500);
                     byteData = readByteArrayGenerate(address, 1);
                     ReadBufferSendFunction(byteData);
-                    delay_ms(1000);
+                    if (!delay_ms(1000) || Form1.rs485_com_rcv_sign != 1)
+                    {
+                        return false;
+                    }
                     // Here both bytes of the register carry indices: the high byte at [3] and the
                     // low byte at [4].
                     byte currentConverValue_DataHigh = currentReciveBuffer[3];
@@ -1167,7 +1197,10 @@ namespace TorvoLor
                         byteData = readByteArrayGenerate(address, length / 2);
                     }
                     ReadBufferSendFunction(byteData);
-                    delay_ms(1000);
+                    if (!delay_ms(1000) || Form1.rs485_com_rcv_sign != 1)
+                    {
+                        return false;
+                    }
                     string currentConverValue = BT.ASCIIbyteArrayToASCIIString(currentReciveBuffer, 3, length);
                     // Text fields are not compared after reading back. They are always reset to
                     // the normal colour.

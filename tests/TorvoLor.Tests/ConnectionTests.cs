@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -49,6 +51,48 @@ namespace TorvoLor.Tests
         {
             f.Connect(hart: false);
             AssertPolledValues();
+        }
+
+        // 每次打开端口只挂一个接收处理：反复连接（RS-485 扫描、HART）后仍只一个，应答只处理一次
+        [Fact]
+        public void ReconnectingKeepsOneReceiveHandlerOnThePort()
+        {
+            var field = serialConnect.COM.GetType().GetField("DataReceived", BindingFlags.NonPublic | BindingFlags.Instance);
+            f.Connect(hart: false);
+            f.Connect(hart: false);
+            f.Connect(hart: true);
+            Assert.Equal(1, f.On(() => ((Delegate)field.GetValue(serialConnect.COM)).GetInvocationList().Length));
+        }
+
+        // 设备拔掉（替身停了）后下载：写端口出错只提示，之后写标志放下（不再吞掉下一帧）
+        [Fact]
+        public void AFailedPortWriteIsReportedAndReleasesTheWriteFlag()
+        {
+            f.Connect(hart: false);
+            f.Click("button1_quickSet");
+            f.StopDevice();
+            f.Do(() => f.Form.BeginInvoke(new Action(() => f.Get<Button>("button_groupbox1_1_download").PerformClick())));
+            // 提示框正文带异常的调用栈：等到写指令那一处的提示，且下载做完
+            var dialogs = new List<string>();
+            Func<bool> idle = () => f.On(() => !f.Get<bool>("MultiReadFlag") && f.Get<Button>("button_groupbox1_1_download").Enabled);
+            for (int i = 0; i < 300 && !(dialogs.Any(d => d.Contains("ModifyBufferSendFunction")) && idle()); i++)
+            {
+                string text = f.CloseDialog();
+                if (text != null) dialogs.Add(text);
+                Thread.Sleep(100);
+            }
+            Assert.Contains(dialogs, d => d.Contains("ModifyBufferSendFunction"));
+            Assert.True(idle());
+            Assert.False(f.On(() => f.Get<serialConnect>("serialconnect").ModifyBufferFlag));
+            // 轮询照样报错，直到约 10 s 没有应答关掉端口
+            for (int i = 0; i < 300 && f.On(() => serialConnect.COM.IsOpen); i++)
+            {
+                f.CloseDialog();
+                Thread.Sleep(100);
+            }
+            Thread.Sleep(500);
+            f.CloseDialog();
+            Assert.False(f.On(() => serialConnect.COM.IsOpen));
         }
 
         [Fact]

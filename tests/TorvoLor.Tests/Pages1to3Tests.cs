@@ -63,6 +63,46 @@ namespace TorvoLor.Tests
             }
         }
 
+        // RS-485 读回时设备不应答（替身静默）：框里留着输入的值和“已改”色，上一帧不当读回值显示，更不标为已确认
+        [Fact]
+        public void Rs485ReadBackWithoutAReplyLeavesTheTypedValuesUnconfirmed()
+        {
+            f.Connect(hart: false);
+            f.Click("button1_quickSet");
+            Type("textBox_adjustmentmin_value", "2.5");
+            Type("textBox_adjustmentmax_value", "9.75");
+            Silently("button_groupbox1_1_download");   // 浮点：先写的量程上限没有应答
+            Assert.Equal("9.75", f.Text("textBox_adjustmentmax_value"));
+            Assert.Equal(SystemColors.Highlight, f.On(() => f.Get<Control>("textBox_adjustmentmax_value").BackColor));
+            Assert.Equal(2.5f, Num("textBox_adjustmentmin_value"));   // 之后的照常写入、读回
+
+            f.Click("button2_basicSet");
+            Type("textBox_maxdeadzone_value", "0.3");
+            Type("textBox_mindeadzone_value", "1.75");
+            Type("textBox_damping_value", "5");
+            Silently("button_groupbox2_download");   // 整数：先写的阻尼没有应答
+            Assert.Equal("5", f.Text("textBox_damping_value"));
+            Assert.Equal(SystemColors.Highlight, f.On(() => f.Get<Control>("textBox_damping_value").BackColor));
+        }
+
+        // 替身静默时按下按钮，第一项发完（读回已超时、进度条走到 2）就恢复应答
+        void Silently(string button)
+        {
+            var bar = f.Get<ProgressBar>("progressBar_SetingParameter");
+            f.Tell("mute");
+            try
+            {
+                f.Do(() => f.Form.BeginInvoke(new Action(() => f.Get<Button>(button).PerformClick())));
+                Assert.True(f.WaitFor(() => bar.Value == 1, 20000));
+                Assert.True(f.WaitFor(() => bar.Value >= 2, 20000));
+            }
+            finally
+            {
+                f.Tell("unmute");
+            }
+            f.Settle();
+        }
+
         [Fact]
         public void PulseBasicSetupIsWrittenAndReadBack()
         {

@@ -41,6 +41,9 @@ namespace TorvoLor.Tests
             Assert.Equal(Hex("AA 03 01 F4 00 08 1D D9"), sc.readByteArrayGenerate(500, 8));
             Assert.Equal(Hex("AA 10 00 09 00 01 02 00 01 EC 3E"), sc.ModifyByteArrayGenerate(9, (byte)1));
             Assert.Equal(Hex("AA 10 00 09 00 01 02 01 02"), sc.ModifyByteArrayGenerate(9, (byte)1, (byte)2).Take(9));
+            // 奇数长度的文字按整寄存器写：5 个字符 → 3 个寄存器、6 字节，末字节补 0
+            Assert.Equal(Hex("AA 10 00 1D 00 03 06 41 42 43 44 45 00"), sc.ModifyByteArrayGenerate(0x1D, "ABCDE", 5).Take(13));
+            Assert.Equal(15, sc.ModifyByteArrayGenerate(0x1D, "ABCDE", 5).Length);
 
             Assert.True(sc.CRC16_Modebus_Check(Hex("AA 03 02 00 01 5C 5C"), 7));
             Assert.True(sc.CRC16_Modebus_Check(Hex("AA 10 00 09 00 01 C8 10"), 8));
