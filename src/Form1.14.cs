@@ -87,14 +87,18 @@ namespace TorvoLor
                             // hidden.
                             progressBarDisplay(35, 0, DisplayStatus.Display);
 
-                            // A fixed 200 ms wait stands in for reply detection. A reply that
-                            // arrives later than this is parsed from whatever the buffer holds at
-                            // that moment.
+                            // Each reply is waited for up to 200 ms and taken only when a checked
+                            // reply of the requested length (3 + 2 + 2 bytes here, 3 + 8 + 2 for
+                            // a point) came in; otherwise the count and the boxes keep their
+                            // values.
                             serialconnect.delay_ms(DELAY_200);
                             // The count is read as two bytes starting at offset 3 of the reply.
                             // The bytes before that are skipped as a reply header. This value
                             // decides how many of the twenty points are requested below.
-                            hart.data_pulse.line_set.calibration_number = BT.byte2ToInt(serialconnect.currentReciveBuffer, 3);
+                            if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 7)
+                            {
+                                hart.data_pulse.line_set.calibration_number = BT.byte2ToInt(serialconnect.currentReciveBuffer, 3);
+                            }
                             serialconnect.LogRecordFunction("hart.data_pulse.line_set.calibration_number=" + hart.data_pulse.line_set.calibration_number.ToString());
                         }
 
@@ -136,8 +140,11 @@ namespace TorvoLor
                                 // In the same reply, the real distance is the float at byte offset
                                 // 3 and the measured distance is the float at offset 7. Swapping
                                 // these two offsets would swap the two columns.
-                                textBox_real1.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure1.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real1.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure1.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -157,8 +164,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 1, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real2.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure2.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real2.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure2.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -174,8 +184,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 2, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real3.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure3.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real3.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure3.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -191,8 +204,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 3, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real4.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure4.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real4.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure4.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -208,8 +224,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 4, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real5.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure5.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real5.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure5.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -232,8 +251,11 @@ namespace TorvoLor
                                 // takes at least about four seconds of blocked UI, plus the waits
                                 // for the count.
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real6.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure6.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real6.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure6.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -249,8 +271,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 6, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real7.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure7.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real7.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure7.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -266,8 +291,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 7, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real8.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure8.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real8.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure8.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -283,8 +311,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 8, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real9.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure9.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real9.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure9.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -300,8 +331,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 9, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real10.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure10.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real10.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure10.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -319,8 +353,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 10, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real11.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure11.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real11.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure11.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -336,8 +373,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 11, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real12.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure12.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real12.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure12.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -353,8 +393,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 12, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real13.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure13.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real13.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure13.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -370,8 +413,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 13, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real14.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure14.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real14.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure14.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -387,8 +433,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 14, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real15.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure15.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real15.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure15.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -406,8 +455,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 15, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real16.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure16.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real16.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure16.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -423,8 +475,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 16, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real17.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure17.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real17.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure17.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -440,8 +495,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 17, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real18.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure18.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real18.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure18.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -457,8 +515,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 18, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real19.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure19.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real19.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure19.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {
@@ -476,8 +537,11 @@ namespace TorvoLor
                                 progressBarDisplay(35, 19, DisplayStatus.Display);
 
                                 serialconnect.delay_ms(DELAY_200);
-                                textBox_real20.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                                textBox_measure20.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
+                                {
+                                    textBox_real20.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                    textBox_measure20.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                }
                             }
                             else
                             {

@@ -213,9 +213,10 @@ namespace TorvoLor
                             // and 40. The parsing below reads 40 two-byte values from the reply.
                             buffer = serialconnect.readByteArrayGenerate(4096, 40);
                             Console.WriteLine("\r\n读取备份整型参数，(4096, 40):" + BT.ByteArrayToHexString(buffer));
-                            // The reply is not awaited. The code waits a fixed 10 times 100 ms,
-                            // about one second, and then parses currentReciveBuffer. If the reply
-                            // arrives later, the boxes show whatever that buffer held before.
+                            // The code waits up to 10 times 100 ms, about one second, and then
+                            // parses currentReciveBuffer only if a checked reply of all 40
+                            // registers (3 + 80 + 2 bytes) came in; otherwise the boxes keep their
+                            // values.
                             serialconnect.ReadBufferSendFunction(buffer);
                             for (int i = 0; i < 10; i++)
                             {
@@ -229,99 +230,102 @@ namespace TorvoLor
                             // bytes of the reply. Integer 1 is at offset 3 and integer 40 at 3 +
                             // 78 = 81, so the reply must hold at least 83 bytes. "D2" pads to two
                             // digits, so 5 shows as "05" and 123 stays "123".
-                            textBox_int_01.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 3)).ToString("D2");
-                            textBox_int_02.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 5)).ToString("D2");
-                            textBox_int_03.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 7)).ToString("D2");
-                            textBox_int_04.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 9)).ToString("D2");
-                            textBox_int_05.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 11)).ToString("D2");
-                            textBox_int_06.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 13)).ToString("D2");
-                            textBox_int_07.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 15)).ToString("D2");
-                            textBox_int_08.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 17)).ToString("D2");
-                            textBox_int_09.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 19)).ToString("D2");
-                            textBox_int_10.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 21)).ToString("D2");
-                            textBox_int_11.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 23)).ToString("D2");
-                            textBox_int_12.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 25)).ToString("D2");
-                            textBox_int_13.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 27)).ToString("D2");
-                            textBox_int_14.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 29)).ToString("D2");
-                            textBox_int_15.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 31)).ToString("D2");
-                            textBox_int_16.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 33)).ToString("D2");
-                            textBox_int_17.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 35)).ToString("D2");
-                            textBox_int_18.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 37)).ToString("D2");
-                            textBox_int_19.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 39)).ToString("D2");
-                            textBox_int_20.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 41)).ToString("D2");
-                            textBox_int_21.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 43)).ToString("D2");
-                            textBox_int_22.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 45)).ToString("D2");
-                            textBox_int_23.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 47)).ToString("D2");
-                            textBox_int_24.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 49)).ToString("D2");
-                            textBox_int_25.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 51)).ToString("D2");
-                            textBox_int_26.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 53)).ToString("D2");
-                            textBox_int_27.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 55)).ToString("D2");
-                            textBox_int_28.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 57)).ToString("D2");
-                            textBox_int_29.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 59)).ToString("D2");
-                            textBox_int_30.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 61)).ToString("D2");
-                            textBox_int_31.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 63)).ToString("D2");
-                            textBox_int_32.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 65)).ToString("D2");
-                            textBox_int_33.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 67)).ToString("D2");
-                            textBox_int_34.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 69)).ToString("D2");
-                            textBox_int_35.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 71)).ToString("D2");
-                            textBox_int_36.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 73)).ToString("D2");
-                            textBox_int_37.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 75)).ToString("D2");
-                            textBox_int_38.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 77)).ToString("D2");
-                            textBox_int_39.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 79)).ToString("D2");
-                            textBox_int_40.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 81)).ToString("D2");
+                            if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 85)
+                            {
+                                textBox_int_01.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 3)).ToString("D2");
+                                textBox_int_02.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 5)).ToString("D2");
+                                textBox_int_03.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 7)).ToString("D2");
+                                textBox_int_04.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 9)).ToString("D2");
+                                textBox_int_05.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 11)).ToString("D2");
+                                textBox_int_06.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 13)).ToString("D2");
+                                textBox_int_07.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 15)).ToString("D2");
+                                textBox_int_08.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 17)).ToString("D2");
+                                textBox_int_09.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 19)).ToString("D2");
+                                textBox_int_10.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 21)).ToString("D2");
+                                textBox_int_11.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 23)).ToString("D2");
+                                textBox_int_12.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 25)).ToString("D2");
+                                textBox_int_13.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 27)).ToString("D2");
+                                textBox_int_14.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 29)).ToString("D2");
+                                textBox_int_15.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 31)).ToString("D2");
+                                textBox_int_16.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 33)).ToString("D2");
+                                textBox_int_17.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 35)).ToString("D2");
+                                textBox_int_18.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 37)).ToString("D2");
+                                textBox_int_19.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 39)).ToString("D2");
+                                textBox_int_20.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 41)).ToString("D2");
+                                textBox_int_21.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 43)).ToString("D2");
+                                textBox_int_22.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 45)).ToString("D2");
+                                textBox_int_23.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 47)).ToString("D2");
+                                textBox_int_24.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 49)).ToString("D2");
+                                textBox_int_25.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 51)).ToString("D2");
+                                textBox_int_26.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 53)).ToString("D2");
+                                textBox_int_27.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 55)).ToString("D2");
+                                textBox_int_28.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 57)).ToString("D2");
+                                textBox_int_29.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 59)).ToString("D2");
+                                textBox_int_30.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 61)).ToString("D2");
+                                textBox_int_31.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 63)).ToString("D2");
+                                textBox_int_32.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 65)).ToString("D2");
+                                textBox_int_33.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 67)).ToString("D2");
+                                textBox_int_34.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 69)).ToString("D2");
+                                textBox_int_35.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 71)).ToString("D2");
+                                textBox_int_36.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 73)).ToString("D2");
+                                textBox_int_37.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 75)).ToString("D2");
+                                textBox_int_38.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 77)).ToString("D2");
+                                textBox_int_39.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 79)).ToString("D2");
+                                textBox_int_40.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 81)).ToString("D2");
 
-                            // The background is reset to the normal window colour after each
-                            // refresh, so any other colour set on these boxes only lasts until the
-                            // next read.
-                            textBox_int_01.BackColor = SystemColors.Window;
-                            textBox_int_02.BackColor = SystemColors.Window;
-                            textBox_int_03.BackColor = SystemColors.Window;
-                            textBox_int_04.BackColor = SystemColors.Window;
-                            textBox_int_05.BackColor = SystemColors.Window;
-                            textBox_int_06.BackColor = SystemColors.Window;
-                            textBox_int_07.BackColor = SystemColors.Window;
-                            textBox_int_08.BackColor = SystemColors.Window;
-                            textBox_int_09.BackColor = SystemColors.Window;
-                            textBox_int_10.BackColor = SystemColors.Window;
-                            textBox_int_11.BackColor = SystemColors.Window;
-                            textBox_int_12.BackColor = SystemColors.Window;
-                            textBox_int_13.BackColor = SystemColors.Window;
-                            textBox_int_14.BackColor = SystemColors.Window;
-                            textBox_int_15.BackColor = SystemColors.Window;
-                            textBox_int_16.BackColor = SystemColors.Window;
-                            textBox_int_17.BackColor = SystemColors.Window;
-                            textBox_int_18.BackColor = SystemColors.Window;
-                            textBox_int_19.BackColor = SystemColors.Window;
-                            textBox_int_20.BackColor = SystemColors.Window;
-                            textBox_int_21.BackColor = SystemColors.Window;
-                            textBox_int_22.BackColor = SystemColors.Window;
-                            textBox_int_23.BackColor = SystemColors.Window;
-                            textBox_int_24.BackColor = SystemColors.Window;
-                            textBox_int_25.BackColor = SystemColors.Window;
-                            textBox_int_26.BackColor = SystemColors.Window;
-                            textBox_int_27.BackColor = SystemColors.Window;
-                            textBox_int_28.BackColor = SystemColors.Window;
-                            textBox_int_29.BackColor = SystemColors.Window;
-                            textBox_int_30.BackColor = SystemColors.Window;
-                            textBox_int_31.BackColor = SystemColors.Window;
-                            textBox_int_32.BackColor = SystemColors.Window;
-                            textBox_int_33.BackColor = SystemColors.Window;
-                            textBox_int_34.BackColor = SystemColors.Window;
-                            textBox_int_35.BackColor = SystemColors.Window;
-                            textBox_int_36.BackColor = SystemColors.Window;
-                            textBox_int_37.BackColor = SystemColors.Window;
-                            textBox_int_38.BackColor = SystemColors.Window;
-                            textBox_int_39.BackColor = SystemColors.Window;
-                            textBox_int_40.BackColor = SystemColors.Window;
+                                // The background is reset to the normal window colour after each
+                                // refresh, so any other colour set on these boxes only lasts until the
+                                // next read.
+                                textBox_int_01.BackColor = SystemColors.Window;
+                                textBox_int_02.BackColor = SystemColors.Window;
+                                textBox_int_03.BackColor = SystemColors.Window;
+                                textBox_int_04.BackColor = SystemColors.Window;
+                                textBox_int_05.BackColor = SystemColors.Window;
+                                textBox_int_06.BackColor = SystemColors.Window;
+                                textBox_int_07.BackColor = SystemColors.Window;
+                                textBox_int_08.BackColor = SystemColors.Window;
+                                textBox_int_09.BackColor = SystemColors.Window;
+                                textBox_int_10.BackColor = SystemColors.Window;
+                                textBox_int_11.BackColor = SystemColors.Window;
+                                textBox_int_12.BackColor = SystemColors.Window;
+                                textBox_int_13.BackColor = SystemColors.Window;
+                                textBox_int_14.BackColor = SystemColors.Window;
+                                textBox_int_15.BackColor = SystemColors.Window;
+                                textBox_int_16.BackColor = SystemColors.Window;
+                                textBox_int_17.BackColor = SystemColors.Window;
+                                textBox_int_18.BackColor = SystemColors.Window;
+                                textBox_int_19.BackColor = SystemColors.Window;
+                                textBox_int_20.BackColor = SystemColors.Window;
+                                textBox_int_21.BackColor = SystemColors.Window;
+                                textBox_int_22.BackColor = SystemColors.Window;
+                                textBox_int_23.BackColor = SystemColors.Window;
+                                textBox_int_24.BackColor = SystemColors.Window;
+                                textBox_int_25.BackColor = SystemColors.Window;
+                                textBox_int_26.BackColor = SystemColors.Window;
+                                textBox_int_27.BackColor = SystemColors.Window;
+                                textBox_int_28.BackColor = SystemColors.Window;
+                                textBox_int_29.BackColor = SystemColors.Window;
+                                textBox_int_30.BackColor = SystemColors.Window;
+                                textBox_int_31.BackColor = SystemColors.Window;
+                                textBox_int_32.BackColor = SystemColors.Window;
+                                textBox_int_33.BackColor = SystemColors.Window;
+                                textBox_int_34.BackColor = SystemColors.Window;
+                                textBox_int_35.BackColor = SystemColors.Window;
+                                textBox_int_36.BackColor = SystemColors.Window;
+                                textBox_int_37.BackColor = SystemColors.Window;
+                                textBox_int_38.BackColor = SystemColors.Window;
+                                textBox_int_39.BackColor = SystemColors.Window;
+                                textBox_int_40.BackColor = SystemColors.Window;
+                            }
 
                             // The float table is requested with 8192 and the same count of 40.
                             // Twenty four-byte floats occupy the same 80 data bytes as forty
                             // two-byte integers.
                             buffer = serialconnect.readByteArrayGenerate(8192, 40);
                             Console.WriteLine("\r\n读取备份浮点型参数，(8192, 40):" + BT.ByteArrayToHexString(buffer));
-                            // Same fixed wait of about one second as for the integers. The parsing
-                            // assumes the whole float reply has replaced the integer reply in
-                            // currentReciveBuffer by then.
+                            // Same wait and the same reply check as for the integers, so a float
+                            // reply that is late or missing does not leave the integer reply to be
+                            // shown as floats.
                             serialconnect.ReadBufferSendFunction(buffer);
                             for (int i = 0; i < 10; i++)
                             {
@@ -334,47 +338,50 @@ namespace TorvoLor
                             // BitConverter.ToSingle uses the machine's byte order, which is
                             // little-endian on Windows PCs. The displayed digits follow
                             // floatDisplayLength.
-                            textBox_float_01.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
-                            textBox_float_02.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
-                            textBox_float_03.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 11).ToString(floatDisplayLength);
-                            textBox_float_04.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 15).ToString(floatDisplayLength);
-                            textBox_float_05.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 19).ToString(floatDisplayLength);
-                            textBox_float_06.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 23).ToString(floatDisplayLength);
-                            textBox_float_07.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 27).ToString(floatDisplayLength);
-                            textBox_float_08.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 31).ToString(floatDisplayLength);
-                            textBox_float_09.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 35).ToString(floatDisplayLength);
-                            textBox_float_10.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 39).ToString(floatDisplayLength);
-                            textBox_float_11.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 43).ToString(floatDisplayLength);
-                            textBox_float_12.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 47).ToString(floatDisplayLength);
-                            textBox_float_13.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 51).ToString(floatDisplayLength);
-                            textBox_float_14.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 55).ToString(floatDisplayLength);
-                            textBox_float_15.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 59).ToString(floatDisplayLength);
-                            textBox_float_16.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 63).ToString(floatDisplayLength);
-                            textBox_float_17.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 67).ToString(floatDisplayLength);
-                            textBox_float_18.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 71).ToString(floatDisplayLength);
-                            textBox_float_19.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 75).ToString(floatDisplayLength);
-                            textBox_float_20.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 79).ToString(floatDisplayLength);
+                            if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 85)
+                            {
+                                textBox_float_01.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
+                                textBox_float_02.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);
+                                textBox_float_03.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 11).ToString(floatDisplayLength);
+                                textBox_float_04.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 15).ToString(floatDisplayLength);
+                                textBox_float_05.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 19).ToString(floatDisplayLength);
+                                textBox_float_06.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 23).ToString(floatDisplayLength);
+                                textBox_float_07.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 27).ToString(floatDisplayLength);
+                                textBox_float_08.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 31).ToString(floatDisplayLength);
+                                textBox_float_09.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 35).ToString(floatDisplayLength);
+                                textBox_float_10.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 39).ToString(floatDisplayLength);
+                                textBox_float_11.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 43).ToString(floatDisplayLength);
+                                textBox_float_12.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 47).ToString(floatDisplayLength);
+                                textBox_float_13.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 51).ToString(floatDisplayLength);
+                                textBox_float_14.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 55).ToString(floatDisplayLength);
+                                textBox_float_15.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 59).ToString(floatDisplayLength);
+                                textBox_float_16.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 63).ToString(floatDisplayLength);
+                                textBox_float_17.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 67).ToString(floatDisplayLength);
+                                textBox_float_18.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 71).ToString(floatDisplayLength);
+                                textBox_float_19.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 75).ToString(floatDisplayLength);
+                                textBox_float_20.Text = BitConverter.ToSingle(serialconnect.currentReciveBuffer, 79).ToString(floatDisplayLength);
 
-                            textBox_float_01.BackColor = SystemColors.Window;
-                            textBox_float_02.BackColor = SystemColors.Window;
-                            textBox_float_03.BackColor = SystemColors.Window;
-                            textBox_float_04.BackColor = SystemColors.Window;
-                            textBox_float_05.BackColor = SystemColors.Window;
-                            textBox_float_06.BackColor = SystemColors.Window;
-                            textBox_float_07.BackColor = SystemColors.Window;
-                            textBox_float_08.BackColor = SystemColors.Window;
-                            textBox_float_09.BackColor = SystemColors.Window;
-                            textBox_float_10.BackColor = SystemColors.Window;
-                            textBox_float_11.BackColor = SystemColors.Window;
-                            textBox_float_12.BackColor = SystemColors.Window;
-                            textBox_float_13.BackColor = SystemColors.Window;
-                            textBox_float_14.BackColor = SystemColors.Window;
-                            textBox_float_15.BackColor = SystemColors.Window;
-                            textBox_float_16.BackColor = SystemColors.Window;
-                            textBox_float_17.BackColor = SystemColors.Window;
-                            textBox_float_18.BackColor = SystemColors.Window;
-                            textBox_float_19.BackColor = SystemColors.Window;
-                            textBox_float_20.BackColor = SystemColors.Window;
+                                textBox_float_01.BackColor = SystemColors.Window;
+                                textBox_float_02.BackColor = SystemColors.Window;
+                                textBox_float_03.BackColor = SystemColors.Window;
+                                textBox_float_04.BackColor = SystemColors.Window;
+                                textBox_float_05.BackColor = SystemColors.Window;
+                                textBox_float_06.BackColor = SystemColors.Window;
+                                textBox_float_07.BackColor = SystemColors.Window;
+                                textBox_float_08.BackColor = SystemColors.Window;
+                                textBox_float_09.BackColor = SystemColors.Window;
+                                textBox_float_10.BackColor = SystemColors.Window;
+                                textBox_float_11.BackColor = SystemColors.Window;
+                                textBox_float_12.BackColor = SystemColors.Window;
+                                textBox_float_13.BackColor = SystemColors.Window;
+                                textBox_float_14.BackColor = SystemColors.Window;
+                                textBox_float_15.BackColor = SystemColors.Window;
+                                textBox_float_16.BackColor = SystemColors.Window;
+                                textBox_float_17.BackColor = SystemColors.Window;
+                                textBox_float_18.BackColor = SystemColors.Window;
+                                textBox_float_19.BackColor = SystemColors.Window;
+                                textBox_float_20.BackColor = SystemColors.Window;
+                            }
 
                             // The bar is closed at 20 of 20 only after both tables have been
                             // shown.
@@ -472,87 +479,92 @@ namespace TorvoLor
                                 serialconnect.delay_ms(100);
                             }
 
-                            textBox_int_01.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 3)).ToString("D2");
-                            textBox_int_02.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 5)).ToString("D2");
-                            textBox_int_03.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 7)).ToString("D2");
-                            textBox_int_04.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 9)).ToString("D2");
-                            textBox_int_05.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 11)).ToString("D2");
-                            textBox_int_06.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 13)).ToString("D2");
-                            textBox_int_07.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 15)).ToString("D2");
-                            textBox_int_08.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 17)).ToString("D2");
-                            textBox_int_09.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 19)).ToString("D2");
-                            textBox_int_10.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 21)).ToString("D2");
-                            textBox_int_11.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 23)).ToString("D2");
-                            textBox_int_12.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 25)).ToString("D2");
-                            textBox_int_13.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 27)).ToString("D2");
-                            textBox_int_14.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 29)).ToString("D2");
-                            textBox_int_15.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 31)).ToString("D2");
-                            textBox_int_16.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 33)).ToString("D2");
-                            textBox_int_17.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 35)).ToString("D2");
-                            textBox_int_18.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 37)).ToString("D2");
-                            textBox_int_19.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 39)).ToString("D2");
-                            textBox_int_20.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 41)).ToString("D2");
-                            textBox_int_21.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 43)).ToString("D2");
-                            textBox_int_22.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 45)).ToString("D2");
-                            textBox_int_23.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 47)).ToString("D2");
-                            textBox_int_24.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 49)).ToString("D2");
-                            textBox_int_25.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 51)).ToString("D2");
-                            textBox_int_26.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 53)).ToString("D2");
-                            textBox_int_27.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 55)).ToString("D2");
-                            textBox_int_28.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 57)).ToString("D2");
-                            textBox_int_29.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 59)).ToString("D2");
-                            textBox_int_30.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 61)).ToString("D2");
-                            textBox_int_31.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 63)).ToString("D2");
-                            textBox_int_32.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 65)).ToString("D2");
-                            textBox_int_33.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 67)).ToString("D2");
-                            textBox_int_34.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 69)).ToString("D2");
-                            textBox_int_35.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 71)).ToString("D2");
-                            textBox_int_36.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 73)).ToString("D2");
-                            textBox_int_37.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 75)).ToString("D2");
-                            textBox_int_38.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 77)).ToString("D2");
-                            textBox_int_39.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 79)).ToString("D2");
-                            textBox_int_40.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 81)).ToString("D2");
+                            // Only a checked reply of all 40 registers (3 + 80 + 2 bytes) is shown; a late,
+                            // missing or short one leaves the boxes as they were.
+                            if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 85)
+                            {
+                                textBox_int_01.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 3)).ToString("D2");
+                                textBox_int_02.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 5)).ToString("D2");
+                                textBox_int_03.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 7)).ToString("D2");
+                                textBox_int_04.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 9)).ToString("D2");
+                                textBox_int_05.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 11)).ToString("D2");
+                                textBox_int_06.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 13)).ToString("D2");
+                                textBox_int_07.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 15)).ToString("D2");
+                                textBox_int_08.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 17)).ToString("D2");
+                                textBox_int_09.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 19)).ToString("D2");
+                                textBox_int_10.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 21)).ToString("D2");
+                                textBox_int_11.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 23)).ToString("D2");
+                                textBox_int_12.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 25)).ToString("D2");
+                                textBox_int_13.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 27)).ToString("D2");
+                                textBox_int_14.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 29)).ToString("D2");
+                                textBox_int_15.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 31)).ToString("D2");
+                                textBox_int_16.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 33)).ToString("D2");
+                                textBox_int_17.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 35)).ToString("D2");
+                                textBox_int_18.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 37)).ToString("D2");
+                                textBox_int_19.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 39)).ToString("D2");
+                                textBox_int_20.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 41)).ToString("D2");
+                                textBox_int_21.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 43)).ToString("D2");
+                                textBox_int_22.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 45)).ToString("D2");
+                                textBox_int_23.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 47)).ToString("D2");
+                                textBox_int_24.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 49)).ToString("D2");
+                                textBox_int_25.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 51)).ToString("D2");
+                                textBox_int_26.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 53)).ToString("D2");
+                                textBox_int_27.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 55)).ToString("D2");
+                                textBox_int_28.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 57)).ToString("D2");
+                                textBox_int_29.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 59)).ToString("D2");
+                                textBox_int_30.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 61)).ToString("D2");
+                                textBox_int_31.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 63)).ToString("D2");
+                                textBox_int_32.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 65)).ToString("D2");
+                                textBox_int_33.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 67)).ToString("D2");
+                                textBox_int_34.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 69)).ToString("D2");
+                                textBox_int_35.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 71)).ToString("D2");
+                                textBox_int_36.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 73)).ToString("D2");
+                                textBox_int_37.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 75)).ToString("D2");
+                                textBox_int_38.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 77)).ToString("D2");
+                                textBox_int_39.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 79)).ToString("D2");
+                                textBox_int_40.Text = (BT.byte2ToInt(serialconnect.currentReciveBuffer, 81)).ToString("D2");
 
-                            textBox_int_01.BackColor = SystemColors.Window;
-                            textBox_int_02.BackColor = SystemColors.Window;
-                            textBox_int_03.BackColor = SystemColors.Window;
-                            textBox_int_04.BackColor = SystemColors.Window;
-                            textBox_int_05.BackColor = SystemColors.Window;
-                            textBox_int_06.BackColor = SystemColors.Window;
-                            textBox_int_07.BackColor = SystemColors.Window;
-                            textBox_int_08.BackColor = SystemColors.Window;
-                            textBox_int_09.BackColor = SystemColors.Window;
-                            textBox_int_10.BackColor = SystemColors.Window;
-                            textBox_int_11.BackColor = SystemColors.Window;
-                            textBox_int_12.BackColor = SystemColors.Window;
-                            textBox_int_13.BackColor = SystemColors.Window;
-                            textBox_int_14.BackColor = SystemColors.Window;
-                            textBox_int_15.BackColor = SystemColors.Window;
-                            textBox_int_16.BackColor = SystemColors.Window;
-                            textBox_int_17.BackColor = SystemColors.Window;
-                            textBox_int_18.BackColor = SystemColors.Window;
-                            textBox_int_19.BackColor = SystemColors.Window;
-                            textBox_int_20.BackColor = SystemColors.Window;
-                            textBox_int_21.BackColor = SystemColors.Window;
-                            textBox_int_22.BackColor = SystemColors.Window;
-                            textBox_int_23.BackColor = SystemColors.Window;
-                            textBox_int_24.BackColor = SystemColors.Window;
-                            textBox_int_25.BackColor = SystemColors.Window;
-                            textBox_int_26.BackColor = SystemColors.Window;
-                            textBox_int_27.BackColor = SystemColors.Window;
-                            textBox_int_28.BackColor = SystemColors.Window;
-                            textBox_int_29.BackColor = SystemColors.Window;
-                            textBox_int_30.BackColor = SystemColors.Window;
-                            textBox_int_31.BackColor = SystemColors.Window;
-                            textBox_int_32.BackColor = SystemColors.Window;
-                            textBox_int_33.BackColor = SystemColors.Window;
-                            textBox_int_34.BackColor = SystemColors.Window;
-                            textBox_int_35.BackColor = SystemColors.Window;
-                            textBox_int_36.BackColor = SystemColors.Window;
-                            textBox_int_37.BackColor = SystemColors.Window;
-                            textBox_int_38.BackColor = SystemColors.Window;
-                            textBox_int_39.BackColor = SystemColors.Window;
-                            textBox_int_40.BackColor = SystemColors.Window;
+                                textBox_int_01.BackColor = SystemColors.Window;
+                                textBox_int_02.BackColor = SystemColors.Window;
+                                textBox_int_03.BackColor = SystemColors.Window;
+                                textBox_int_04.BackColor = SystemColors.Window;
+                                textBox_int_05.BackColor = SystemColors.Window;
+                                textBox_int_06.BackColor = SystemColors.Window;
+                                textBox_int_07.BackColor = SystemColors.Window;
+                                textBox_int_08.BackColor = SystemColors.Window;
+                                textBox_int_09.BackColor = SystemColors.Window;
+                                textBox_int_10.BackColor = SystemColors.Window;
+                                textBox_int_11.BackColor = SystemColors.Window;
+                                textBox_int_12.BackColor = SystemColors.Window;
+                                textBox_int_13.BackColor = SystemColors.Window;
+                                textBox_int_14.BackColor = SystemColors.Window;
+                                textBox_int_15.BackColor = SystemColors.Window;
+                                textBox_int_16.BackColor = SystemColors.Window;
+                                textBox_int_17.BackColor = SystemColors.Window;
+                                textBox_int_18.BackColor = SystemColors.Window;
+                                textBox_int_19.BackColor = SystemColors.Window;
+                                textBox_int_20.BackColor = SystemColors.Window;
+                                textBox_int_21.BackColor = SystemColors.Window;
+                                textBox_int_22.BackColor = SystemColors.Window;
+                                textBox_int_23.BackColor = SystemColors.Window;
+                                textBox_int_24.BackColor = SystemColors.Window;
+                                textBox_int_25.BackColor = SystemColors.Window;
+                                textBox_int_26.BackColor = SystemColors.Window;
+                                textBox_int_27.BackColor = SystemColors.Window;
+                                textBox_int_28.BackColor = SystemColors.Window;
+                                textBox_int_29.BackColor = SystemColors.Window;
+                                textBox_int_30.BackColor = SystemColors.Window;
+                                textBox_int_31.BackColor = SystemColors.Window;
+                                textBox_int_32.BackColor = SystemColors.Window;
+                                textBox_int_33.BackColor = SystemColors.Window;
+                                textBox_int_34.BackColor = SystemColors.Window;
+                                textBox_int_35.BackColor = SystemColors.Window;
+                                textBox_int_36.BackColor = SystemColors.Window;
+                                textBox_int_37.BackColor = SystemColors.Window;
+                                textBox_int_38.BackColor = SystemColors.Window;
+                                textBox_int_39.BackColor = SystemColors.Window;
+                                textBox_int_40.BackColor = SystemColors.Window;
+                            }
 
                             progressBarDisplay(10, 10, DisplayStatus.NotDisplay);
 

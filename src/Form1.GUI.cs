@@ -424,7 +424,7 @@ namespace TorvoLor
                             // Every waiting byte is read, so the buffer can be longer than one
                             // frame. The CRC below covers only the first nextReciveBufferLength
                             // bytes.
-                            serialConnect.COM.Read(buffer, 0, serialConnect.COM.BytesToRead);
+                            serialConnect.COM.Read(buffer, 0, buffer.Length);
 
                             //记录日志
                             serialconnect.LogRecordFunction("recive   content1:  " + BT.ByteArrayToHexString(buffer));
@@ -448,7 +448,7 @@ namespace TorvoLor
                         else
                         {
                             serialconnect.currentReciveBuffer = new byte[serialConnect.COM.BytesToRead];
-                            serialConnect.COM.Read(serialconnect.currentReciveBuffer, 0, serialConnect.COM.BytesToRead);
+                            serialConnect.COM.Read(serialconnect.currentReciveBuffer, 0, serialconnect.currentReciveBuffer.Length);
                             Console.WriteLine("主函数接收到的数据为" + BT.ByteArrayToHexString(serialconnect.currentReciveBuffer));
                             if (serialconnect.CRC16_Modebus_Check(serialconnect.currentReciveBuffer, serialConnect.nextReciveBufferLength))
                             {
@@ -703,8 +703,12 @@ namespace TorvoLor
 
                                         label_status_1_value.Text = hart.data_guide.quick_set.first_refer_distance.ToString(floatDisplayLength) + runningParameter.DisplayUnit;
                                         // This reads textBox_interface_min_value as a number.
-                                        // Non-numeric text makes Convert.ToSingle throw.
-                                        label_status_2_value.Text = (Convert.ToSingle(textBox_interface_min_value.Text) - hart.data_guide.quick_set.first_refer_distance).ToString(floatDisplayLength) + runningParameter.DisplayUnit;
+                                        // While it does not parse (empty, "."), this label keeps
+                                        // its last value.
+                                        if (float.TryParse(textBox_interface_min_value.Text, out float interfaceMin))
+                                        {
+                                            label_status_2_value.Text = (interfaceMin - hart.data_guide.quick_set.first_refer_distance).ToString(floatDisplayLength) + runningParameter.DisplayUnit;
+                                        }
                                         label_status_3_value.Text = hart.data_guide.quick_set.percentValue.ToString(floatDisplayLength) + "%";
                                         label_status_4_value.Text = hart.data_guide.quick_set.currentValue.ToString(floatDisplayLength) + "mA";
                                         // The shown values are read back from the label text with

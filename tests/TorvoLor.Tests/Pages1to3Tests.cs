@@ -259,6 +259,32 @@ namespace TorvoLor.Tests
             Assert.Equal(1.25f, Num("textBox_interface_max_value"));
         }
 
+        // 导波应用六：工具栏显示界面距离（界面下限 − 第一距离）；界面下限框未输完（"."）时这一项不动，其余照常刷新
+        [Fact]
+        public void GuidedApplicationSixStatusKeepsRefreshingWhileTheInterfaceMinIsUnfinished()
+        {
+            f.Connect(hart: true, guided: true);
+            f.Click("button1_quickSet");
+            try
+            {
+                Type("textBox_interface_min_value", "9.5");
+                f.Do(() => f.Get<ComboBox>("comboBox_application_type_value").SelectedIndex = 6);
+                Assert.True(f.WaitFor(() => f.Text("label_status_1_value") != "0.0000m" && f.Text("label_status_4_value") != "0.0000mA"), f.Text("label_status_4_value"));
+                Assert.True(f.WaitFor(() => Math.Abs(9.5f - float.Parse(f.Text("label_status_1_value").TrimEnd('m')) - float.Parse(f.Text("label_status_2_value").TrimEnd('m'))) < 0.001f));
+                string shown = f.Text("label_status_2_value"), current = f.Text("label_status_4_value");
+                Type("textBox_interface_min_value", ".");
+                f.Tell("level 4.2");
+                Assert.True(f.WaitFor(() => f.Text("label_status_4_value") != current), current);
+                Assert.Null(f.CloseDialog());
+                Assert.Equal(shown, f.Text("label_status_2_value"));
+            }
+            finally
+            {
+                f.Tell("level 3.5");
+                f.Do(() => f.Get<ComboBox>("comboBox_application_type_value").SelectedIndex = 0);
+            }
+        }
+
         // 脉冲基本设置：最大盲区 + 0.2 须小于最小盲区，否则什么都不写
         [Fact]
         public void PulseBasicSetupIsNotWrittenUnlessMaxDeadZonePlusPointTwoIsBelowMinDeadZone()

@@ -90,6 +90,23 @@ namespace TorvoLor.Tests
                     Assert.Equal(n + 0.25f, Num(f.Text("textBox_real" + n)));
                     Assert.Equal(n + 0.5f, Num(f.Text("textBox_measure" + n)));
                 }
+                if (!hart)
+                {
+                    // 设备不再应答：缓冲里只剩下载的写应答，上传不拿它当点数和点，读完照常放开
+                    f.Click("button_groupbox4_download");
+                    f.Tell("mute");
+                    try
+                    {
+                        f.Click("button_groupbox4_upload");
+                        Assert.True(f.On(() => !f.Get<bool>("MultiReadFlag") && f.Get<System.Windows.Forms.Timer>("timer1").Enabled && f.Get<Button>("button_groupbox4_upload").Enabled));
+                        Assert.Equal(3, Form1.hart.data_pulse.line_set.calibration_number);
+                        Assert.Equal(1.25f, Num(f.Text("textBox_real1")));
+                    }
+                    finally
+                    {
+                        f.Tell("unmute");
+                    }
+                }
 
                 // 清除：先答“否”什么都不变，再答“是”
                 Answer(() => f.Get<Button>("button_groupbox4_clearall").PerformClick(), "No");
@@ -408,6 +425,24 @@ namespace TorvoLor.Tests
                 f.Click("button_groupbox9_2_upload");   // 整页：整数和浮点
                 Assert.Equal(new[] { hart ? 2.5f : 1.5f, -0.75f }, new[] { "textBox_float_01", "textBox_float_20" }.Select(t => Num(f.Text(t))).ToArray());
                 Assert.Equal(12, int.Parse(f.Text("textBox_int_05")));
+                if (!hart)
+                {
+                    // 设备不再应答：缓冲里只剩整数下载读回的短应答，上传不拿它填框，读完照常放开
+                    f.Click("button_groupbox9_1_download");
+                    f.Tell("mute");
+                    try
+                    {
+                        f.Click("button_groupbox9_1_upload");
+                        Assert.True(f.On(() => !f.Get<bool>("MultiReadFlag") && f.Get<System.Windows.Forms.Timer>("timer1").Enabled && f.Get<Button>("button_groupbox9_1_upload").Enabled));
+                        f.Click("button9_externVariable");
+                        Assert.True(f.On(() => !f.Get<bool>("MultiReadFlag") && f.Get<System.Windows.Forms.Timer>("timer1").Enabled && f.Get<Button>("button_groupbox9_2_upload").Enabled));
+                        Assert.Equal(new[] { 8, 12, 3 }, new[] { "textBox_int_01", "textBox_int_05", "textBox_int_40" }.Select(t => int.Parse(f.Text(t))).ToArray());
+                    }
+                    finally
+                    {
+                        f.Tell("unmute");
+                    }
+                }
             }
             Role(0);
         }
