@@ -7,6 +7,7 @@ using System.Runtime.ExceptionServices;
 using System.Security.Policy;
 using System.Runtime.InteropServices.ComTypes;
 using System.Drawing;
+using System.Globalization;
 using TorvoLor.Properties;
 using static TorvoLor.Form1;
 namespace TorvoLor
@@ -110,15 +111,18 @@ namespace TorvoLor
                                     progressBarDisplay(15, delayi, DisplayStatus.Display);
                                     serialconnect.delay_ms(100);
                                 }
-                                // Reply bytes 4 and 6 are used as item indexes. Each must be below
-                                // the combo's Items.Count, or Items[...] throws
-                                // ArgumentOutOfRangeException.
-                                comboBox_hartAddress_value.Text = comboBox_hartAddress_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
-                                comboBox_selectBaud.Text = comboBox_selectBaud.Items[serialconnect.currentReciveBuffer[6]].ToString();
-                                // Back colour is reset to Window, replacing any mark the input
-                                // checks may have set.
-                                comboBox_hartAddress_value.BackColor = SystemColors.Window;
-                                comboBox_selectBaud.BackColor = SystemColors.Window;
+                                // Reply bytes 4 and 6 are used as item indexes. They are used only
+                                // when this reply arrived (rs485_com_rcv_sign) and each is below
+                                // its combo's Items.Count; otherwise the combos keep their items.
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer[4] < comboBox_hartAddress_value.Items.Count && serialconnect.currentReciveBuffer[6] < comboBox_selectBaud.Items.Count)
+                                {
+                                    comboBox_hartAddress_value.Text = comboBox_hartAddress_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
+                                    comboBox_selectBaud.Text = comboBox_selectBaud.Items[serialconnect.currentReciveBuffer[6]].ToString();
+                                    // Back colour is reset to Window, replacing any mark the input
+                                    // checks may have set.
+                                    comboBox_hartAddress_value.BackColor = SystemColors.Window;
+                                    comboBox_selectBaud.BackColor = SystemColors.Window;
+                                }
 
                                 sendBytes = serialconnect.readByteArrayGenerate(45, 1);  //读取Hart使能标志
                                 Console.WriteLine("\r\n读取Hart使能标志，(45, 1):" + BT.ByteArrayToHexString(sendBytes));
@@ -129,8 +133,11 @@ namespace TorvoLor
                                     serialconnect.delay_ms(100);
                                 }
                                 // Byte 4 of this reply picks the item for the Hart enable combo.
-                                comboBox_hartcom_value.Text = comboBox_hartcom_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
-                                comboBox_hartcom_value.BackColor = SystemColors.Window;
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer[4] < comboBox_hartcom_value.Items.Count)
+                                {
+                                    comboBox_hartcom_value.Text = comboBox_hartcom_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
+                                    comboBox_hartcom_value.BackColor = SystemColors.Window;
+                                }
 
                                 sendBytes = serialconnect.readByteArrayGenerate(48, 2);  //读取485通信地址、校验位
                                 Console.WriteLine("\r\n读取485通信地址、校验位，(48, 2):" + BT.ByteArrayToHexString(sendBytes));
@@ -142,10 +149,13 @@ namespace TorvoLor
                                 }
                                 // Byte 4 gives the 485 address item and byte 6 gives the parity
                                 // item.
-                                comboBox_485address_value.Text = comboBox_485address_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
-                                comboBox_selectParity.Text = comboBox_selectParity.Items[serialconnect.currentReciveBuffer[6]].ToString();
-                                comboBox_485address_value.BackColor = SystemColors.Window;
-                                comboBox_selectParity.BackColor = SystemColors.Window;
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer[4] < comboBox_485address_value.Items.Count && serialconnect.currentReciveBuffer[6] < comboBox_selectParity.Items.Count)
+                                {
+                                    comboBox_485address_value.Text = comboBox_485address_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
+                                    comboBox_selectParity.Text = comboBox_selectParity.Items[serialconnect.currentReciveBuffer[6]].ToString();
+                                    comboBox_485address_value.BackColor = SystemColors.Window;
+                                    comboBox_selectParity.BackColor = SystemColors.Window;
+                                }
                             }
                             // 15 of 15 closes the bar after the three direct reads. In the HART
                             // branch this call also runs, after that branch's own bar has been
@@ -215,20 +225,19 @@ namespace TorvoLor
         {
             if (radar_type_flag == 1)
             {
-                // Convert.ToUInt16 with base 16 throws FormatException on empty or non-hex text
-                // and OverflowException above FFFF. Neither is caught here, so invalid text ends
-                // the handler with an exception.
-                int providerInt = Convert.ToUInt16(textBox_Manufacturer_code_value.Text, 16);
+                // Each box must hold a 16-bit hex number. Empty or non-hex text, or a value above
+                // FFFF, fails TryParse and is refused with the same message as a 0xFF byte.
+                bool providerValid = ushort.TryParse(textBox_Manufacturer_code_value.Text, NumberStyles.HexNumber, null, out ushort providerInt);
                 byte providerByte1 = (byte)(providerInt >> 8);
                 byte providerByte2 = (byte)(providerInt);
 
-                int extendtypeCodeInt = Convert.ToUInt16(textBox_Extende_device_type_code_value.Text, 16);
+                bool extendtypeCodeValid = ushort.TryParse(textBox_Extende_device_type_code_value.Text, NumberStyles.HexNumber, null, out ushort extendtypeCodeInt);
                 byte extendtypeCodeByte1 = (byte)(extendtypeCodeInt >> 8);
                 byte extendtypeCodeByte2 = (byte)(extendtypeCodeInt);
 
                 // A code is rejected when either of its bytes is 0xFF. For example, "12FF" gives
                 // 0x12 and 0xFF and is refused, while "1234" passes.
-                if (providerByte1 == 0xFF || providerByte2 == 0xFF)
+                if (!providerValid || providerByte1 == 0xFF || providerByte2 == 0xFF)
                 {
                     // The message language follows the stored Language setting. Any value other
                     // than "中文" shows English.
@@ -241,7 +250,7 @@ namespace TorvoLor
                         MessageBox.Show("The input format of the manufacturer code is incorrect!");
                     }
                 }
-                else if (extendtypeCodeByte1 == 0xFF || extendtypeCodeByte2 == 0xFF)
+                else if (!extendtypeCodeValid || extendtypeCodeByte1 == 0xFF || extendtypeCodeByte2 == 0xFF)
                 {
                     if (Settings.Default.Language == "中文")
                     {
@@ -433,10 +442,13 @@ namespace TorvoLor
                                     progressBarDisplay(405, i * RCV_DELAY_CNT + delayi, DisplayStatus.Display);
                                     serialconnect.delay_ms(100);
                                 }
-                                // Each reply is parsed right after its own wait.
-                                // currentReciveBuffer holds only the latest reply, so parsing must
-                                // happen before the next send.
-                                groupbox6_recive_analysis_Function(i);
+                                // Each reply is parsed right after its own wait, and only when it
+                                // arrived (rs485_com_rcv_sign); otherwise currentReciveBuffer still
+                                // holds an earlier reply and the control keeps its value.
+                                if (rs485_com_rcv_sign == 1)
+                                {
+                                    groupbox6_recive_analysis_Function(i);
+                                }
                             }
                             progressBarDisplay(405, 405, DisplayStatus.NotDisplay);
                         }
@@ -453,8 +465,8 @@ namespace TorvoLor
 
         /// <summary>
         /// Maps the reply of read number input to its control. Cases 0, 2, 3, 4 and 5 take byte 4
-        /// as a combo item index. Cases 1, 6, 7 and 8 decode a float starting at byte 3. Any other
-        /// input changes nothing.
+        /// as a combo item index, when it is below the combo's item count. Cases 1, 6, 7 and 8
+        /// decode a float starting at byte 3. Any other input changes nothing.
         /// </summary>
         private void groupbox6_recive_analysis_Function(int input)
         {
@@ -464,8 +476,11 @@ namespace TorvoLor
                 switch (input)
                 {
                     case 0:
-                        comboBox_echolostaction_value.Text = comboBox_echolostaction_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
-                        comboBox_echolostaction_value.BackColor = SystemColors.Window;
+                        if (serialconnect.currentReciveBuffer[4] < comboBox_echolostaction_value.Items.Count)
+                        {
+                            comboBox_echolostaction_value.Text = comboBox_echolostaction_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
+                            comboBox_echolostaction_value.BackColor = SystemColors.Window;
+                        }
                         break;
                     case 1:
                         // floatDisplayLength sets the format string used to show all four float
@@ -474,20 +489,32 @@ namespace TorvoLor
                         textBox_assigndistance_value.BackColor = SystemColors.Window;
                         break;
                     case 2:
-                        comboBox_currentdirection_value.Text = comboBox_currentdirection_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
-                        comboBox_currentdirection_value.BackColor = SystemColors.Window;
+                        if (serialconnect.currentReciveBuffer[4] < comboBox_currentdirection_value.Items.Count)
+                        {
+                            comboBox_currentdirection_value.Text = comboBox_currentdirection_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
+                            comboBox_currentdirection_value.BackColor = SystemColors.Window;
+                        }
                         break;
                     case 3:
-                        comboBox_alarmoutput_value.Text = comboBox_alarmoutput_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
-                        comboBox_alarmoutput_value.BackColor = SystemColors.Window;
+                        if (serialconnect.currentReciveBuffer[4] < comboBox_alarmoutput_value.Items.Count)
+                        {
+                            comboBox_alarmoutput_value.Text = comboBox_alarmoutput_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
+                            comboBox_alarmoutput_value.BackColor = SystemColors.Window;
+                        }
                         break;
                     case 4:
-                        comboBox_bootcurrent_value.Text = comboBox_bootcurrent_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
-                        comboBox_bootcurrent_value.BackColor = SystemColors.Window;
+                        if (serialconnect.currentReciveBuffer[4] < comboBox_bootcurrent_value.Items.Count)
+                        {
+                            comboBox_bootcurrent_value.Text = comboBox_bootcurrent_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
+                            comboBox_bootcurrent_value.BackColor = SystemColors.Window;
+                        }
                         break;
                     case 5:
-                        comboBox_jumpmethod_value.Text = comboBox_jumpmethod_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
-                        comboBox_jumpmethod_value.BackColor = SystemColors.Window;
+                        if (serialconnect.currentReciveBuffer[4] < comboBox_jumpmethod_value.Items.Count)
+                        {
+                            comboBox_jumpmethod_value.Text = comboBox_jumpmethod_value.Items[serialconnect.currentReciveBuffer[4]].ToString();
+                            comboBox_jumpmethod_value.BackColor = SystemColors.Window;
+                        }
                         break;
                     case 6:
                         textBox_gapdistance_value.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);

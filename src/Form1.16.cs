@@ -338,9 +338,8 @@ namespace TorvoLor
                                 progressBarDisplay(100, 0, Form1.DisplayStatus.Display);
                                 // The register protocol reads a 50-value page as two requests of
                                 // 25 values. The first request starts at register 1000 + 100 ×
-                                // page, so page 2 starts at 1200. The switch only covers pages 0
-                                // to 3. For any other page page_send_buffer is never assigned and
-                                // stays null.
+                                // page, so page 2 starts at 1200. Pages 0 to 3 are shown for every
+                                // radar, page 4 (values 200 to 249) only for radar_type_flag 1.
                                 switch (ParameterStepFlag)
                                 {
                                     case 0:
@@ -358,6 +357,10 @@ namespace TorvoLor
                                     case 3:
                                         page_send_buffer = serialconnect.readByteArrayGenerate(1300, RCV_DELAY_CNT);    
                                         Console.WriteLine("\r\n读取性能变量151-175，(1300, 50):" + BT.ByteArrayToHexString(page_send_buffer));
+                                        break;
+                                    case 4:
+                                        page_send_buffer = serialconnect.readByteArrayGenerate(1400, RCV_DELAY_CNT);
+                                        Console.WriteLine("\r\n读取性能变量201-225，(1400, 50):" + BT.ByteArrayToHexString(page_send_buffer));
                                         break;
                                 }
 
@@ -427,6 +430,10 @@ namespace TorvoLor
                                     case 3:
                                         page_send_buffer = serialconnect.readByteArrayGenerate(1350, RCV_DELAY_CNT);
                                         Console.WriteLine("\r\n读取性能变量176-200，(1350, 50):" + BT.ByteArrayToHexString(page_send_buffer));
+                                        break;
+                                    case 4:
+                                        page_send_buffer = serialconnect.readByteArrayGenerate(1450, RCV_DELAY_CNT);
+                                        Console.WriteLine("\r\n读取性能变量226-250，(1450, 50):" + BT.ByteArrayToHexString(page_send_buffer));
                                         break;
                                 }
                                 serialconnect.ReadBufferSendFunction(page_send_buffer);
@@ -628,34 +635,36 @@ namespace TorvoLor
                                 byte[] buffer = serialconnect.readByteArrayGenerate(25, 19);
                                 Console.WriteLine("\r\n读取日期、序列号、产品描述、版本号，(25, 19):" + BT.ByteArrayToHexString(buffer));
                                 serialconnect.ReadBufferSendFunction(buffer);
-                                // Unlike the page read, this waits a fixed 1 s and does not check
-                                // rs485_com_rcv_sign. The fields below are decoded from whatever
-                                // currentReciveBuffer holds at that point, even if no reply has
-                                // arrived.
+                                // This waits a fixed 1 s. Each reply is decoded only when it
+                                // arrived (rs485_com_rcv_sign); otherwise the fields keep their
+                                // text.
                                 for (int i = 0; i < 10; i++)
                                 {
                                     progressBarDisplay(25, i, Form1.DisplayStatus.Display);
                                     serialconnect.delay_ms(100);
                                 }
-                                // Text fields follow the 3-byte header: the date is at bytes 3 to
-                                // 10 (8 characters), the serial number at bytes 11 to 20 (10
-                                // characters) and the model at bytes 21 to 35 (15 characters).
-                                textBox_dateofmanufacture.Text = BT.ASCIIbyteArrayToASCIIString(serialconnect.currentReciveBuffer, 3, 8);
-                                textBox_serialnumber.Text = BT.ASCIIbyteArrayToASCIIString(serialconnect.currentReciveBuffer, 11, 10);
-                                textBox_instumentmodel.Text = BT.ASCIIbyteArrayToASCIIString(serialconnect.currentReciveBuffer, 21, 15);
-                                // The version box is built in stages. It starts with the local
-                                // sortwareVersion, then adds ";", the 3-character device version
-                                // and ";", and the hardware digits are appended after that.
-                                textBox_softwareversion.Text = sortwareVersion;
-                                // The device version is read from bytes 37 to 39. Byte 36, which
-                                // sits between the model and the version, is not shown.
-                                textBox_softwareversion.AppendText(";" + BT.ASCIIbyteArrayToASCIIString(serialconnect.currentReciveBuffer, 37, 3) + ";");
-                                // The background goes back to the normal window colour once a
-                                // value has been filled in.
-                                textBox_dateofmanufacture.BackColor = System.Drawing.SystemColors.Window;
-                                textBox_serialnumber.BackColor = System.Drawing.SystemColors.Window;
-                                textBox_instumentmodel.BackColor = System.Drawing.SystemColors.Window;
-                                textBox_softwareversion.BackColor = System.Drawing.SystemColors.Window;
+                                if (rs485_com_rcv_sign == 1)
+                                {
+                                    // Text fields follow the 3-byte header: the date is at bytes 3 to
+                                    // 10 (8 characters), the serial number at bytes 11 to 20 (10
+                                    // characters) and the model at bytes 21 to 35 (15 characters).
+                                    textBox_dateofmanufacture.Text = BT.ASCIIbyteArrayToASCIIString(serialconnect.currentReciveBuffer, 3, 8);
+                                    textBox_serialnumber.Text = BT.ASCIIbyteArrayToASCIIString(serialconnect.currentReciveBuffer, 11, 10);
+                                    textBox_instumentmodel.Text = BT.ASCIIbyteArrayToASCIIString(serialconnect.currentReciveBuffer, 21, 15);
+                                    // The version box is built in stages. It starts with the local
+                                    // sortwareVersion, then adds ";", the 3-character device version
+                                    // and ";", and the hardware digits are appended after that.
+                                    textBox_softwareversion.Text = sortwareVersion;
+                                    // The device version is read from bytes 37 to 39. Byte 36, which
+                                    // sits between the model and the version, is not shown.
+                                    textBox_softwareversion.AppendText(";" + BT.ASCIIbyteArrayToASCIIString(serialconnect.currentReciveBuffer, 37, 3) + ";");
+                                    // The background goes back to the normal window colour once a
+                                    // value has been filled in.
+                                    textBox_dateofmanufacture.BackColor = System.Drawing.SystemColors.Window;
+                                    textBox_serialnumber.BackColor = System.Drawing.SystemColors.Window;
+                                    textBox_instumentmodel.BackColor = System.Drawing.SystemColors.Window;
+                                    textBox_softwareversion.BackColor = System.Drawing.SystemColors.Window;
+                                }
                                 // Reads the single high-frequency board version register, number
                                 // 47.
                                 buffer = serialconnect.readByteArrayGenerate(47, 1);
@@ -666,28 +675,31 @@ namespace TorvoLor
                                     progressBarDisplay(25, 10 + i, Form1.DisplayStatus.Display);
                                     serialconnect.delay_ms(100);
                                 }
-                                // The register value is taken as a 16-bit number from reply bytes
-                                // 3 and 4, in BitConverter's byte order, which is little-endian on
-                                // Windows.
-                                char temp_hw_num = BitConverter.ToChar(serialconnect.currentReciveBuffer, 3);
-                                byte[] string_num = new byte[3];
-                                // The 16 bits are split into three fields: bits 0 to 5, bits 6 to
-                                // 10 and bits 11 to 15. For example, 0x1083 (4227) gives 3, 2 and
-                                // 2, which is shown as "322".
-                                string_num[0] = (byte)(temp_hw_num & 0x003F);
-                                string_num[1] = (byte)(temp_hw_num >> 6 & 0x001F);
-                                string_num[2] = (byte)(temp_hw_num >> 11 & 0x001F);
-                                // The first two fields are written as hex and can take two
-                                // characters each, for example 0x3F gives "3F". The third field is
-                                // written as a digit below 10 and as a letter from 10 upward: 10
-                                // gives 'A' and 31 gives 'V'.
-                                if (string_num[2] < 10)
+                                if (rs485_com_rcv_sign == 1)
                                 {
-                                    textBox_softwareversion.AppendText(Convert.ToString(string_num[0], 16).ToUpper() + Convert.ToString(string_num[1], 16).ToUpper() + Convert.ToString(string_num[2], 16).ToUpper());
-                                }
-                                else
-                                {
-                                    textBox_softwareversion.AppendText(Convert.ToString(string_num[0], 16).ToUpper() + Convert.ToString(string_num[1], 16).ToUpper() + Convert.ToChar(string_num[2] - 10 + 'A'));
+                                    // The register value is taken as a 16-bit number from reply bytes
+                                    // 3 and 4, in BitConverter's byte order, which is little-endian on
+                                    // Windows.
+                                    char temp_hw_num = BitConverter.ToChar(serialconnect.currentReciveBuffer, 3);
+                                    byte[] string_num = new byte[3];
+                                    // The 16 bits are split into three fields: bits 0 to 5, bits 6 to
+                                    // 10 and bits 11 to 15. For example, 0x1083 (4227) gives 3, 2 and
+                                    // 2, which is shown as "322".
+                                    string_num[0] = (byte)(temp_hw_num & 0x003F);
+                                    string_num[1] = (byte)(temp_hw_num >> 6 & 0x001F);
+                                    string_num[2] = (byte)(temp_hw_num >> 11 & 0x001F);
+                                    // The first two fields are written as hex and can take two
+                                    // characters each, for example 0x3F gives "3F". The third field is
+                                    // written as a digit below 10 and as a letter from 10 upward: 10
+                                    // gives 'A' and 31 gives 'V'.
+                                    if (string_num[2] < 10)
+                                    {
+                                        textBox_softwareversion.AppendText(Convert.ToString(string_num[0], 16).ToUpper() + Convert.ToString(string_num[1], 16).ToUpper() + Convert.ToString(string_num[2], 16).ToUpper());
+                                    }
+                                    else
+                                    {
+                                        textBox_softwareversion.AppendText(Convert.ToString(string_num[0], 16).ToUpper() + Convert.ToString(string_num[1], 16).ToUpper() + Convert.ToChar(string_num[2] - 10 + 'A'));
+                                    }
                                 }
                                 // The instrument tag is 4 registers starting at register 12288.
                                 // That is 8 bytes, decoded from reply byte 3 onward.
@@ -699,10 +711,13 @@ namespace TorvoLor
                                     progressBarDisplay(25, 15 + i, Form1.DisplayStatus.Display);
                                     serialconnect.delay_ms(100);
                                 }
-                                // The tag is the only field decoded with the extra true argument
-                                // to ASCIIbyteArrayToASCIIString.
-                                textBox_instrumenttag.Text = BT.ASCIIbyteArrayToASCIIString(serialconnect.currentReciveBuffer, 3, 8, true);
-                                textBox_instrumenttag.BackColor = System.Drawing.SystemColors.Window;
+                                if (rs485_com_rcv_sign == 1)
+                                {
+                                    // The tag is the only field decoded with the extra true argument
+                                    // to ASCIIbyteArrayToASCIIString.
+                                    textBox_instrumenttag.Text = BT.ASCIIbyteArrayToASCIIString(serialconnect.currentReciveBuffer, 3, 8, true);
+                                    textBox_instrumenttag.BackColor = System.Drawing.SystemColors.Window;
+                                }
                                 // Hides the bar once all 25 steps are done.
                                 progressBarDisplay(25, 25, Form1.DisplayStatus.NotDisplay);
                             }

@@ -661,11 +661,11 @@ namespace TorvoLor
             if (serialconnect.Hart_ByteFrameArraySend(SEND_CMD_code, SEND_CMD_show, message_send))
             {
                 // This checks that the reply echoes command 7 and has a byte count above 2, so it
-                // carries data beyond the status bytes.
-                if (serialconnect.currentReciveBuffer[11] == SEND_CMD_code && serialconnect.currentReciveBuffer[12] > 2)
+                // carries data beyond the status bytes, and that the polling address is in the
+                // address list.
+                if (serialconnect.currentReciveBuffer[11] == SEND_CMD_code && serialconnect.currentReciveBuffer[12] > 2 && serialconnect.currentReciveBuffer[15] < comboBox_hartAddress_value.Items.Count)
                 {
                     // The polling address byte is used directly as an index into the address list.
-                    // A value outside the list throws.
                     comboBox_hartAddress_value.Text = comboBox_hartAddress_value.Items[serialconnect.currentReciveBuffer[15]].ToString();
                     comboBox_hartAddress_value.BackColor = SystemColors.Window;
                     // Config slot 1 holds the HART polling address. It is saved at once, along

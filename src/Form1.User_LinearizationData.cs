@@ -72,10 +72,11 @@ namespace TorvoLor
                             // the highest row the user typed in. For example, if the device holds
                             // 5 and the user edited row 3, rows 1 to 5 are all sent. This means
                             // shrinking the table here never lowers the count; only the clear
-                            // function does that.
+                            // function does that. The page has 20 rows, so at most 20 are sent
+                            // and counted.
                             if (hart.data_pulse.line_set.calibration_number > needCalibrationNumbers)
                             {
-                                needCalibrationNumbers = hart.data_pulse.line_set.calibration_number;
+                                needCalibrationNumbers = Math.Min(hart.data_pulse.line_set.calibration_number, 20);
                             }
 
                             if (needCalibrationNumbers >= 1)
@@ -200,9 +201,13 @@ namespace TorvoLor
                             serialconnect.ReadBufferSendFunction(temp);
                             serialconnect.delay_ms(DELAY_200);
                             // Takes the count from offset 3 of the reply buffer as a two-byte
-                            // integer. There is no check that a reply arrived, so this value comes
-                            // from whatever currentReciveBuffer holds after the 200 ms wait.
-                            hart.data_pulse.line_set.calibration_number = BT.byte2ToInt(serialconnect.currentReciveBuffer, 3);
+                            // integer, only when this reply arrived (rs485_com_rcv_sign), and at
+                            // most the 20 rows of the page. Without a reply the count stays 0, as
+                            // on the HART path.
+                            if (rs485_com_rcv_sign == 1)
+                            {
+                                hart.data_pulse.line_set.calibration_number = Math.Min(BT.byte2ToInt(serialconnect.currentReciveBuffer, 3), 20);
+                            }
                             serialconnect.LogRecordFunction("hart.data_pulse.line_set.calibration_number=" + hart.data_pulse.line_set.calibration_number);
 
 

@@ -24,6 +24,23 @@ namespace TorvoLor
                 // input until every read or write below has finished.
                 this.Invoke((EventHandler)(delegate
                 {
+                    // HART 下载逐项 Convert.ToByte：先查每个整数框是 0–255 的整数、每个下拉框有选择，
+                    // 否则提示输入有误，不锁页面也不发送
+                    byte value;
+                    if (serialConnect.COM.IsOpen && com_port_flag == 1 && (radar_type_flag == 1
+                        ? !Array.TrueForAll(new TextBox[] { textBox_int_02_value, textBox_int_03_value, textBox_int_04_value, textBox_int_05_value, textBox_int_06_value,
+                                                            textBox_int_07_value, textBox_int_08_value, textBox_int_10_value, textBox_int_14_value }, t => byte.TryParse(t.Text, out value))
+                          || !Array.TrueForAll(new ComboBox[] { comboBox_int_01_value, comboBox_int_09_value, comboBox_int_11_value, comboBox_int_12_value,
+                                                                comboBox_int_13_value, comboBox_int_15_value, comboBox_int_16_value }, c => c.SelectedIndex >= 0)
+                        : !Array.TrueForAll(new TextBox[] { textBox_int_01, textBox_int_02, textBox_int_03, textBox_int_04, textBox_int_05, textBox_int_06, textBox_int_07, textBox_int_08,
+                                                            textBox_int_09, textBox_int_10, textBox_int_11, textBox_int_12, textBox_int_13, textBox_int_14, textBox_int_15, textBox_int_16,
+                                                            textBox_int_17, textBox_int_18, textBox_int_19, textBox_int_20, textBox_int_21, textBox_int_22, textBox_int_23, textBox_int_24,
+                                                            textBox_int_25, textBox_int_26, textBox_int_27, textBox_int_28, textBox_int_29, textBox_int_30, textBox_int_31, textBox_int_32,
+                                                            textBox_int_33, textBox_int_34, textBox_int_35, textBox_int_36, textBox_int_37, textBox_int_38, textBox_int_39, textBox_int_40 }, t => byte.TryParse(t.Text, out value))))
+                    {
+                        MessageBox.Show(Properties.Settings.Default.Language == "中文" ? "输入数据格式有误，请重新输入！" : "The number format is error, please input again!");
+                        return;
+                    }
                     // Page switching is disabled before the port check. It is re-enabled at the
                     // end whether or not the port was open.
                     buttonPageChooseEnableFunction(false);
@@ -72,9 +89,8 @@ namespace TorvoLor
                                 // and then it is hidden.
                                 progressBarDisplay(i, 0, DisplayStatus.Display);
                                 // For combo boxes, the selected position itself is the value
-                                // written. With no selection, SelectedIndex is -1 and
-                                // Convert.ToByte throws OverflowException, so each of these combos
-                                // needs a selection before download.
+                                // written. A combo with no selection (SelectedIndex -1) is
+                                // refused by the check at the top, before anything is sent.
                                 data = Convert.ToByte(comboBox_int_01_value.SelectedIndex);
                                 // Each value is compared with the copy last held in
                                 // hart.data_pulse.extend_var_int. Only values that differ are
@@ -94,9 +110,8 @@ namespace TorvoLor
                                 }
                                 progressBarDisplay(i, 1, DisplayStatus.Display);
                                 // Convert.ToByte on text accepts only whole numbers from 0 to 255.
-                                // Empty text, non-digits, negatives or values above 255 throw an
-                                // exception. Nothing here catches it, so the steps that restart
-                                // the timer and re-enable the buttons would not be reached.
+                                // Empty text, non-digits or values above 255 are refused by the
+                                // check at the top, so the conversion here does not throw.
                                 data = Convert.ToByte(textBox_int_02_value.Text);
                                 if (data != hart.data_pulse.extend_var_int[1])
                                 {
@@ -170,8 +185,7 @@ namespace TorvoLor
                                 }
                                 progressBarDisplay(i, 8, DisplayStatus.Display);
                                 // This is a combo-based field, so the same rule applies: the
-                                // selected position is the value written, and with no selection
-                                // the conversion throws.
+                                // selected position is the value written.
                                 data = Convert.ToByte(comboBox_int_09_value.SelectedIndex);
                                 if (data != hart.data_pulse.extend_var_int[8])
                                 {
@@ -260,11 +274,9 @@ namespace TorvoLor
                             else
                             {
                                 // For the 40-field layout, every value comes from a text box. Each
-                                // one must parse as a byte from 0 to 255 before download.
+                                // one must parse as a byte from 0 to 255 before download (checked
+                                // at the top), even when that setting is not meant to change.
                                 progressBarDisplay(i, 0, DisplayStatus.Display);
-                                // Empty text throws FormatException. This applies to all 40 boxes,
-                                // so every box needs a value even when that setting is not meant
-                                // to change.
                                 data = Convert.ToByte(textBox_int_01.Text);
                                 if (data != hart.data_pulse.extend_var_int[0])
                                 {
@@ -840,17 +852,21 @@ namespace TorvoLor
                                 floatBoxes = new TextBox[] { textBox_float_01_value, textBox_float_02_value, textBox_float_03_value, textBox_float_04_value,
                                                              textBox_float_05_value, textBox_float_06_value, textBox_float_07_value, textBox_float_08_value };
                             }
-                            for (byte i = 0; i < floatBoxes.Length; i++)
+                            // 先检查要转换的浮点框：有误时提示、不发送，照常走下面的解锁步骤
+                            if (serialconnect.FloatInput_ValueCheck_Function(floatBoxes))
                             {
-                                progressBarDisplay(floatBoxes.Length, i, DisplayStatus.Display);
-                                float data = Convert.ToSingle(floatBoxes[i].Text);
-                                if (data != hart.data_pulse.extend_var_float[i])
+                                for (byte i = 0; i < floatBoxes.Length; i++)
                                 {
-                                    Hart_WriteFunction_CMD148(i, data);
-                                }
-                                else
-                                {
-                                    floatBoxes[i].BackColor = SystemColors.Window;
+                                    progressBarDisplay(floatBoxes.Length, i, DisplayStatus.Display);
+                                    float data = Convert.ToSingle(floatBoxes[i].Text);
+                                    if (data != hart.data_pulse.extend_var_float[i])
+                                    {
+                                        Hart_WriteFunction_CMD148(i, data);
+                                    }
+                                    else
+                                    {
+                                        floatBoxes[i].BackColor = SystemColors.Window;
+                                    }
                                 }
                             }
                         }

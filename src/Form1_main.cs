@@ -437,10 +437,15 @@ namespace TorvoLor
         private void button_groupbox7_clear_Click(object sender, EventArgs e)
         {
             // The number in the text box selects one diagnostic value; each value is a float of 2
-            // registers from base 1000, so entry 5 gives address 1010. Convert.ToInt32 throws on
-            // empty or non-numeric text, so the KeyUp check below is what keeps this text
-            // parseable.
-            pageValueClearFunction(1000 + Convert.ToInt32(textBox_clearnumber_value.Text) * 2);
+            // registers from base 1000, so entry 5 gives address 1010. The box starts empty, and
+            // empty or non-numeric text gets the KeyUp check's message instead of a clear.
+            int number;
+            if (!int.TryParse(textBox_clearnumber_value.Text, out number))
+            {
+                MessageBox.Show(Properties.Settings.Default.Language == "中文" ? "输入数据格式有误，请重新输入！" : "The number format is error, please input again!");
+                return;
+            }
+            pageValueClearFunction(1000 + number * 2);
         }
 
         private void button_groupbox7_clearall_Click(object sender, EventArgs e)
@@ -547,8 +552,7 @@ namespace TorvoLor
                                     case 0:
                                         // Each page is 100 registers starting at 1000 + 100 *
                                         // ParameterStepFlag, which holds 50 float values of 2
-                                        // registers each. Any page other than 0 to 3 leaves buffer
-                                        // as the write frame, which is then sent again as a read.
+                                        // registers each. Page 4 is shown only for radar_type_flag 1.
                                         buffer = serialconnect.readByteArrayGenerate(1000, 100);//DI
                                         Console.WriteLine($"\r\n读取性能变量1-50，(1000, 100):" + BT.ByteArrayToHexString(buffer));
                                         break;
@@ -564,10 +568,16 @@ namespace TorvoLor
                                         buffer = serialconnect.readByteArrayGenerate(1300, 100);//DI
                                         Console.WriteLine($"\r\n读取性能变量151-200，(1300, 100):" + BT.ByteArrayToHexString(buffer));
                                         break;
+                                    case 4:
+                                        buffer = serialconnect.readByteArrayGenerate(1400, 100);//DI
+                                        Console.WriteLine($"\r\n读取性能变量201-250，(1400, 100):" + BT.ByteArrayToHexString(buffer));
+                                        break;
                                 }
-                                // The reply is taken from currentReciveBuffer after a fixed wait;
-                                // nothing here checks that a fresh reply actually arrived, so a
-                                // late reply leaves the previous contents on screen.
+                                // The reply is taken from currentReciveBuffer after a fixed wait,
+                                // and only when it arrived (rs485_com_rcv_sign) with the length this
+                                // read asks for; a page refresh that timer2 starts during the wait
+                                // leaves its own, shorter reply. Otherwise the labels keep their
+                                // values.
                                 serialconnect.ReadBufferSendFunction(buffer);
 
                                 // RCV_DELAY_CNT times 100 ms is the whole time allowed for the
@@ -578,59 +588,62 @@ namespace TorvoLor
                                     serialconnect.delay_ms(100);
                                 }
 
-                                // Floats start at byte 3 of the reply, after the 3-byte header,
-                                // and are 4 bytes apart, so value k sits at 3 + 4k; value 49 sits
-                                // at byte 199.
-                                label_value_position0.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 0))).ToString(floatDisplayLength);
-                                label_value_position1.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 1))).ToString(floatDisplayLength);
-                                label_value_position2.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 2))).ToString(floatDisplayLength);
-                                label_value_position3.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 3))).ToString(floatDisplayLength);
-                                label_value_position4.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 4))).ToString(floatDisplayLength);
-                                label_value_position5.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 5))).ToString(floatDisplayLength);
-                                label_value_position6.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 6))).ToString(floatDisplayLength);
-                                label_value_position7.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 7))).ToString(floatDisplayLength);
-                                label_value_position8.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 8))).ToString(floatDisplayLength);
-                                label_value_position9.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 9))).ToString(floatDisplayLength);
-                                label_value_position10.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 10))).ToString(floatDisplayLength);
-                                label_value_position11.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 11))).ToString(floatDisplayLength);
-                                label_value_position12.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 12))).ToString(floatDisplayLength);
-                                label_value_position13.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 13))).ToString(floatDisplayLength);
-                                label_value_position14.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 14))).ToString(floatDisplayLength);
-                                label_value_position15.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 15))).ToString(floatDisplayLength);
-                                label_value_position16.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 16))).ToString(floatDisplayLength);
-                                label_value_position17.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 17))).ToString(floatDisplayLength);
-                                label_value_position18.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 18))).ToString(floatDisplayLength);
-                                label_value_position19.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 19))).ToString(floatDisplayLength);
-                                label_value_position20.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 20))).ToString(floatDisplayLength);
-                                label_value_position21.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 21))).ToString(floatDisplayLength);
-                                label_value_position22.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 22))).ToString(floatDisplayLength);
-                                label_value_position23.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 23))).ToString(floatDisplayLength);
-                                label_value_position24.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 24))).ToString(floatDisplayLength);
-                                label_value_position25.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 25))).ToString(floatDisplayLength);
-                                label_value_position26.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 26))).ToString(floatDisplayLength);
-                                label_value_position27.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 27))).ToString(floatDisplayLength);
-                                label_value_position28.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 28))).ToString(floatDisplayLength);
-                                label_value_position29.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 29))).ToString(floatDisplayLength);
-                                label_value_position30.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 30))).ToString(floatDisplayLength);
-                                label_value_position31.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 31))).ToString(floatDisplayLength);
-                                label_value_position32.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 32))).ToString(floatDisplayLength);
-                                label_value_position33.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 33))).ToString(floatDisplayLength);
-                                label_value_position34.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 34))).ToString(floatDisplayLength);
-                                label_value_position35.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 35))).ToString(floatDisplayLength);
-                                label_value_position36.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 36))).ToString(floatDisplayLength);
-                                label_value_position37.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 37))).ToString(floatDisplayLength);
-                                label_value_position38.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 38))).ToString(floatDisplayLength);
-                                label_value_position39.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 39))).ToString(floatDisplayLength);
-                                label_value_position40.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 40))).ToString(floatDisplayLength);
-                                label_value_position41.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 41))).ToString(floatDisplayLength);
-                                label_value_position42.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 42))).ToString(floatDisplayLength);
-                                label_value_position43.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 43))).ToString(floatDisplayLength);
-                                label_value_position44.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 44))).ToString(floatDisplayLength);
-                                label_value_position45.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 45))).ToString(floatDisplayLength);
-                                label_value_position46.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 46))).ToString(floatDisplayLength);
-                                label_value_position47.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 47))).ToString(floatDisplayLength);
-                                label_value_position48.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 48))).ToString(floatDisplayLength);
-                                label_value_position49.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 49))).ToString(floatDisplayLength);
+                                if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length == buffer[5] * 2 + 5)
+                                {
+                                    // Floats start at byte 3 of the reply, after the 3-byte header,
+                                    // and are 4 bytes apart, so value k sits at 3 + 4k; value 49 sits
+                                    // at byte 199.
+                                    label_value_position0.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 0))).ToString(floatDisplayLength);
+                                    label_value_position1.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 1))).ToString(floatDisplayLength);
+                                    label_value_position2.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 2))).ToString(floatDisplayLength);
+                                    label_value_position3.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 3))).ToString(floatDisplayLength);
+                                    label_value_position4.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 4))).ToString(floatDisplayLength);
+                                    label_value_position5.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 5))).ToString(floatDisplayLength);
+                                    label_value_position6.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 6))).ToString(floatDisplayLength);
+                                    label_value_position7.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 7))).ToString(floatDisplayLength);
+                                    label_value_position8.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 8))).ToString(floatDisplayLength);
+                                    label_value_position9.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 9))).ToString(floatDisplayLength);
+                                    label_value_position10.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 10))).ToString(floatDisplayLength);
+                                    label_value_position11.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 11))).ToString(floatDisplayLength);
+                                    label_value_position12.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 12))).ToString(floatDisplayLength);
+                                    label_value_position13.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 13))).ToString(floatDisplayLength);
+                                    label_value_position14.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 14))).ToString(floatDisplayLength);
+                                    label_value_position15.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 15))).ToString(floatDisplayLength);
+                                    label_value_position16.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 16))).ToString(floatDisplayLength);
+                                    label_value_position17.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 17))).ToString(floatDisplayLength);
+                                    label_value_position18.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 18))).ToString(floatDisplayLength);
+                                    label_value_position19.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 19))).ToString(floatDisplayLength);
+                                    label_value_position20.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 20))).ToString(floatDisplayLength);
+                                    label_value_position21.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 21))).ToString(floatDisplayLength);
+                                    label_value_position22.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 22))).ToString(floatDisplayLength);
+                                    label_value_position23.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 23))).ToString(floatDisplayLength);
+                                    label_value_position24.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 24))).ToString(floatDisplayLength);
+                                    label_value_position25.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 25))).ToString(floatDisplayLength);
+                                    label_value_position26.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 26))).ToString(floatDisplayLength);
+                                    label_value_position27.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 27))).ToString(floatDisplayLength);
+                                    label_value_position28.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 28))).ToString(floatDisplayLength);
+                                    label_value_position29.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 29))).ToString(floatDisplayLength);
+                                    label_value_position30.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 30))).ToString(floatDisplayLength);
+                                    label_value_position31.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 31))).ToString(floatDisplayLength);
+                                    label_value_position32.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 32))).ToString(floatDisplayLength);
+                                    label_value_position33.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 33))).ToString(floatDisplayLength);
+                                    label_value_position34.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 34))).ToString(floatDisplayLength);
+                                    label_value_position35.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 35))).ToString(floatDisplayLength);
+                                    label_value_position36.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 36))).ToString(floatDisplayLength);
+                                    label_value_position37.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 37))).ToString(floatDisplayLength);
+                                    label_value_position38.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 38))).ToString(floatDisplayLength);
+                                    label_value_position39.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 39))).ToString(floatDisplayLength);
+                                    label_value_position40.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 40))).ToString(floatDisplayLength);
+                                    label_value_position41.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 41))).ToString(floatDisplayLength);
+                                    label_value_position42.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 42))).ToString(floatDisplayLength);
+                                    label_value_position43.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 43))).ToString(floatDisplayLength);
+                                    label_value_position44.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 44))).ToString(floatDisplayLength);
+                                    label_value_position45.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 45))).ToString(floatDisplayLength);
+                                    label_value_position46.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 46))).ToString(floatDisplayLength);
+                                    label_value_position47.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 47))).ToString(floatDisplayLength);
+                                    label_value_position48.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 48))).ToString(floatDisplayLength);
+                                    label_value_position49.Text = (BT.ByteArrayToFloatLimit(serialconnect.currentReciveBuffer, (3 + 4 * 49))).ToString(floatDisplayLength);
+                                }
                                 progressBarDisplay(60, 60, DisplayStatus.NotDisplay);
                                 break;
                         }
@@ -681,7 +694,7 @@ namespace TorvoLor
 
         /// <summary>
         /// Steps forward one page without going past the last: page 4 for radar_type_flag 1, page 3
-        /// for others. The clear read-back handles only pages 0 to 3.
+        /// for others.
         /// </summary>
         private void button_groupbox7_nextpage_Click(object sender, EventArgs e)
         {

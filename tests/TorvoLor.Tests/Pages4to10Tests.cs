@@ -59,6 +59,9 @@ namespace TorvoLor.Tests
 
         static float Num(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
+        // 页面没有锁住：页面按钮与 button 可用，MultiReadFlag 已放下
+        bool Released(string button) => f.On(() => f.Get<Button>(button).Enabled && f.Get<Button>("button1_quickSet").Enabled && !f.Get<bool>("MultiReadFlag"));
+
         // ---------------- 第 4 页 线性化 ----------------
 
         [Fact]
@@ -100,6 +103,24 @@ namespace TorvoLor.Tests
                 Assert.Equal(0f, Num(f.Text("textBox_real1")));
                 f.Click("button_groupbox4_upload");
                 Assert.Equal(0, Form1.hart.data_pulse.line_set.calibration_number);
+
+                if (!hart)
+                {
+                    // 下载时读点数没有应答：不把缓冲区里上一次应答（第 1 点的 2.3）当点数，只写改过的第 1 行和点数 1
+                    Type("textBox_real1", "2.3");
+                    Type("textBox_measure1", "2.75");
+                    f.Click("button_groupbox4_download");
+                    f.Click("button_groupbox4_upload");
+                    Assert.Equal(1, Form1.hart.data_pulse.line_set.calibration_number);
+                    f.Tell("mute");
+                    Type("textBox_real1", "2.3");
+                    f.Click("button_groupbox4_download");
+                    f.Tell("unmute");
+                    Assert.True(Released("button_groupbox4_download"));
+                    f.Click("button_groupbox4_upload");
+                    Assert.Equal(1, Form1.hart.data_pulse.line_set.calibration_number);
+                    Assert.Equal(2.3f, Num(f.Text("textBox_real1")));
+                }
             }
         }
 
@@ -147,6 +168,15 @@ namespace TorvoLor.Tests
                 for (int i = 0; i < combos.Length; i++) Assert.True(values[i] == Index(combos[i]), combos[i] + " " + Index(combos[i]));
                 Pick("comboBox_hartAddress_value", 0, Check5("comboBox_hartAddress_value"));   // 轮询地址放回 0
                 f.Click("button_groupbox5_download");
+                if (!hart)
+                {
+                    // 设备不应答：各项保持，页面不锁住
+                    f.Tell("mute");
+                    f.Click("button_groupbox5_upload");
+                    f.Tell("unmute");
+                    Assert.True(Released("button_groupbox5_upload"));
+                    Assert.Equal(new[] { 3, 0, 1, 4, 2 }, combos.Select(Index).ToArray());
+                }
             }
         }
 
@@ -177,6 +207,14 @@ namespace TorvoLor.Tests
             Assert.Equal("E53F", f.Text("textBox_Extende_device_type_code_value"));
             Type("textBox_Manufacturer_code_value", "601A");
             f.Click("button_groupbox5_download");
+
+            // 编码框空着：同样提示，不发送
+            f.SetText("textBox_Manufacturer_code_value", "");
+            Assert.Contains("厂商编码输入格式有误", Answer(() => f.Get<Button>("button_groupbox5_download").PerformClick()));
+            f.SetText("textBox_Manufacturer_code_value", "601A");
+            f.SetText("textBox_Extende_device_type_code_value", "");
+            Assert.Contains("扩展设备类型编码输入格式有误", Answer(() => f.Get<Button>("button_groupbox5_download").PerformClick()));
+            f.SetText("textBox_Extende_device_type_code_value", "E53F");
             Role(0);
         }
 
@@ -215,6 +253,16 @@ namespace TorvoLor.Tests
                 Assert.Equal(new[] { 1, 2, 1, 2, 3 }, new[] { "comboBox_echolostaction_value", "comboBox_jumpmethod_value", "comboBox_currentdirection_value", "comboBox_alarmoutput_value", "comboBox_bootcurrent_value" }.Select(Index).ToArray());
                 Assert.Equal(new[] { 2.5f, 0.8f, 12f, 0.3f }, new[] { "textBox_assigndistance_value", "textBox_gapdistance_value", "textBox_waitingtime_value", "textBox_speed_value" }.Select(t => Num(f.Text(t))).ToArray());
                 Assert.True(Visible("textBox_assigndistance_value"));
+                if (!hart)
+                {
+                    // 设备不应答：各项保持，页面不锁住
+                    f.Tell("mute");
+                    f.Click("button_groupbox6_dataupdate");
+                    f.Tell("unmute");
+                    Assert.True(Released("button_groupbox6_dataupdate"));
+                    Assert.Equal(new[] { 1, 2, 1, 2, 3 }, new[] { "comboBox_echolostaction_value", "comboBox_jumpmethod_value", "comboBox_currentdirection_value", "comboBox_alarmoutput_value", "comboBox_bootcurrent_value" }.Select(Index).ToArray());
+                    Assert.Equal(new[] { 2.5f, 0.8f, 12f, 0.3f }, new[] { "textBox_assigndistance_value", "textBox_gapdistance_value", "textBox_waitingtime_value", "textBox_speed_value" }.Select(t => Num(f.Text(t))).ToArray());
+                }
             }
         }
 
@@ -327,6 +375,46 @@ namespace TorvoLor.Tests
             }
         }
 
+        // 先经 HART 连过导波雷达（radar_type_flag 留为 1）再换 RS-485：第 4 页（200–249）的刷新和清除后的读回读这一页
+        [Fact]
+        public void GuidedDiagnosisPage4IsReadAndClearedOverRs485()
+        {
+            f.Connect(hart: true, guided: true);
+            f.Disconnect();
+            f.Click("button_rs485_enable");
+            f.Do(() => f.Get<ToolStripComboBox>("COM_ComboBox").Text = FormFixture.Port);
+            f.Click("Button_connect");
+            try
+            {
+                Role(1);
+                f.Click("button7_diagnosis");
+                for (int p = 0; p < 4; p++) f.Click("button_groupbox7_nextpage");
+                Assert.Equal("200", f.Text("label_position0"));
+                Assert.True(Released("button_groupbox7_refresh"));
+                f.SetText("textBox_clearnumber_value", "");   // 序号框空着（启动时就是空的）：提示，不清除
+                Assert.Contains("输入数据格式有误", Answer(() => f.Get<Button>("button_groupbox7_clear").PerformClick()));
+                Type("textBox_clearnumber_value", "6");
+                f.Click("button_groupbox7_clear");
+                Assert.True(Released("button_groupbox7_clear"));
+                Assert.Equal("0.0000", f.Text("label_value_position49"));
+
+                // 清除后的读回没有应答：不拿上一次应答填标签，页面不锁住。3 s 后恢复应答，免得 timer2
+                // 在清除中途（约 5 s）重读本页时也没有应答、连接被断开
+                f.Click("button_groupbox7_refresh");
+                f.Tell("mute");
+                Thread unmute = new Thread(() => { Thread.Sleep(3000); f.Tell("unmute"); });
+                unmute.Start();
+                f.Click("button_groupbox7_clear");
+                unmute.Join();
+                Assert.True(f.WaitFor(() => Released("button_groupbox7_clear"), 20000));
+            }
+            finally
+            {
+                for (int p = 0; p < 4; p++) f.Click("button_groupbox7_perpage");   // 回到第 0 页，别的测试从这一页开始
+                Role(0);
+            }
+        }
+
         [Fact]
         public void ClearNumberAbove200AndLettersAreRefused()
         {
@@ -361,6 +449,15 @@ namespace TorvoLor.Tests
                 foreach (string t in new[] { "textBox_instrumenttag", "textBox_dateofmanufacture", "textBox_serialnumber", "textBox_instumentmodel" }) f.SetText(t, "");
                 f.Click("button_groupbox8_upload");
                 Assert.Equal(new[] { tag, date, serial, model }, new[] { "textBox_instrumenttag", "textBox_dateofmanufacture", "textBox_serialnumber", "textBox_instumentmodel" }.Select(t => f.Text(t).TrimEnd('\0', ' ')).ToArray());
+                if (!hart)
+                {
+                    // 设备不应答：各项保持，页面不锁住
+                    f.Tell("mute");
+                    f.Click("button_groupbox8_upload");
+                    f.Tell("unmute");
+                    Assert.True(Released("button_groupbox8_upload"));
+                    Assert.Equal(new[] { tag, date, serial, model }, new[] { "textBox_instrumenttag", "textBox_dateofmanufacture", "textBox_serialnumber", "textBox_instumentmodel" }.Select(t => f.Text(t).TrimEnd('\0', ' ')).ToArray());
+                }
             }
             Role(0);
         }
@@ -408,6 +505,22 @@ namespace TorvoLor.Tests
                 f.Click("button_groupbox9_2_upload");   // 整页：整数和浮点
                 Assert.Equal(new[] { hart ? 2.5f : 1.5f, -0.75f }, new[] { "textBox_float_01", "textBox_float_20" }.Select(t => Num(f.Text(t))).ToArray());
                 Assert.Equal(12, int.Parse(f.Text("textBox_int_05")));
+                if (hart)
+                {
+                    // 整数框空着或大于 255、浮点框只有“.”：提示，不发送，页面不锁住
+                    foreach (string bad in new[] { "", "300" })
+                    {
+                        f.SetText("textBox_int_05", bad);
+                        Assert.Contains("输入数据格式有误", Answer(() => f.Get<Button>("button_groupbox9_1_download").PerformClick()));
+                        f.Settle();
+                        Assert.True(Released("button_groupbox9_1_download"));
+                    }
+                    f.SetText("textBox_int_05", "12");
+                    f.SetText("textBox_float_20", ".");
+                    Assert.Contains("输入数据格式有误", Answer(() => f.Get<Button>("button_groupbox9_2_download").PerformClick()));
+                    f.Settle();
+                    Assert.True(Released("button_groupbox9_2_download"));
+                }
             }
             Role(0);
         }
@@ -436,6 +549,18 @@ namespace TorvoLor.Tests
             f.SetText("textBox_float_08_value", "9");
             f.Click("button_groupbox9_4_upload");
             Assert.Equal(new[] { 1.25f, -4.5f }, new[] { "textBox_float_01_value", "textBox_float_08_value" }.Select(t => Num(f.Text(t))).ToArray());
+
+            // 整数框空着、下拉框没有选择：提示，不发送，页面不锁住
+            f.SetText("textBox_int_02_value", "");
+            Assert.Contains("输入数据格式有误", Answer(() => f.Get<Button>("button_groupbox9_3_download").PerformClick()));
+            f.Settle();
+            Assert.True(Released("button_groupbox9_3_download"));
+            f.SetText("textBox_int_02_value", "33");
+            f.Do(() => f.Get<ComboBox>("comboBox_int_09_value").SelectedIndex = -1);
+            Assert.Contains("输入数据格式有误", Answer(() => f.Get<Button>("button_groupbox9_3_download").PerformClick()));
+            f.Settle();
+            Assert.True(Released("button_groupbox9_3_download"));
+            f.Click("button_groupbox9_3_upload");
             Role(0);
         }
 
