@@ -543,6 +543,11 @@ namespace TorvoLor
         {
             Task.Run(() => {
                 this.Invoke(new EventHandler(delegate (object a, EventArgs c){
+                    // HART 下载用 Convert.ToSingle 转换这些框：先检查，有误时提示，不锁页面也不发送
+                    if (serialConnect.COM.IsOpen && com_port_flag == 1 && !serialconnect.FloatInput_ValueCheck_Function(radar_type_flag == 1 ? textBox_assigndistance_value_guide : textBox_assigndistance_value))
+                    {
+                        return;
+                    }
                     buttonPageChooseEnableFunction(false);
                     if (serialConnect.COM.IsOpen)
                     {
@@ -650,6 +655,12 @@ namespace TorvoLor
         {
             Task.Run(() => {
                 this.Invoke(new EventHandler(delegate (object a, EventArgs c){
+                    // HART 下载用 Convert.ToSingle 转换这些框：先检查，有误时提示，不锁页面也不发送
+                    if (serialConnect.COM.IsOpen && com_port_flag == 1 && !serialconnect.FloatInput_ValueCheck_Function(radar_type_flag == 1 ? new TextBox[] { textBox_gapdistance_value_guide, textBox_waitingtime_value_guide, textBox_speed_value_guide }
+                                                                                                                     : new TextBox[] { textBox_gapdistance_value, textBox_waitingtime_value, textBox_speed_value }))
+                    {
+                        return;
+                    }
                     buttonPageChooseEnableFunction(false);
                     if (serialConnect.COM.IsOpen)
                     {

@@ -19,6 +19,11 @@ namespace TorvoLor
             {
                 this.Invoke(new EventHandler(delegate
                 {
+                    // HART 下载用 Convert.ToSingle 转换这些框：先检查，有误时提示，不锁页面也不发送
+                    if (serialConnect.COM.IsOpen && com_port_flag == 1 && !serialconnect.FloatInput_ValueCheck_Function(radar_type_flag == 1 ? textBox_assigndistance_value_guide : textBox_assigndistance_value))
+                    {
+                        return;
+                    }
                     // Page switching is turned off for the whole exchange and turned back on even
                     // when the port is closed.
                     buttonPageChooseEnableFunction(false);
@@ -72,6 +77,12 @@ namespace TorvoLor
             {
                 this.Invoke(new EventHandler(delegate
                 {
+                    // HART 下载用 Convert.ToSingle 转换这些框：先检查，有误时提示，不锁页面也不发送
+                    if (serialConnect.COM.IsOpen && com_port_flag == 1 && !serialconnect.FloatInput_ValueCheck_Function(radar_type_flag == 1 ? new TextBox[] { textBox_gapdistance_value_guide, textBox_waitingtime_value_guide, textBox_speed_value_guide }
+                                                                                                                     : new TextBox[] { textBox_gapdistance_value, textBox_waitingtime_value, textBox_speed_value }))
+                    {
+                        return;
+                    }
                     buttonPageChooseEnableFunction(false);
                     if (serialConnect.COM.IsOpen)
                     {
@@ -115,6 +126,11 @@ namespace TorvoLor
             {
                 this.Invoke(new EventHandler(delegate
                 {
+                    // HART 下载用 Convert.ToSingle 转换这些框：先检查，有误时提示，不锁页面也不发送
+                    if (serialConnect.COM.IsOpen && com_port_flag == 1 && !serialconnect.FloatInput_ValueCheck_Function(textBox_assigndistance_value_guide_interface))
+                    {
+                        return;
+                    }
                     buttonPageChooseEnableFunction(false);
                     if (serialConnect.COM.IsOpen)
                     {
@@ -158,6 +174,11 @@ namespace TorvoLor
             {
                 this.Invoke(new EventHandler(delegate
                 {
+                    // HART 下载用 Convert.ToSingle 转换这些框：先检查，有误时提示，不锁页面也不发送
+                    if (serialConnect.COM.IsOpen && com_port_flag == 1 && !serialconnect.FloatInput_ValueCheck_Function(textBox_gapdistance_value_guide_interface, textBox_waitingtime_value_guide_interface, textBox_speed_value_guide_interface))
+                    {
+                        return;
+                    }
                     buttonPageChooseEnableFunction(false);
                     if (serialConnect.COM.IsOpen)
                     {

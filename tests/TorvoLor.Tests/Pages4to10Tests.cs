@@ -253,7 +253,20 @@ namespace TorvoLor.Tests
                 Assert.Equal(new[] { 1, 2, 1, 2, 3 }, new[] { "comboBox_echolostaction_value", "comboBox_jumpmethod_value", "comboBox_currentdirection_value", "comboBox_alarmoutput_value", "comboBox_bootcurrent_value" }.Select(Index).ToArray());
                 Assert.Equal(new[] { 2.5f, 0.8f, 12f, 0.3f }, new[] { "textBox_assigndistance_value", "textBox_gapdistance_value", "textBox_waitingtime_value", "textBox_speed_value" }.Select(t => Num(f.Text(t))).ToArray());
                 Assert.True(Visible("textBox_assigndistance_value"));
-                if (!hart)
+                if (hart)
+                {
+                    // 框里只有“.”：提示，不发送，页面不锁住
+                    foreach (string[] send in new[] { new[] { "textBox_assigndistance_value", "button_groupbox6_1_assigndistance" }, new[] { "textBox_speed_value", "button_groupbox6_3_speed" } })
+                    {
+                        string text = f.Text(send[0]);
+                        f.SetText(send[0], ".");
+                        Assert.Contains("输入数据格式有误", Answer(() => f.Get<Button>(send[1]).PerformClick()));
+                        f.Settle();
+                        Assert.True(Released(send[1]));
+                        f.SetText(send[0], text);
+                    }
+                }
+                else
                 {
                     // 设备不应答：各项保持，页面不锁住
                     f.Tell("mute");
@@ -306,6 +319,19 @@ namespace TorvoLor.Tests
             f.Click("button_security_setting");
             Assert.Equal(new[] { 1, 2, 1, 3, 1, 2, 3, 1, 2 }, combos.Select(Index).ToArray());
             Assert.Equal(new[] { 2.5f, 0.8f, 12f, 0.3f, 1.5f, 0.6f, 8f, 0.2f }, boxes.Select(t => Num(f.Text(t))).ToArray());
+
+            // 框里只有“.”：提示，不发送，页面不锁住
+            string[,] sends = { { "textBox_assigndistance_value_guide", "button_wave_loss_download" }, { "textBox_speed_value_guide", "button_jump_settings" },
+                { "textBox_assigndistance_value_guide_interface", "button_wave_loss_download_interface" }, { "textBox_speed_value_guide_interface", "button_jump_settings_interface" } };
+            for (int i = 0; i < sends.GetLength(0); i++)
+            {
+                string box = sends[i, 0], text = f.Text(box);
+                f.SetText(box, ".");
+                Assert.Contains("输入数据格式有误", Answer(() => f.Get<Button>(sends[i, 1]).PerformClick()));
+                f.Settle();
+                Assert.True(Released(sends[i, 1]));
+                f.SetText(box, text);
+            }
         }
 
         // ---------------- 第 7 页 诊断 ----------------
