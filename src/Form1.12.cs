@@ -29,9 +29,11 @@ namespace TorvoLor
                     // end whether or not the port was open.
                     buttonPageChooseEnableFunction(false);
 
-                    // If the port is closed, nothing is sent. Only the page lock is released and
-                    // the button colours are refreshed.
-                    if (serialConnect.COM.IsOpen)
+                    // If the port is closed, or a float box the HART writes parse (CMD134 the guided
+                    // ones, then CMD159 and CMD161) holds text that does not parse, nothing is sent
+                    // (the latter shows the format message). Only the page lock is released and the
+                    // button colours are refreshed.
+                    if (serialConnect.COM.IsOpen && (com_port_flag != 1 || serialconnect.FloatInput_ValueCheck_Function(textBox_superiority_value_guide, textBox_confirmtime_value_guide, textBox_minresolution_value_guide, textBox_following_value_guide, textBox_amplitude_upper_value, textBox_amplitude_lower_value, textBox_maxresolution_value_guide, textBox_front_max_resolution_value, textBox_front_min_resolution_value, textBox_max_with_value, textBox_min_with_value, textBox_start_position_value_trigger, textBox_end_position_value_trigger, textBox_normal_position_value_trigger, textBox_start_position_value_first, textBox_end_position_value_first, textBox_normal_position_value_first, textBox_start_position_value_second, textBox_end_position_value_second, textBox_normal_position_value_second, textBox_start_position_value_third, textBox_end_position_value_third, textBox_normal_position_value_third, textBox_start_position_value_object, textBox_end_position_value_object, textBox_normal_position_value_object)))
                     {
                         button_echo_judgement_download.Enabled = false;
                         // The timer is stopped before the first command and restarted only after
@@ -157,7 +159,8 @@ namespace TorvoLor
                 {
                     buttonPageChooseEnableFunction(false);
 
-                    if (serialConnect.COM.IsOpen)
+                    // CMD163 parses the tail float boxes, so they are checked first.
+                    if (serialConnect.COM.IsOpen && (com_port_flag != 1 || serialconnect.FloatInput_ValueCheck_Function(textBox_end_wave_left_value, textBox_end_wave_right_value, textBox_end_wave_position_value, textBox_parameter_1_value, textBox_parameter_2_value, textBox_parameter_3_value, textBox_parameter_4_value, textBox_parameter_5_value)))
                     {
                         button_end_wave_setting_download.Enabled = false;
                         timer1.Stop();
@@ -264,7 +267,9 @@ namespace TorvoLor
                 {
                     buttonPageChooseEnableFunction(false);
 
-                    if (serialConnect.COM.IsOpen)
+                    // CMD144 (guided boxes) and CMD165 parse these float boxes, so they are checked
+                    // first.
+                    if (serialConnect.COM.IsOpen && (com_port_flag != 1 || serialconnect.FloatInput_ValueCheck_Function(textBox_zero_correction_value, textBox_scale_correction_value, textBox_factory_bias_value, textBox_scale_compensation_value, textBox_phase_compensation_value, textBox_position_compensation_value, textBox_zero_correction_value_interface, textBox_scale_correction_value_interface, textBox_factory_bias_value_interface, textBox_scale_compensation_value_interface, textBox_phase_compensation_value_interface, textBox_position_compensation_value_interface)))
                     {
                         button_distance_parameter_download.Enabled = false;
                         timer1.Stop();
@@ -404,7 +409,9 @@ namespace TorvoLor
                 {
                     buttonPageChooseEnableFunction(false);
 
-                    if (serialConnect.COM.IsOpen)
+                    // CMD167 and CMD169 parse these float boxes (the actual distance box too), so
+                    // they are checked first.
+                    if (serialConnect.COM.IsOpen && (com_port_flag != 1 || serialconnect.FloatInput_ValueCheck_Function(textBox_manual_scale, textBox_manual_zero, textBox_auto_scale, textBox_auto_zero, textBox_auto_correction, textBox_variable_1, textBox_variable_2, textBox_variable_3, textBox_variable_4, textBox_variable_5, textBox_variable_6, textBoxdistance_calibration_trigger_value, textBox_distance_calibration_1, textBox_distance_calibration_2, textBox_distance_calibration_3, textBox_safe_distance_1_value, textBox_safe_distance_2_value, textBox_safe_distance_3_value, textBox_safety_redundancy_value, textBox_actual_distance_value)))
                     {
                         button_Distance_compensation_download.Enabled = false;
                         timer1.Stop();

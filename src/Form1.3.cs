@@ -14,8 +14,8 @@ namespace TorvoLor
     {
         /// <summary>
         /// Switches every visible caption to English, refills the option lists with English entries
-        /// and saves the language choice. Each refilled combo box is reset to a fixed default
-        /// entry, so any selection the user had made is discarded.
+        /// and saves the language choice. Each refilled combo box keeps the entry it showed before;
+        /// only a box with no selection starts on a fixed default entry.
         /// </summary>
         private void Language_english_display()
         {
@@ -91,9 +91,8 @@ namespace TorvoLor
             this.Label_response.Text = "Reponse:";
             this.Label_status.Text = "Status:";
             // This reads the application type selection before the combo box is refilled further
-            // down, where its index is reset to 0. Moving this block below that refill would
-            // always give the index 0 captions. With the list used later, index 6 is "Application
-            // 6" and index 7 is "Application 7".
+            // down, where the same index is restored. With the list used later, index 6 is
+            // "Application 6" and index 7 is "Application 7".
             if (comboBox_application_type_value.SelectedIndex == 6)
             {
                 label_status_1.Text = "Interface distance:";
@@ -181,26 +180,25 @@ namespace TorvoLor
             this.label_echolostaction.Text = "Output echo lost";
             string[] value4;
             int choose4;
-            // Setting SelectedIndex to 0 requires that the list already holds at least one entry.
-            // On an empty list, this line throws ArgumentOutOfRangeException before the refill
-            // below runs. The same applies to every "SelectedIndex = choose4 = ..." line in this
-            // method.
-            this.comboBox_echolostaction_value.SelectedIndex= choose4 = 0;
+            // The current selection is captured before the list is rebuilt; a box with no
+            // selection starts on entry 0. Setting SelectedIndex to 0 requires that the list
+            // already holds at least one entry. On an empty list, this line throws
+            // ArgumentOutOfRangeException before the refill below runs. The same applies to every
+            // "if (... SelectedIndex < 0)" line in this method.
+            if (this.comboBox_echolostaction_value.SelectedIndex < 0) this.comboBox_echolostaction_value.SelectedIndex = 0;
+            choose4 = comboBox_echolostaction_value.SelectedIndex;
             value4 = new string[] { "Hold", "Assign", "Trend", "Alarm" };
-            // Items.Clear() also clears the selection, so the index set above does not carry over.
-            // Setting Text afterwards selects the first new entry.
+            // Items.Clear() also clears the selection, so the captured index is put back by setting
+            // Text to the new entry at that index.
             comboBox_echolostaction_value.Items.Clear();
             comboBox_echolostaction_value.Items.AddRange(value4);
-            // choose4 is 0 here, so the box shows "Hold".
             comboBox_echolostaction_value.Text = value4[choose4];
             this.label_assigndistance.Text = "Assign distance";
             this.button_groupbox6_1_assigndistance.Text = "Download";
             this.groupBox6_3_jumpsetting.Text = "Jump Setup";
             this.label_methordofjump.Text = "Jump mode";
-            // choose4 is already 0 through the chained assignment, so the next line only restates
-            // it.
-            comboBox_jumpmethod_value.SelectedIndex = choose4 = 0;
-            choose4 = 0;
+            if (comboBox_jumpmethod_value.SelectedIndex < 0) comboBox_jumpmethod_value.SelectedIndex = 0;
+            choose4 = comboBox_jumpmethod_value.SelectedIndex;
             string[] value9 = new string[] { "Direct", "Delay", "Speed", "Trend" };
             comboBox_jumpmethod_value.Items.Clear();
             comboBox_jumpmethod_value.Items.AddRange(value9);
@@ -214,16 +212,18 @@ namespace TorvoLor
             this.label_alarmoutput.Text = "Alarm output";
             // These two current lists have four entries, while the guided page lists further down
             // have seven. Their positions do not line up.
-            comboBox_alarmoutput_value.SelectedIndex = choose4 = 0;
+            if (comboBox_alarmoutput_value.SelectedIndex < 0) comboBox_alarmoutput_value.SelectedIndex = 0;
+            choose4 = comboBox_alarmoutput_value.SelectedIndex;
             string[] value10;
             value10 = new string[] { "Hold", "3.5mA", "20.5mA", "22mA" };
             comboBox_alarmoutput_value.Items.Clear();
             comboBox_alarmoutput_value.Items.AddRange(value10);
-            // The selection is restored by index instead of by Text. Either way, the first entry,
-            // "Hold", is shown.
+            // The selection is restored by index instead of by Text; either way the captured
+            // entry is shown.
             comboBox_alarmoutput_value.SelectedIndex = choose4;
             this.label_bootcurrent.Text = "Boot current";
-            comboBox_bootcurrent_value.SelectedIndex = choose4 = 0;
+            if (comboBox_bootcurrent_value.SelectedIndex < 0) comboBox_bootcurrent_value.SelectedIndex = 0;
+            choose4 = comboBox_bootcurrent_value.SelectedIndex;
             string[] value11;
             value11 = new string[] { "Hold", "3.5mA", "20.5mA", "22mA" };
             comboBox_bootcurrent_value.Items.Clear();
@@ -233,18 +233,18 @@ namespace TorvoLor
             this.button_groupbox6_dataupdate.Text = "Upload";
             this.groupBox_wave_loss_setting.Text = "Level lost echo setup";
             this.label_wave_loss_operation.Text = "Echo lost action";
-            comboBox_echolostaction_value_guide.SelectedIndex = choose4 = 0;
+            if (comboBox_echolostaction_value_guide.SelectedIndex < 0 || (hart.data_guide.base_set.application_mode != 6 && comboBox_echolostaction_value_guide.SelectedIndex > 5)) comboBox_echolostaction_value_guide.SelectedIndex = 0;
+            choose4 = comboBox_echolostaction_value_guide.SelectedIndex;
             string[] value12;
             string[] value13;
             // Application mode 6 gets a seventh entry, "Output interface". The first six entries
             // keep the same positions in both branches, so index 0 to 5 mean the same thing in
-            // either list.
+            // either list; outside mode 6 a captured index 6 falls back to entry 0 above.
             if (hart.data_guide.base_set.application_mode == 6)
             {
                 value12 = new string[] { "Hold", "Assign", "Output empty", "Output full", "Trend", "Alarm", "Output interface" };
                 comboBox_echolostaction_value_guide.Items.Clear();
                 comboBox_echolostaction_value_guide.Items.AddRange(value12);
-                // choose4 is 0, so "Hold" is shown in both branches.
                 comboBox_echolostaction_value_guide.Text = value12[choose4];
             }
             else
@@ -259,8 +259,8 @@ namespace TorvoLor
 
             this.groupBox_jump_Settings.Text = "Level jump setup";
             this.label_jump_mode.Text = "Method of jump";
-            comboBox_jumpmethod_value_guide.SelectedIndex = choose4 = 0;
-            choose4 = 0;
+            if (comboBox_jumpmethod_value_guide.SelectedIndex < 0) comboBox_jumpmethod_value_guide.SelectedIndex = 0;
+            choose4 = comboBox_jumpmethod_value_guide.SelectedIndex;
             // This guided list uses "With speed" at index 2 where the list above uses "Speed". The
             // positions are the same.
             string[] value14 = new string[] { "Direct", "Delay", "With speed", "Trend" };
@@ -274,7 +274,8 @@ namespace TorvoLor
 
             this.groupBox_wave_loss_setting_interface.Text = "Interface lost echo setup";
             this.label_wave_loss_operation_interface.Text = "Echo lost action";
-            comboBox_echolostaction_value_guide_interface.SelectedIndex = choose4 = 0;
+            if (comboBox_echolostaction_value_guide_interface.SelectedIndex < 0) comboBox_echolostaction_value_guide_interface.SelectedIndex = 0;
+            choose4 = comboBox_echolostaction_value_guide_interface.SelectedIndex;
             string[] value15;
             value15 = new string[] { "Hold", "Assign", "Output empty", "Output full", "Trend", "Alarm" };
             comboBox_echolostaction_value_guide_interface.Items.Clear();
@@ -286,8 +287,8 @@ namespace TorvoLor
 
             this.groupBox_jump_Settings_interface.Text = "Interface jump setup";
             this.label_jump_mode_interface.Text = "Method of jump";
-            comboBox_jumpmethod_value_guide_interface.SelectedIndex = choose4 = 0;
-            choose4 = 0;
+            if (comboBox_jumpmethod_value_guide_interface.SelectedIndex < 0) comboBox_jumpmethod_value_guide_interface.SelectedIndex = 0;
+            choose4 = comboBox_jumpmethod_value_guide_interface.SelectedIndex;
             string[] value16 = new string[] { "Direct", "Delay", "With speed", "Trend" };
             comboBox_jumpmethod_value_guide_interface.Items.Clear();
             comboBox_jumpmethod_value_guide_interface.Items.AddRange(value16);
@@ -304,7 +305,8 @@ namespace TorvoLor
             this.groupBox_current_output.Text = "Current output";
             this.label_current_direction.Text = "Current direction";
             this.label_warning_current.Text = "Alarm output";
-            comboBox_alarmoutput_value_guide.SelectedIndex = choose4 = 0;
+            if (comboBox_alarmoutput_value_guide.SelectedIndex < 0) comboBox_alarmoutput_value_guide.SelectedIndex = 0;
+            choose4 = comboBox_alarmoutput_value_guide.SelectedIndex;
             string[] value17;
             // The guided current lists have seven entries, from "Unchange" at index 0 to "22mA" at
             // index 6. Index 5 here is 20.5mA, while in the four-entry list above 20.5mA is index
@@ -314,7 +316,8 @@ namespace TorvoLor
             comboBox_alarmoutput_value_guide.Items.AddRange(value17);
             comboBox_alarmoutput_value_guide.Text = value17[choose4];
             this.label_starting_current.Text = "Boot current";
-            comboBox_bootcurrent_value_guide.SelectedIndex = choose4 = 0;
+            if (comboBox_bootcurrent_value_guide.SelectedIndex < 0) comboBox_bootcurrent_value_guide.SelectedIndex = 0;
+            choose4 = comboBox_bootcurrent_value_guide.SelectedIndex;
             string[] value18;
             value18 = new string[] { "Unchange", "3.5mA", "4mA", "12mA", "20mA", "20.5mA", "22mA" };
             comboBox_bootcurrent_value_guide.Items.Clear();
@@ -332,10 +335,10 @@ namespace TorvoLor
             this.label_Extende_device_type_code.Text = "Extende device type code";
             this.label_selectBaud.Text = "BaudR";
             this.label_selectParity.Text = "Parity";
-            comboBox_hartcom_value.SelectedIndex = choose4 = 0;
+            if (comboBox_hartcom_value.SelectedIndex < 0) comboBox_hartcom_value.SelectedIndex = 0;
+            choose4 = comboBox_hartcom_value.SelectedIndex;
             string[] value19;
-            // Index 0 is "Yes". Resetting to choose4 = 0 therefore always shows "Yes", whatever
-            // the device last reported.
+            // Index 0 is "Yes", the entry a box with no selection starts on.
             value19 = new string[] { "Yes", "No" };
             comboBox_hartcom_value.Items.Clear();
             comboBox_hartcom_value.Items.AddRange(value19);
@@ -365,7 +368,8 @@ namespace TorvoLor
             this.radioButton_dielectricconstant_cal.Text = "Actual interface distance";
             this.label353.Text = "Type of medium";
             this.label354.Text = "Air dielectric constant";
-            comboBox_magnification_guide_value.SelectedIndex = choose4 = 0;
+            if (comboBox_magnification_guide_value.SelectedIndex < 0) comboBox_magnification_guide_value.SelectedIndex = 0;
+            choose4 = comboBox_magnification_guide_value.SelectedIndex;
             string[] value20;
             // The gain levels run in descending order, so index 0 is "Level 6" and index 5 is
             // "Level 1".
@@ -422,22 +426,25 @@ namespace TorvoLor
             this.button_groupbox1_2_upload.Text = "Upload";
             this.button_groupbox1_2_download.Text = "Download";
 
-            // Both application combo boxes are filled from the same array and reset to index 0,
-            // "Standard". The array has nine entries, "Standard" at 0 through "Test" at 8, so
-            // index 6 and 7 checked earlier correspond to "Application 6" and "Application 7".
-            comboBox_application_type_value.SelectedIndex = choose4 = 0;
+            // Both application combo boxes are filled from the same array and show the index
+            // captured from the first box (0, "Standard", if it had none). The array has nine
+            // entries, "Standard" at 0 through "Test" at 8, so index 6 and 7 checked earlier
+            // correspond to "Application 6" and "Application 7".
+            if (comboBox_application_type_value.SelectedIndex < 0) comboBox_application_type_value.SelectedIndex = 0;
+            choose4 = comboBox_application_type_value.SelectedIndex;
             string[] value23 = new string[] { "Standard", "Application 1","Application 2","Application 3","Application 4", "Application 5","Application 6", "Application 7","Test" };
             comboBox_application_type_value.Items.Clear();
             comboBox_application_type_value.Items.AddRange(value23);
             comboBox_application_type_value.Text = value23[choose4];
             // No SelectedIndex is set on this box before it is cleared, so it can be empty here
-            // without throwing. Setting Text then selects "Standard".
+            // without throwing. Setting Text then selects the captured entry.
             comboBox_application_mode_value.Items.Clear();
             comboBox_application_mode_value.Items.AddRange(value23);
             comboBox_application_mode_value.Text = value23[choose4];
             this.groupBox3_1_waveparams.Text = "Wave Parameters";
 
-            comboBox_logicselect_value.SelectedIndex = choose4 = 0;
+            if (comboBox_logicselect_value.SelectedIndex < 0) comboBox_logicselect_value.SelectedIndex = 0;
+            choose4 = comboBox_logicselect_value.SelectedIndex;
             // The guided copy of this list further down labels index 1 "Front first" instead of
             // "First". The positions are the same.
             string[] value24 = new string[] { "Largest", "First", "Succession", "Resolution" };
@@ -470,11 +477,11 @@ namespace TorvoLor
             this.tabControl3_system.TabPages[0].Text = "Wave logic";
             this.groupBox_Customize2.Text = "Echo judgement";
             this.label_logicselect_guide.Text = "Logic select";
-            // Unlike most lists here, this one defaults to index 3, "Resolution". Before the
-            // refill, the box must already hold at least four entries, or setting the index
-            // throws.
-            comboBox_logicselect_value_guide.SelectedIndex = choose4 = 3;
-            choose4 = 3;
+            // Unlike most lists here, this one starts on index 3, "Resolution", when it has no
+            // selection. Then the box must already hold at least four entries, or setting the
+            // index throws.
+            if (comboBox_logicselect_value_guide.SelectedIndex < 0) comboBox_logicselect_value_guide.SelectedIndex = 3;
+            choose4 = comboBox_logicselect_value_guide.SelectedIndex;
             string[] value27 = new string[] { "Largest", "Front first", "Succession", "Resolution" };
             comboBox_logicselect_value_guide.Items.Clear();
             comboBox_logicselect_value_guide.Items.AddRange(value27);
@@ -490,8 +497,8 @@ namespace TorvoLor
             this.label_front_min_resolution.Text = "Min resolution 1";
 
             this.label_resolution_selection.Text = "Resolution select";
-            comboBox_resolution_selection_value.SelectedIndex = choose4 = 0;
-            choose4 = 0;
+            if (comboBox_resolution_selection_value.SelectedIndex < 0) comboBox_resolution_selection_value.SelectedIndex = 0;
+            choose4 = comboBox_resolution_selection_value.SelectedIndex;
             string[] value28 = new string[] { "Back edge", "Front edge" };
             comboBox_resolution_selection_value.Items.Clear();
             comboBox_resolution_selection_value.Items.AddRange(value28);
@@ -500,8 +507,8 @@ namespace TorvoLor
             this.label_max_with.Text = "Max width";
             this.label_min_with.Text = "Min width";
             this.label_echo_number.Text = "Echo number";
-            comboBox_echo_number_value.SelectedIndex = choose4 = 0;
-            choose4 = 0;
+            if (comboBox_echo_number_value.SelectedIndex < 0) comboBox_echo_number_value.SelectedIndex = 0;
+            choose4 = comboBox_echo_number_value.SelectedIndex;
             // These entries are numeric text. Index 0 means 2 echoes, so the index is always the
             // echo count minus 2.
             string[] value29 = new string[] { "2", "3", "4", "5" };
@@ -510,7 +517,8 @@ namespace TorvoLor
             comboBox_echo_number_value.Text = value29[choose4];
 
             this.label_front_back.Text = "Foremost select";
-            comboBox_front_back_value.SelectedIndex = choose4 = 0;
+            if (comboBox_front_back_value.SelectedIndex < 0) comboBox_front_back_value.SelectedIndex = 0;
+            choose4 = comboBox_front_back_value.SelectedIndex;
             string[] value30 = new string[] { "Amplitude", "Resolution" };
             comboBox_front_back_value.Items.Clear();
             comboBox_front_back_value.Items.AddRange(value30);
@@ -555,18 +563,18 @@ namespace TorvoLor
                 this.tabControl3_system.TabPages[1].Text = "Tail setup";
                 this.groupBox_Customize3.Text = "Tail setup";
                 this.label_tail_control.Text = "Tail control";
-                comboBox_tail_control_value.SelectedIndex = choose4 = 0;
-                choose4 = 0;
+                if (comboBox_tail_control_value.SelectedIndex < 0) comboBox_tail_control_value.SelectedIndex = 0;
+                choose4 = comboBox_tail_control_value.SelectedIndex;
                 string[] value31 = new string[] { "Unuse", "Force judge empty", "Judge empty", "Judge full", "Judge empty-full", "Auxiliary calc" };
                 comboBox_tail_control_value.Items.Clear();
                 comboBox_tail_control_value.Items.AddRange(value31);
                 comboBox_tail_control_value.Text = value31[choose4];
 
                 this.label_judgement_method.Text = "Judgment method";
-                // This list defaults to index 1, "Method two", not the first entry. The box must
-                // already hold at least two entries before the refill.
-                comboBox_judgement_method_value.SelectedIndex = choose4 = 1;
-                choose4 = 1;
+                // With no selection this list starts on index 1, "Method two", not the first
+                // entry. The box must then already hold at least two entries.
+                if (comboBox_judgement_method_value.SelectedIndex < 0) comboBox_judgement_method_value.SelectedIndex = 1;
+                choose4 = comboBox_judgement_method_value.SelectedIndex;
                 // Index 3 is the fourth method, so the list holds four methods numbered from 0.
                 string[] value32 = new string[] { "Method one", "Method two", "Method three", "Method fore" };
                 comboBox_judgement_method_value.Items.Clear();
@@ -574,8 +582,8 @@ namespace TorvoLor
                 comboBox_judgement_method_value.Text = value32[choose4];
 
                 this.label_bottom_settings.Text = "Bottom setup";
-                comboBox_bottom_settings_value.SelectedIndex = choose4 = 0;
-                choose4 = 0;
+                if (comboBox_bottom_settings_value.SelectedIndex < 0) comboBox_bottom_settings_value.SelectedIndex = 0;
+                choose4 = comboBox_bottom_settings_value.SelectedIndex;
                 string[] value33 = new string[] { "Open circuit", "Short circuit" };
                 comboBox_bottom_settings_value.Items.Clear();
                 comboBox_bottom_settings_value.Items.AddRange(value33);
@@ -618,8 +626,8 @@ namespace TorvoLor
                 this.groupBox_distance_compensation.Text = "Distance compensation";
                 this.label_compensation_method.Text = "Compensation method";
 
-                comboBox_compensation_method_value.SelectedIndex = choose4 = 0;
-                choose4 = 0;
+                if (comboBox_compensation_method_value.SelectedIndex < 0) comboBox_compensation_method_value.SelectedIndex = 0;
+                choose4 = comboBox_compensation_method_value.SelectedIndex;
                 // The entries follow the number of reference echoes used: index 0 means none, 1 is
                 // manual, and 2 to 4 use one, two or three references.
                 string[] value34 = new string[] { "No compensation", "Manual compensation", "Single REF compensation", "Dual REF compensation", "Three REF compensation" };
@@ -654,8 +662,8 @@ namespace TorvoLor
                 this.label_actual_distance.Text = "Actual distance";
                 this.label_calculation_number.Text = "Calculation number";
 
-                comboBox_calculation_number_value.SelectedIndex = choose4 = 0;
-                choose4 = 0;
+                if (comboBox_calculation_number_value.SelectedIndex < 0) comboBox_calculation_number_value.SelectedIndex = 0;
+                choose4 = comboBox_calculation_number_value.SelectedIndex;
                 // These entries are numeric text, and index equals value. Index 0 means "0", up to
                 // 3 meaning "3".
                 string[] value35 = new string[] { "0", "1", "2", "3" };
@@ -710,8 +718,8 @@ namespace TorvoLor
             // order, so the letters follow the label numbers (int_01 is A, int_16 is P).
             this.groupBox9_3_Int.Text = "Variable group 1";
             this.label_int_01.Text = "Startup interface(A)";
-            comboBox_int_01_value.SelectedIndex = choose4 = 0;
-            choose4 = 0;
+            if (comboBox_int_01_value.SelectedIndex < 0) comboBox_int_01_value.SelectedIndex = 0;
+            choose4 = comboBox_int_01_value.SelectedIndex;
             // Index 0 is "Not used", and the two startup modes follow at 1 and 2.
             string[] value36 = new string[] { "Not used", "Normal startup", "No.2 startup" };
             comboBox_int_01_value.Items.Clear();
@@ -730,8 +738,8 @@ namespace TorvoLor
             this.label_int_11.Text = "Higher Echo than real curve(K)";
             this.label_int_12.Text = "REF echo threshold deviation(L)";
             this.label_int_13.Text = "Guided wave type(M)";
-            comboBox_int_13_value.SelectedIndex = choose4 = 0;
-            choose4 = 0;
+            if (comboBox_int_13_value.SelectedIndex < 0) comboBox_int_13_value.SelectedIndex = 0;
+            choose4 = comboBox_int_13_value.SelectedIndex;
             string[] value37 = new string[] { "Normal", "Split body" };
             comboBox_int_13_value.Items.Clear();
             comboBox_int_13_value.Items.AddRange(value37);
@@ -741,9 +749,10 @@ namespace TorvoLor
             this.label_int_14.Text = "REF echo amplification factor(N)";
             this.label_int_15.Text = "Communication method(O)";
             this.label_int_16.Text = "Echo correction function(P)";
-            comboBox_int_16_value.SelectedIndex = choose4 = 0;
-            choose4 = 0;
-            // This two-entry list means 0 = not used and 1 = use, and it is reset to "Not used".
+            if (comboBox_int_16_value.SelectedIndex < 0) comboBox_int_16_value.SelectedIndex = 0;
+            choose4 = comboBox_int_16_value.SelectedIndex;
+            // This two-entry list means 0 = not used and 1 = use; with no selection it starts on
+            // "Not used".
             string[] value38 = new string[] { "Not used", "Use" };
             comboBox_int_16_value.Items.Clear();
             comboBox_int_16_value.Items.AddRange(value38);

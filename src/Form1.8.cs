@@ -589,9 +589,11 @@ namespace TorvoLor
                                 progressBarDisplay(12, 0 + i, DisplayStatus.Display);
                                 serialconnect.delay_ms(100);
                             }
-                            // A full reply needs at least 10 bytes; anything shorter leaves the
-                            // text boxes unchanged and asks the user to read again.
-                            if (serialconnect.currentReciveBuffer.Length >= 10)
+                            // Only a reply to this read that passed its CRC check
+                            // (rs485_com_rcv_sign) and holds at least 10 bytes is decoded; a
+                            // missing or short reply (the buffer still holds the last one) leaves
+                            // the text boxes unchanged and asks the user to read again.
+                            if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 10)
                             {
                                 textBox_adjustmentmin_value.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
                                 textBox_adjustmentmax_value.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 7).ToString(floatDisplayLength);

@@ -94,6 +94,19 @@ namespace TorvoLor.Tests
             Assert.Equal("9.75", f.Text("textBox_adjustmentmax_value"));
             Assert.Equal(SystemColors.Highlight, f.On(() => f.Get<Control>("textBox_adjustmentmax_value").BackColor));
             Assert.Equal(2.5f, Num("textBox_adjustmentmin_value"));   // 之后的照常写入、读回
+            // 第 1 页“上传”没有应答：提示读取失败，缓冲里上一帧不当读回值显示
+            f.Click("button_groupbox1_1_upload");
+            Type("textBox_adjustmentmax_value", "8.5");
+            f.Tell("mute");
+            try
+            {
+                Assert.Contains("信息获取失败", ClickToDialog("button_groupbox1_1_upload"));
+            }
+            finally
+            {
+                f.Tell("unmute");
+            }
+            Assert.Equal("8.5", f.Text("textBox_adjustmentmax_value"));
 
             f.Click("button2_basicSet");
             Type("textBox_maxdeadzone_value", "0.3");
@@ -533,17 +546,20 @@ namespace TorvoLor.Tests
         public void GuidedSystemEchoJudgementTailAndDistanceCoefficientsAreWrittenAndReadBack()
         {
             GuidedSystemPage();
+            RejectsPartialNumber("textBox_start_position_value_first", "button_echo_judgement_download");   // CMD161 的框
             RoundTrip("button_echo_judgement_download", "button_echo_judgement_upload",
                 new[] { "textBox_superiority_value_guide", "textBox_confirmtime_value_guide", "textBox_following_value_guide", "textBox_minresolution_value_guide",
                         "textBox_amplitude_upper_value", "textBox_amplitude_lower_value", "textBox_max_with_value", "textBox_start_position_value_first", "textBox_normal_position_value_trigger" },
                 new[] { "1.5", "2.5", "3.5", "0.25", "2.75", "0.5", "1.25", "4.5", "6.5" },
                 new[] { "comboBox_logicselect_value_guide", "comboBox_echo_number_value" }, new[] { 2, 3 });
             SelectTab(1);
+            RejectsPartialNumber("textBox_parameter_5_value", "button_end_wave_setting_download");
             RoundTrip("button_end_wave_setting_download", "button_end_wave_setting_upload",
                 new[] { "textBox_end_wave_left_value", "textBox_end_wave_right_value", "textBox_parameter_1_value", "textBox_parameter_5_value" },
                 new[] { "0.5", "0.75", "1.5", "5.5" },
                 new[] { "comboBox_tail_control_value", "comboBox_judgement_method_value", "comboBox_bottom_settings_value" }, new[] { 4, 2, 1 });
             SelectTab(2);
+            RejectsPartialNumber("textBox_position_compensation_value_interface", "button_distance_parameter_download");
             RoundTrip("button_distance_parameter_download", "button_distance_parameter_upload",
                 new[] { "textBox_zero_correction_value", "textBox_scale_correction_value", "textBox_factory_bias_value", "textBox_position_compensation_value",
                         "textBox_zero_correction_value_interface", "textBox_scale_correction_value_interface", "textBox_position_compensation_value_interface" },
@@ -573,7 +589,11 @@ namespace TorvoLor.Tests
             f.Click("button3_System");
             SelectTab(3);
             Assert.True(f.On(() => f.Get<Control>("groupBox_distance_compensation").Enabled && f.Get<Control>("groupBox_safe_distance").Enabled));
-            Type("textBox_actual_distance_value", "2");   // CMD169 送出、不读回；空着则下载转换失败
+            // CMD169 送出实际距离、不读回：空着时提示格式有误、不发，页面照常可用
+            Clear("textBox_actual_distance_value");
+            Assert.Contains("输入数据格式有误", ClickToDialog("button_Distance_compensation_download"));
+            Assert.True(f.On(() => f.Get<Button>("button_Distance_compensation_download").Enabled && f.Get<Button>("button1_quickSet").Enabled && !f.Get<bool>("MultiReadFlag")));
+            Type("textBox_actual_distance_value", "2");
             RoundTrip("button_Distance_compensation_download", "button_Compensation_settings_upload",
                 new[] { "textBox_manual_scale", "textBox_manual_zero", "textBox_auto_correction", "textBox_variable_1", "textBox_variable_6",
                         "textBoxdistance_calibration_trigger_value", "textBox_distance_calibration_3", "textBox_safe_distance_2_value", "textBox_safety_redundancy_value" },
