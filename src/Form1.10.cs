@@ -369,7 +369,7 @@ namespace TorvoLor
 
         private void textBox_falseechoinc_value_KeyUp(object sender, KeyEventArgs e)
         {
-            serialconnect.IntInput_TextCheck_Function(textBox_falseechoinc_value);
+            serialconnect.IntInput_TextCheck_Function(textBox_falseechoinc_value, 255);
         }
 
         /**************************************Group Box 2--2 for 4 in 1 radars****************************************/
@@ -530,7 +530,7 @@ namespace TorvoLor
 
         private void textBox_sec_damping_value_KeyUp(object sender, KeyEventArgs e)
         {
-            serialconnect.IntInput_TextCheck_Function(textBox_sec_damping_value);
+            serialconnect.IntInput_TextCheck_Function(textBox_sec_damping_value, 255);
         }
 
         private void textBox_maxdeadzone_guide_value_KeyUp(object sender, KeyEventArgs e)

@@ -411,7 +411,7 @@ namespace TorvoLor
         {
             // This field takes whole numbers only, so it uses the integer check rather than the
             // float check.
-            serialconnect.IntInput_TextCheck_Function(textBox_variable_one_value);
+            serialconnect.IntInput_TextCheck_Function(textBox_variable_one_value, 255);
         }
 
         /* --------------------------------------- 对话框_分辨率选择 ---------------------------------------*/
@@ -865,7 +865,7 @@ namespace TorvoLor
         private void textBox_forced_current_damping_value_KeyUp(object sender, KeyEventArgs e)
         {
             // The damping value is an integer field, unlike the current values around it.
-            serialconnect.IntInput_TextCheck_Function(textBox_forced_current_damping_value);
+            serialconnect.IntInput_TextCheck_Function(textBox_forced_current_damping_value, 255);
         }
 
         private void textBox_real_data_1_KeyUp(object sender, KeyEventArgs e)

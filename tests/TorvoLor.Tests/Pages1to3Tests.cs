@@ -609,6 +609,10 @@ namespace TorvoLor.Tests
             SelectTab(4);
             RoundTrip("button_forced_current_damping_down", "button_forced_current_damping_upload",
                 new[] { "textBox_forced_current_damping_value" }, new[] { "7" });
+            // 大于一个字节的整数：输入检查改成 255 并提示，下载照常（原先转换溢出，页面锁住）
+            Assert.Contains("数据大小超限", Typed("textBox_forced_current_damping_value", "300"));
+            RoundTrip("button_forced_current_damping_down", "button_forced_current_damping_upload",
+                new[] { "textBox_forced_current_damping_value" }, new[] { "255" });
             foreach (string end in new[] { "", "_interface" })
             {
                 RejectsPartialNumber("textBox_4mA_value" + end, "button_calibration_4mA" + end);
