@@ -123,6 +123,7 @@ namespace TorvoLor.Tests
         // 点按钮或菜单项，等它做完（页面按钮、连接按钮重新可用，MultiReadFlag 放下）
         public void Click(string name)
         {
+            if (!(Get<object>(name) is ToolStripItem)) Clickable(name);
             Do(() =>
             {
                 object c = Get<object>(name);
@@ -136,6 +137,12 @@ namespace TorvoLor.Tests
                 }
             });
             Settle();
+        }
+
+        // 按钮能点（可见且可用，PerformClick 才有作用）：前一步起的读取可能稍后才开始、才放开
+        public void Clickable(string name)
+        {
+            Assert.True(WaitFor(() => Get<Control>(name).CanSelect), name + " cannot be clicked");
         }
 
         public void Settle()

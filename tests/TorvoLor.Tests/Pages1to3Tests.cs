@@ -33,6 +33,7 @@ namespace TorvoLor.Tests
         // 点按钮，等程序弹出的提示框，关掉它，返回它的标题与文字
         string ClickToDialog(string name)
         {
+            f.Clickable(name);
             f.Do(() => f.Form.BeginInvoke(new Action(() => f.Get<Button>(name).PerformClick())));
             string text = null;
             for (int i = 0; i < 100 && text == null; i++) { Thread.Sleep(100); text = f.CloseDialog(); }
@@ -636,6 +637,7 @@ namespace TorvoLor.Tests
                 Type("textBox_force_current_value" + end, "12");
                 try
                 {
+                    f.Clickable("button_force_current_start" + end);
                     f.Do(() => f.Get<Button>("button_force_current_start" + end).PerformClick());
                     Assert.Equal(Color.Red, f.On(() => f.Get<Label>("label_force_current_led" + end).ForeColor));
                     Assert.True(f.WaitFor(() => !f.Get<Control>(other).Enabled && !f.Get<Control>("groupBox_forced_current_damping").Enabled
