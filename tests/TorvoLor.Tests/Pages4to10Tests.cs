@@ -60,7 +60,7 @@ namespace TorvoLor.Tests
         static float Num(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
         // 页面没有锁住：页面按钮与 button 可用，MultiReadFlag 已放下
-        bool Released(string button) => f.On(() => f.Get<Button>(button).Enabled && f.Get<Button>("button1_quickSet").Enabled && !f.Get<bool>("MultiReadFlag"));
+        bool Released(string button) => f.On(() => f.Get<Button>(button).Enabled && f.Get<Button>("button1_quickSet").Enabled && !f.Get<bool>("MultiReadFlag") && f.Get<System.Windows.Forms.Timer>("timer1").Enabled);
 
         // ---------------- 第 4 页 线性化 ----------------
 
@@ -101,7 +101,7 @@ namespace TorvoLor.Tests
                     try
                     {
                         f.Click("button_groupbox4_upload");
-                        Assert.True(f.On(() => !f.Get<bool>("MultiReadFlag") && f.Get<System.Windows.Forms.Timer>("timer1").Enabled && f.Get<Button>("button_groupbox4_upload").Enabled));
+                        Assert.True(Released("button_groupbox4_upload"));
                         Assert.Equal(3, Form1.hart.data_pulse.line_set.calibration_number);
                         Assert.Equal(1.25f, Num(f.Text("textBox_real1")));
                     }
@@ -556,9 +556,9 @@ namespace TorvoLor.Tests
                     try
                     {
                         f.Click("button_groupbox9_1_upload");
-                        Assert.True(f.On(() => !f.Get<bool>("MultiReadFlag") && f.Get<System.Windows.Forms.Timer>("timer1").Enabled && f.Get<Button>("button_groupbox9_1_upload").Enabled));
+                        Assert.True(Released("button_groupbox9_1_upload"));
                         f.Click("button9_externVariable");
-                        Assert.True(f.On(() => !f.Get<bool>("MultiReadFlag") && f.Get<System.Windows.Forms.Timer>("timer1").Enabled && f.Get<Button>("button_groupbox9_2_upload").Enabled));
+                        Assert.True(Released("button_groupbox9_2_upload"));
                         Assert.Equal(new[] { 8, 12, 3 }, new[] { "textBox_int_01", "textBox_int_05", "textBox_int_40" }.Select(t => int.Parse(f.Text(t))).ToArray());
                     }
                     finally
