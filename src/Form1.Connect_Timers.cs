@@ -797,7 +797,7 @@ namespace TorvoLor
 
                         // This gives the last HART reply time to arrive before the progress bar is
                         // hidden.
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
 
                         progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                     }
@@ -936,9 +936,9 @@ namespace TorvoLor
                 else
                 {
                     timer1.Interval = 1000;
-                    // The log text gives the address DELAY_200 as 500. Eight registers hold the
+                    // The log text gives the address DELAY_500 as 500. Eight registers hold the
                     // level, empty height, percentage and current.
-                    data = serialconnect.readByteArrayGenerate(DELAY_200, 8);
+                    data = serialconnect.readByteArrayGenerate(DELAY_500, 8);
                     Console.WriteLine("\r\n读取料高、空高、百分比、电流，(500, 8)：\r\n" + BT.ByteArrayToHexString(data));
                     serialconnect.ReadBufferSendFunction(data);
                 }

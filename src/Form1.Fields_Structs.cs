@@ -60,11 +60,11 @@ namespace TorvoLor
         // 脉冲雷达 comboBox_axisposition_value 的选项序号
         public enum ScanType
         {
-            IndexUP10m,                 // 新建虚假回波
-            IndexUP30m,                 // 更改虚假回波
-            ClosedCircuitThreshold,     // 阈值更改
-            ClosedCircuitAdjustment,    // 显示范围设定
-            Close,                      // 默认显示
+            NewFalseEcho,               // 新建虚假回波
+            ModifyFalseEcho,            // 更改虚假回波
+            Threshold,                  // 阈值更改
+            DisplayRange,               // 显示范围设定
+            DisplayDefault,             // 默认显示
         }
 
         // ------------------------- 基础设置 -------------------------

@@ -91,20 +91,20 @@ namespace TorvoLor
                                     hart.com.rcv_index = 0;
                                 }
                                 break;
-                            // Index 5 picks the frame type: 0x06 is a read frame (type 0) and 0x86
-                            // is a write frame (type 1). Another 0xFF leaves the index at 5 and
+                            // Index 5 picks the frame type: 0x06 is a read frame (FRAME_TYPE_SHORT) and 0x86
+                            // is a write frame (FRAME_TYPE_LONG). Another 0xFF leaves the index at 5 and
                             // stores nothing, so a preamble longer than five 0xFF bytes is still
                             // accepted.
                             case 5:
                                 if (data == 0x06)   //接收数组数据_下标 为 5 时
                                 {
-                                    hart.com.rcv_frame_type = 0x00;
+                                    hart.com.rcv_frame_type = FRAME_TYPE_SHORT;
                                     hart.com.rcv_buf[hart.com.rcv_index] = data;
                                     hart.com.rcv_index++;
                                 }
                                 else if (data == 0x86)
                                 {
-                                    hart.com.rcv_frame_type = 0x01;
+                                    hart.com.rcv_frame_type = FRAME_TYPE_LONG;
                                     hart.com.rcv_buf[hart.com.rcv_index] = data;
                                     hart.com.rcv_index++;
                                 }
@@ -125,7 +125,7 @@ namespace TorvoLor
                                 // The read-frame length byte is at index 8. Total length = 9
                                 // header bytes + data bytes + 1 check byte, so a length byte of 24
                                 // gives a 34-byte frame.
-                                if ((hart.com.rcv_frame_type == 0x00) && (hart.com.rcv_index == 8))   //  readFrame
+                                if ((hart.com.rcv_frame_type == FRAME_TYPE_SHORT) && (hart.com.rcv_index == 8))   //  readFrame
                                 {
                                     serialConnect.nextReciveBufferLength = data + 9 + 1;
                                 }
@@ -133,13 +133,13 @@ namespace TorvoLor
                                 // + 14. A length byte of 24 gives 38 bytes. With a length byte of
                                 // 255, rcv_buf must hold 265 bytes for a read frame and 269 for a
                                 // write frame.
-                                if ((hart.com.rcv_frame_type == 0x01) && (hart.com.rcv_index == 12))  //  writeFrame
+                                if ((hart.com.rcv_frame_type == FRAME_TYPE_LONG) && (hart.com.rcv_index == 12))  //  writeFrame
                                 {
                                     serialConnect.nextReciveBufferLength = data + 13 + 1;
                                 }
                                 hart.com.rcv_index++;
-                                if (((hart.com.rcv_frame_type == 0x00) && (hart.com.rcv_index >= serialConnect.nextReciveBufferLength)
-                                    || (hart.com.rcv_frame_type == 0x01) && (hart.com.rcv_index >= serialConnect.nextReciveBufferLength)))
+                                if (((hart.com.rcv_frame_type == FRAME_TYPE_SHORT) && (hart.com.rcv_index >= serialConnect.nextReciveBufferLength)
+                                    || (hart.com.rcv_frame_type == FRAME_TYPE_LONG) && (hart.com.rcv_index >= serialConnect.nextReciveBufferLength)))
                                 {
                                     if (hart.com.rcv_index >= serialConnect.nextReciveBufferLength)
                                     {
@@ -170,7 +170,7 @@ namespace TorvoLor
                                                 // The two HART status bytes come right after the
                                                 // length byte: at 9 and 10 in read frames, and at 13
                                                 // and 14 in write frames.
-                                                if (hart.com.rcv_frame_type == 0x00)
+                                                if (hart.com.rcv_frame_type == FRAME_TYPE_SHORT)
                                                 {
                                                     Hart_Response_Status_Code(buffer[9], buffer[10]);
                                                 }
@@ -213,7 +213,7 @@ namespace TorvoLor
                                             }
                                             if (serialconnect.Hart_XOR_Check(serialconnect.currentReciveBuffer, serialConnect.nextReciveBufferLength))
                                             {//校验和
-                                                if (hart.com.rcv_frame_type == 0x00)
+                                                if (hart.com.rcv_frame_type == FRAME_TYPE_SHORT)
                                                 {
                                                     Hart_Response_Status_Code(serialconnect.currentReciveBuffer[9], serialconnect.currentReciveBuffer[10]);
                                                 }

@@ -37,7 +37,7 @@ namespace TorvoLor
                     // timer's reads then cannot interleave with this write and read-back on the
                     // same port. The matching restart is at the end of the block.
                     timer1.Stop();
-                    serialconnect.delay_ms(DELAY_200);
+                    serialconnect.delay_ms(DELAY_500);
                     MultiReadFlag = true;
                     serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                     serialconnect.LogRecordFunction("Set unit data!");
@@ -53,7 +53,7 @@ namespace TorvoLor
                         // the progress bar covers one step.
                         Hart_WriteFunction_CMD44(newbyte);
                         progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                     }
                     else
@@ -109,7 +109,7 @@ namespace TorvoLor
                     progressBarDisplay(205, 205, DisplayStatus.NotDisplay);
 
                     serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
-                    serialconnect.delay_ms(DELAY_200);
+                    serialconnect.delay_ms(DELAY_500);
                     MultiReadFlag = false;
                     timer1.Start();
   }
@@ -166,7 +166,7 @@ namespace TorvoLor
             if (serialConnect.COM.IsOpen == true)
             {
                 timer1.Stop();
-                serialconnect.delay_ms(DELAY_200);
+                serialconnect.delay_ms(DELAY_500);
                 MultiReadFlag = true;
                 if (com_port_flag == 1)
                 {
@@ -177,7 +177,7 @@ namespace TorvoLor
                 else
                 {
                     serialconnect.ModifyBufferSendFunction(serialconnect.ModifyByteArrayGenerate(18, disable));
-                    serialconnect.delay_ms(DELAY_200);
+                    serialconnect.delay_ms(DELAY_500);
                     serialconnect.ReadBufferSendFunction(serialconnect.readByteArrayGenerate(18, 1));
                     serialconnect.delay_ms(300);
                     bool disabled = BT.byte2ToInt(serialconnect.currentReciveBuffer, 3) == 1;

@@ -31,9 +31,9 @@ namespace TorvoLor
                         timer1.Stop();            //关闭定时刷新
 
 
-                        // Settling pause of DELAY_200 milliseconds, which is 500 ms despite the
+                        // Settling pause of DELAY_500 milliseconds, which is 500 ms despite the
                         // name, before the first command goes out.
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         // Marks a multi-command sequence as running. It is cleared before the
                         // timer restarts.
                         MultiReadFlag = true;
@@ -81,7 +81,7 @@ namespace TorvoLor
                                         Hart_WriteFunction_CMD189();
                                         progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                                     }
-                                    serialconnect.delay_ms(DELAY_200);
+                                    serialconnect.delay_ms(DELAY_500);
                                     // Hides the progress bar once the final pause is over.
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 }
@@ -113,7 +113,7 @@ namespace TorvoLor
                                         Hart_WriteFunction_CMD189();
                                         progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                                     }
-                                    serialconnect.delay_ms(DELAY_200);
+                                    serialconnect.delay_ms(DELAY_500);
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 }
                                 else
@@ -144,7 +144,7 @@ namespace TorvoLor
                                         Hart_WriteFunction_CMD189();
                                         progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                                     }
-                                    serialconnect.delay_ms(DELAY_200);
+                                    serialconnect.delay_ms(DELAY_500);
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 }
                                 else
@@ -183,7 +183,7 @@ namespace TorvoLor
                                         Hart_WriteFunction_CMD146((byte)15, (byte)0);
                                         progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                                     }
-                                    serialconnect.delay_ms(DELAY_200);
+                                    serialconnect.delay_ms(DELAY_500);
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
 
                                 }
@@ -205,7 +205,7 @@ namespace TorvoLor
                                     hart.data_pulse.safe_set.threshold_select = 0;
                                     Hart_WriteFunction_CMD140();
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                                    serialconnect.delay_ms(DELAY_200);
+                                    serialconnect.delay_ms(DELAY_500);
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 }
                                 else
@@ -225,7 +225,7 @@ namespace TorvoLor
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                                     Hart_WriteFunction_CMD188();
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                                    serialconnect.delay_ms(DELAY_200);
+                                    serialconnect.delay_ms(DELAY_500);
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 }
                                 else
@@ -308,7 +308,7 @@ namespace TorvoLor
                                     textBox_axispositionx2_value.Text = curveXMax.ToString();
                                     Hart_WriteFunction_CMD188();
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                                    serialconnect.delay_ms(DELAY_200);
+                                    serialconnect.delay_ms(DELAY_500);
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 }
                                 else
@@ -324,7 +324,7 @@ namespace TorvoLor
                             // Each branch that parses an axis box first checks that box with
                             // FloatInput_ValueCheck_Function; a box that is not a number shows a
                             // message, nothing is sent and the sequence ends normally below.
-                            if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.IndexUP10m].ToString()
+                            if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.NewFalseEcho].ToString()
                                 && serialconnect.FloatInput_ValueCheck_Function(textBox_axispositionx1_value))
                             {
                                 //上扫描10m
@@ -336,7 +336,7 @@ namespace TorvoLor
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                                     Hart_WriteFunction_CMD189_1();
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                                    serialconnect.delay_ms(DELAY_200);
+                                    serialconnect.delay_ms(DELAY_500);
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 }
                                 else
@@ -351,7 +351,7 @@ namespace TorvoLor
                                     serialconnect.ModifyBufferSendFunction(buffer_send_CMD189);
                                 }
                             }
-                            else if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.IndexUP30m].ToString()
+                            else if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.ModifyFalseEcho].ToString()
                                 && serialconnect.FloatInput_ValueCheck_Function(textBox_axispositionx1_value, textBox_axispositionx2_value, textBox_axispositiony1_value))
                             {
                                 //上扫描30m
@@ -363,7 +363,7 @@ namespace TorvoLor
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                                     Hart_WriteFunction_CMD189_2();
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                                    serialconnect.delay_ms(DELAY_200);
+                                    serialconnect.delay_ms(DELAY_500);
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 }
                                 else
@@ -377,7 +377,7 @@ namespace TorvoLor
                                     serialconnect.ModifyBufferSendFunction(buffer_send_CMD189);
                                 }
                             }
-                            else if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.ClosedCircuitThreshold].ToString()
+                            else if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.Threshold].ToString()
                                 && serialconnect.FloatInput_ValueCheck_Function(textBox_axispositiony1_value))
                             {
                                 //闭环阈值
@@ -389,7 +389,7 @@ namespace TorvoLor
                                     hart.data_pulse.safe_set.threshold_select = 0;
                                     Hart_WriteFunction_CMD140();
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                                    serialconnect.delay_ms(DELAY_200);
+                                    serialconnect.delay_ms(DELAY_500);
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 }
                                 else
@@ -415,7 +415,7 @@ namespace TorvoLor
                                     }
                                 }
                             }
-                            else if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.ClosedCircuitAdjustment].ToString())
+                            else if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.DisplayRange].ToString())
                             {
                                 //定值更改
                                 if (com_port_flag == 1)
@@ -427,7 +427,7 @@ namespace TorvoLor
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                                     Hart_WriteFunction_CMD188();
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                                    serialconnect.delay_ms(DELAY_200);
+                                    serialconnect.delay_ms(DELAY_500);
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 }
                                 else
@@ -445,7 +445,7 @@ namespace TorvoLor
                                     progressBarDisplay(5, 5, DisplayStatus.NotDisplay);
                                 }
                             }
-                            else if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.Close].ToString())
+                            else if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.DisplayDefault].ToString())
                             {
                                 //关闭波形
                                 textBox_adjustmentmin_value.BackColor = System.Drawing.SystemColors.Window;
@@ -480,7 +480,7 @@ namespace TorvoLor
                                     textBox_axispositionx2_value.Text = curveXMax.ToString();
                                     Hart_WriteFunction_CMD188();
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                                    serialconnect.delay_ms(DELAY_200);
+                                    serialconnect.delay_ms(DELAY_500);
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 }
                                 else
@@ -497,7 +497,7 @@ namespace TorvoLor
                                         progressBarDisplay(25, i, DisplayStatus.Display);
                                         serialconnect.delay_ms(100);
                                     }
-                                    serialconnect.delay_ms(DELAY_200);
+                                    serialconnect.delay_ms(DELAY_500);
                                     progressBarDisplay(25, 25, DisplayStatus.NotDisplay);
                                 }
 
@@ -642,27 +642,27 @@ namespace TorvoLor
                     button_groupbox1_2_modify.Enabled = true;   //设置指令按键使能
                     switch (comboBox_axisposition_value.SelectedIndex)
                     {
-                        case (int)ScanType.IndexUP10m:      //扫描首位10m
+                        case (int)ScanType.NewFalseEcho:      //新建虚假回波
                             textBox_axispositionx1_value.Enabled = true;
                             textBox_axispositionx2_value.Enabled = false;
                             textBox_axispositiony1_value.Enabled = false;
                             break;
-                        case (int)ScanType.IndexUP30m:      //扫描首位30m
+                        case (int)ScanType.ModifyFalseEcho:      //更改虚假回波
                             textBox_axispositionx1_value.Enabled = true;
                             textBox_axispositionx2_value.Enabled = true;
                             textBox_axispositiony1_value.Enabled = true;
                             break;
-                        case (int)ScanType.Close:      //关闭区域
+                        case (int)ScanType.DisplayDefault:      //默认显示
                             textBox_axispositionx1_value.Enabled = false;
                             textBox_axispositionx2_value.Enabled = false;
                             textBox_axispositiony1_value.Enabled = false;
                             break;
-                        case (int)ScanType.ClosedCircuitAdjustment:      //定值更改
+                        case (int)ScanType.DisplayRange:      //显示范围设定
                             textBox_axispositionx1_value.Enabled = true;
                             textBox_axispositionx2_value.Enabled = true;
                             textBox_axispositiony1_value.Enabled = false;
                             break;
-                        case (int)ScanType.ClosedCircuitThreshold:      //闭环阈值
+                        case (int)ScanType.Threshold:      //阈值更改
                             textBox_axispositionx1_value.Enabled = false;
                             textBox_axispositionx2_value.Enabled = false;
                             textBox_axispositiony1_value.Enabled = true;
@@ -881,7 +881,7 @@ namespace TorvoLor
 
 
                         // A 500 ms settling pause before the read command.
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
 
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -895,7 +895,7 @@ namespace TorvoLor
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                             Hart_ReadFunction_CMD170();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         else

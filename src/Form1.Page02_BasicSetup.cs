@@ -40,7 +40,7 @@ namespace TorvoLor
                             // finishes.
                             timer1.Stop();
 
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             // MultiReadFlag marks a batch exchange in progress for the duration
                             // between the two log separators.
                             MultiReadFlag = true;
@@ -59,7 +59,7 @@ namespace TorvoLor
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                                 Hart_WriteFunction_CMD171();
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 // The final call hides the bar after a short settle delay.
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
 
@@ -156,7 +156,7 @@ namespace TorvoLor
                         button_groupbox2_upload.Enabled = false;
                         timer1.Stop();
 
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Read basic setup data!");
@@ -174,7 +174,7 @@ namespace TorvoLor
                             Hart_ReadFunction_CMD128();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
 
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         else
@@ -264,7 +264,7 @@ namespace TorvoLor
                             button_groupbox2_download.Enabled = false;
                             timer1.Stop();
 
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             MultiReadFlag = true;
                             serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                             serialconnect.LogRecordFunction("Set basic setup data!");
@@ -285,7 +285,7 @@ namespace TorvoLor
                                 Hart_WriteFunction_CMD131();
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                             }
                             else
@@ -399,7 +399,7 @@ namespace TorvoLor
                         timer1.Stop();
 
 
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Read basic setup data!");
@@ -419,7 +419,7 @@ namespace TorvoLor
                             Hart_ReadFunction_CMD156();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
 
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         else
@@ -459,7 +459,7 @@ namespace TorvoLor
                         button_groupbox2_2_download.Enabled = false;
                         timer1.Stop();
 
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Set basic setup data!");
@@ -482,7 +482,7 @@ namespace TorvoLor
                             Hart_WriteFunction_CMD157();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
 
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         else
@@ -638,7 +638,7 @@ namespace TorvoLor
                         button_groupbox3_3_upload.Enabled = false;
                         timer1.Stop();
 
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Read system data!");
@@ -657,7 +657,7 @@ namespace TorvoLor
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                             Hart_ReadFunction_CMD143();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         else
@@ -761,7 +761,7 @@ namespace TorvoLor
 
                         timer1.Stop();
 
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Read system wave parameter data!");
@@ -772,7 +772,7 @@ namespace TorvoLor
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                             Hart_ReadFunction_CMD133();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         else

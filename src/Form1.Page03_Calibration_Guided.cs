@@ -100,7 +100,7 @@ namespace TorvoLor
                         // with the calibration command on the same serial line. It must be started
                         // again on every path that stops it.
                         timer1.Stop();      // 关闭循环读寄存器的定时器
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
 
                         // MultiReadFlag stays set for exactly the span of the command exchange and
                         // is cleared before the timer restarts.
@@ -247,7 +247,7 @@ namespace TorvoLor
                         /********************************
                          *			载入命令
                          ********************************/
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
 
                         MultiReadFlag = true;
 

@@ -40,7 +40,7 @@ namespace TorvoLor
                         // the last one, so its periodic work cannot run in the middle of this
                         // sequence.
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         // MultiReadFlag stays true for the length of the sequence. It is cleared
                         // before timer1 starts again.
                         MultiReadFlag = true;
@@ -67,7 +67,7 @@ namespace TorvoLor
                             Hart_WriteFunction_CMD161();
 
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             // NotDisplay hides the progress bar after the final pause. Every
                             // sequence ends with this call.
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
@@ -109,7 +109,7 @@ namespace TorvoLor
                         button_end_wave_setting_upload.Enabled = false;
                         button_end_wave_setting_download.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
 
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -123,7 +123,7 @@ namespace TorvoLor
                             Hart_ReadFunction_CMD162();
 
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            // This read waits 1000 ms after the command instead of DELAY_200, the
+                            // This read waits 1000 ms after the command instead of DELAY_500, the
                             // longest pause in this file.
                             serialconnect.delay_ms(1000);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
@@ -164,7 +164,7 @@ namespace TorvoLor
                     {
                         button_end_wave_setting_download.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
 
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -178,7 +178,7 @@ namespace TorvoLor
                             Hart_WriteFunction_CMD163();
 
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -216,7 +216,7 @@ namespace TorvoLor
                         button_distance_parameter_upload.Enabled = false;
                         button_distance_parameter_download.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
 
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -233,7 +233,7 @@ namespace TorvoLor
                             Hart_ReadFunction_CMD164();
 
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -273,7 +273,7 @@ namespace TorvoLor
                     {
                         button_distance_parameter_download.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
 
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -290,7 +290,7 @@ namespace TorvoLor
                             Hart_WriteFunction_CMD165();
 
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -343,7 +343,7 @@ namespace TorvoLor
                             button_Compensation_settings_upload.Enabled = false;
                             button_Distance_compensation_download.Enabled = false;
                             timer1.Stop();
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             MultiReadFlag = true;
 
                             serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -362,7 +362,7 @@ namespace TorvoLor
                                 Hart_ReadFunction_CMD168();
 
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                             }
                             serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -415,7 +415,7 @@ namespace TorvoLor
                     {
                         button_Distance_compensation_download.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
 
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -432,7 +432,7 @@ namespace TorvoLor
                             Hart_WriteFunction_CMD169();
 
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -475,7 +475,7 @@ namespace TorvoLor
                         button_calibration_4mA.Enabled = false;
                         button_calibration_20mA.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
 
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -489,7 +489,7 @@ namespace TorvoLor
                             Hart_WriteFunction_CMD45();
 
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -528,7 +528,7 @@ namespace TorvoLor
                         button_calibration_4mA.Enabled = false;
                         button_calibration_20mA.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
 
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -542,7 +542,7 @@ namespace TorvoLor
                             Hart_WriteFunction_CMD46();
 
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -593,7 +593,7 @@ namespace TorvoLor
                         button_force_current_start.Enabled = false;
                         button_force_current_stop.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
 
                         // The false path ends forcing. It unlocks page switching and re-enables
@@ -702,7 +702,7 @@ namespace TorvoLor
                         button_calibration_4mA_interface.Enabled = false;
                         button_calibration_20mA_interface.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
 
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -716,7 +716,7 @@ namespace TorvoLor
                             Hart_WriteFunction_CMD172();
 
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -755,7 +755,7 @@ namespace TorvoLor
                         button_calibration_4mA_interface.Enabled = false;
                         button_calibration_20mA_interface.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
 
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -769,7 +769,7 @@ namespace TorvoLor
                             Hart_WriteFunction_CMD173();
 
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -813,7 +813,7 @@ namespace TorvoLor
                         button_force_current_start_interface.Enabled = false;
                         button_force_current_stop_interface.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
 
                         if (status == false)
@@ -902,7 +902,7 @@ namespace TorvoLor
                         button_forced_current_damping_upload.Enabled = false;
                         button_forced_current_damping_down.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
 
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -916,7 +916,7 @@ namespace TorvoLor
                             Hart_ReadFunction_CMD175();
 
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -951,7 +951,7 @@ namespace TorvoLor
                     {
                         button_forced_current_damping_down.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
 
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -965,7 +965,7 @@ namespace TorvoLor
                             Hart_WriteFunction_CMD176();
 
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");

@@ -29,7 +29,7 @@ namespace TorvoLor
                         // and the flag set.
                         timer1.Stop();
                         // 等待
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Set system wave parameter data!");
@@ -45,7 +45,7 @@ namespace TorvoLor
                             //(134)回答波参数
                             Hart_WriteFunction_CMD134();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             // 等待
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
@@ -113,7 +113,7 @@ namespace TorvoLor
                         button_groupbox3_2_calibrate_20mA.Enabled = false;
                         timer1.Stop();
                         // 等待
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Calibrate system current calibration data!");
@@ -127,7 +127,7 @@ namespace TorvoLor
                             //(45)校准电流
                             Hart_WriteFunction_CMD45();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             // 等待
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
@@ -138,29 +138,29 @@ namespace TorvoLor
                             byte[] txBuffer = serialconnect.ModifyByteArrayGenerate(70, float.Parse(textBox_currentCal_4mA_value.Text));
                             Console.WriteLine("\r\n设定4mA对应的值,(70,1)\r\n" + BT.ByteArrayToHexString(txBuffer));
                             serialconnect.ModifyBufferSendFunction(txBuffer);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(5, 1, DisplayStatus.Display);
 
                             //设定18mA对应的值,(72,1)
                             txBuffer = serialconnect.ModifyByteArrayGenerate(72, float.Parse(textBox_currentCal_18mA_value.Text));
                             Console.WriteLine("\r\n设定18mA对应的值,(72,1)\r\n" + BT.ByteArrayToHexString(txBuffer));
                             serialconnect.ModifyBufferSendFunction(txBuffer);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(5, 2, DisplayStatus.Display);
 
                             //设定校准电流或者强制电流,(68,1)
                             txBuffer = serialconnect.ModifyByteArrayGenerate(68, 1.0F);
                             Console.WriteLine("\r\n设定校准电流或者强制电流,(68,1)\r\n" + BT.ByteArrayToHexString(txBuffer));
                             serialconnect.ModifyBufferSendFunction(txBuffer);
-                            serialconnect.delay_ms(DELAY_200);  
+                            serialconnect.delay_ms(DELAY_500);  
                             progressBarDisplay(5, 3, DisplayStatus.Display);
 
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             //设定校准电流或者强制电流,(68,1)
                             txBuffer = serialconnect.ModifyByteArrayGenerate(68, 0.0F);
                             Console.WriteLine("\r\n设定校准电流或者强制电流,(68,1)\r\n" + BT.ByteArrayToHexString(txBuffer));
                             serialconnect.ModifyBufferSendFunction(txBuffer);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(5, 4, DisplayStatus.Display);
 
                             progressBarDisplay(5, 5, DisplayStatus.NotDisplay);
@@ -210,7 +210,7 @@ namespace TorvoLor
                         button_groupbox3_2_calibrate_20mA.Enabled = false;
                         timer1.Stop();
                         // 等待
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Calibrate system current calibration data!");
@@ -224,7 +224,7 @@ namespace TorvoLor
                             //(46)校准电流
                             Hart_WriteFunction_CMD46();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             // 等待
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
@@ -236,12 +236,12 @@ namespace TorvoLor
                             byte[] txBuffer = serialconnect.ModifyByteArrayGenerate(72, float.Parse(textBox_currentCal_18mA_value.Text));
                             Console.WriteLine("\r\n设定18mA对应的值,(72,1)\r\n" + BT.ByteArrayToHexString(txBuffer));
                             serialconnect.ModifyBufferSendFunction(txBuffer);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             // The bar jumps from step 0 to step 2 because this run reuses the
                             // five-step scale of the full calibration.
                             progressBarDisplay(5, 2, DisplayStatus.Display);
 
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
 
                             progressBarDisplay(5, 5, DisplayStatus.NotDisplay);
                             textBox_currentCal_4mA_value.Text = "4.00";
@@ -291,7 +291,7 @@ namespace TorvoLor
                         button_simulation_stop.Enabled = false;
                         timer1.Stop();
                         // 等待
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         byte[] txBuffer = null;
                         // Stop path: CMD40(false), or register 68 = 0.0 followed by a 1 s wait,
@@ -426,7 +426,7 @@ namespace TorvoLor
                         button_groupbox3_3_upload.Enabled = false;
                         timer1.Stop();
                         // 等待
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Read system distance coefficient data!");
@@ -439,7 +439,7 @@ namespace TorvoLor
 
                             Hart_ReadFunction_CMD143();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             // 等待
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
@@ -493,7 +493,7 @@ namespace TorvoLor
                         button_groupbox3_3_download.Enabled = false;
                         timer1.Stop();
                         // 等待
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Set system distance coefficient data!");
@@ -506,7 +506,7 @@ namespace TorvoLor
 
                             Hart_WriteFunction_CMD144();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             // 等待
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
@@ -610,7 +610,7 @@ namespace TorvoLor
                         button_groupbox3_3_download.Enabled = false;
                         timer1.Stop();
                         // 等待
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Calibrate system distance calibration data!");
@@ -837,7 +837,7 @@ namespace TorvoLor
 
                         timer1.Stop();
                         // 等待
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Read system data!");
@@ -858,7 +858,7 @@ namespace TorvoLor
                             Hart_ReadFunction_CMD160();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
 
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             // 等待
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }

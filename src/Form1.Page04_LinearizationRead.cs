@@ -47,7 +47,7 @@ namespace TorvoLor
                         // currentReciveBuffer between a request and the parse that follows it. The
                         // 200 ms wait lets any reply already in flight arrive first.
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
 
                         // MultiReadFlag stays true for the whole batch and is cleared only after
                         // the last point, so any code that checks it sees one continuous read.
@@ -91,7 +91,7 @@ namespace TorvoLor
                             // reply of the requested length (3 + 2 + 2 bytes here, 3 + 8 + 2 for
                             // a point) came in; otherwise the count and the boxes keep their
                             // values.
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             // The count is read as two bytes starting at offset 3 of the reply.
                             // The bytes before that are skipped as a reply header. This value
                             // decides how many of the twenty points are requested below.
@@ -136,7 +136,7 @@ namespace TorvoLor
                                 // leaves the bar at 0 of 35.
                                 progressBarDisplay(35, 0, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 // In the same reply, the real distance is the float at byte offset
                                 // 3 and the measured distance is the float at offset 7. Swapping
                                 // these two offsets would swap the two columns.
@@ -163,7 +163,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 1, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real2.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -183,7 +183,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 2, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real3.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -203,7 +203,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 3, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real4.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -223,7 +223,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 4, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real5.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -250,7 +250,7 @@ namespace TorvoLor
                                 // Every point waits the full 200 ms, so a table of twenty points
                                 // takes at least about four seconds of blocked UI, plus the waits
                                 // for the count.
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real6.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -270,7 +270,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 6, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real7.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -290,7 +290,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 7, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real8.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -310,7 +310,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 8, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real9.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -330,7 +330,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 9, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real10.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -352,7 +352,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 10, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real11.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -372,7 +372,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 11, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real12.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -392,7 +392,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 12, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real13.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -412,7 +412,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 13, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real14.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -432,7 +432,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 14, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real15.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -454,7 +454,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 15, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real16.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -474,7 +474,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 16, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real17.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -494,7 +494,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 17, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real18.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -514,7 +514,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 18, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real19.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);
@@ -536,7 +536,7 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 19, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
                                     textBox_real20.Text = BT.ByteArrayToFloat(serialconnect.currentReciveBuffer, 3).ToString(floatDisplayLength);

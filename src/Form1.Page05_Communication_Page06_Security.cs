@@ -67,7 +67,7 @@ namespace TorvoLor
                         // interleave with these requests. It is restarted only at the end of this
                         // branch.
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         // MultiReadFlag stays true from here until all the requests of this batch
                         // are done, and is cleared just before timer1 restarts.
                         MultiReadFlag = true;
@@ -91,7 +91,7 @@ namespace TorvoLor
                                 Hart_ReadFunction_CMD182();
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                             
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                             }
                             else
@@ -182,7 +182,7 @@ namespace TorvoLor
                                 comboBox_selectBaud.BackColor = SystemColors.Window;
                                 comboBox_selectParity.BackColor = SystemColors.Window;
                                 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                             }
                             else
@@ -359,7 +359,7 @@ namespace TorvoLor
                     {
                         button.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Read security data!");
@@ -376,7 +376,7 @@ namespace TorvoLor
                             Hart_ReadFunction_CMD139();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
 
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         else
@@ -553,7 +553,7 @@ namespace TorvoLor
                     {
                         button.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");                        
                         serialconnect.LogRecordFunction("Set echo lost setup data!");
@@ -565,7 +565,7 @@ namespace TorvoLor
                             Hart_WriteFunction_CMD136();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
 
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         else
@@ -605,7 +605,7 @@ namespace TorvoLor
                     {
                         button.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------"); serialconnect.LogRecordFunction("Set current output data!");
                         if (com_port_flag == 1)
@@ -620,7 +620,7 @@ namespace TorvoLor
 
                             Hart_WriteFunction_CMD140();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         else
@@ -666,7 +666,7 @@ namespace TorvoLor
                     {
                         button.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------"); serialconnect.LogRecordFunction("Set Jump setup data!");
                         if (com_port_flag == 1)
@@ -676,7 +676,7 @@ namespace TorvoLor
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                             Hart_WriteFunction_CMD138();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         else
@@ -797,7 +797,7 @@ namespace TorvoLor
                         button_echo_judgement_upload.Enabled = false;
                         button_echo_judgement_download.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Read system data!");
@@ -820,7 +820,7 @@ namespace TorvoLor
                             Hart_ReadFunction_CMD175();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
 
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         else

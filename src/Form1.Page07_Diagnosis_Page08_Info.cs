@@ -318,7 +318,7 @@ namespace TorvoLor
                             timer1.Stop();
                             // The pause before the first request lets the link settle after timer1
                             // is stopped.
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             MultiReadFlag = true;
                             serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                             serialconnect.LogRecordFunction("Read diagnostics data!");
@@ -479,7 +479,7 @@ namespace TorvoLor
                                 }
                                 progressBarDisplay(100, 100, Form1.DisplayStatus.Display);
                                 // Keeps the full bar on screen for a moment before hiding it.
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 progressBarDisplay(100, 100, Form1.DisplayStatus.NotDisplay);
                                 hart.data_guide.system_diagnostic.refresh_flag = 1;
                             }
@@ -549,7 +549,7 @@ namespace TorvoLor
                             button_Echo_upload.Enabled = false;
                             button_switch_performance.Enabled = false;
                             timer1.Stop();
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             MultiReadFlag = true;
                             serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                             serialconnect.LogRecordFunction("Read system data!");
@@ -562,7 +562,7 @@ namespace TorvoLor
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, Form1.DisplayStatus.Display);
                                 Hart_ReadFunction_CMD184();
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, Form1.DisplayStatus.Display);
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, Form1.DisplayStatus.NotDisplay);
                             }
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -604,7 +604,7 @@ namespace TorvoLor
                         {
                             button_groupbox8_upload.Enabled = false;
                             timer1.Stop();
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             MultiReadFlag = true;
                             serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                             serialconnect.LogRecordFunction("Read information data!");
@@ -621,7 +621,7 @@ namespace TorvoLor
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, Form1.DisplayStatus.Display);
                                 Hart_ReadFunction_CMD13();
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, Form1.DisplayStatus.Display);
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, Form1.DisplayStatus.NotDisplay);
                             }
                             else

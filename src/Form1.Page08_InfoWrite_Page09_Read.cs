@@ -29,7 +29,7 @@ namespace TorvoLor
                     {
                         button_groupbox8_upload.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Set information data!");
@@ -48,7 +48,7 @@ namespace TorvoLor
                             Hart_WriteFunction_CMD243();
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
 
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
 
                         }
@@ -154,7 +154,7 @@ namespace TorvoLor
                         // there must also restart the timer and clear the flag, or the timer stays
                         // stopped.
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Read extern variable data!");
@@ -204,7 +204,7 @@ namespace TorvoLor
                                 progressBarDisplay(extIntCount + extFloatCount, extIntCount + i, DisplayStatus.Display);
                             }
 
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(extIntCount + extFloatCount, extIntCount + extFloatCount, DisplayStatus.NotDisplay);
                         }
                         else
@@ -431,7 +431,7 @@ namespace TorvoLor
                         button_groupbox9_1_upload.Enabled = false;
                         button_groupbox9_1_download.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Read extern variable int data!");
@@ -460,7 +460,7 @@ namespace TorvoLor
                                 Hart_ReadFunction_CMD145(i);
                                 progressBarDisplay(extIntCount, i, DisplayStatus.Display);
                             }
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(extIntCount, extIntCount, DisplayStatus.NotDisplay);
                         }
                         else

@@ -237,7 +237,7 @@ namespace TorvoLor
                         // exchange runs, then both are restored at the end, so periodic polling
                         // does not interleave with these requests.
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Read min and max data!");
@@ -268,7 +268,7 @@ namespace TorvoLor
                                 Hart_ReadFunction_CMD156();
                                 progressBarDisplay(Form1.SEND_CMD_CNT, Form1.SEND_CMD_index, DisplayStatus.Display);
                             }
-				            serialconnect.delay_ms(500);
+				            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(Form1.SEND_CMD_CNT, Form1.SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         else
@@ -426,7 +426,7 @@ namespace TorvoLor
                 this.Invoke(new EventHandler(delegate
                 {
                     timer1.Stop();
-		    serialconnect.delay_ms(DELAY_200);
+		    serialconnect.delay_ms(DELAY_500);
                     button_groupbox1_1_refresh.Enabled = false;
                     MultiReadFlag = true;
                     serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
@@ -461,7 +461,7 @@ namespace TorvoLor
                             Hart_ReadFunction_CMD14();
                             progressBarDisplay(Form1.SEND_CMD_CNT, Form1.SEND_CMD_index, DisplayStatus.Display);
                         }
-            		    serialconnect.delay_ms(500);
+            		    serialconnect.delay_ms(DELAY_500);
                         progressBarDisplay(Form1.SEND_CMD_CNT, Form1.SEND_CMD_index, DisplayStatus.NotDisplay);
                     }
                     else
@@ -560,7 +560,7 @@ namespace TorvoLor
                     {
                         button_groupbox1_1_upload.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Read quick setup data!");
@@ -574,7 +574,7 @@ namespace TorvoLor
                             Hart_ReadFunction_CMD15();
                             progressBarDisplay(Form1.SEND_CMD_CNT, Form1.SEND_CMD_index, DisplayStatus.Display);
                             
-				            serialconnect.delay_ms(500);
+				            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(Form1.SEND_CMD_CNT, Form1.SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         else
@@ -635,7 +635,7 @@ namespace TorvoLor
                         button2.Enabled = false;
                         button_groupbox1_1_download.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
                         serialconnect.LogRecordFunction("Set quick setup data!");
@@ -649,7 +649,7 @@ namespace TorvoLor
                             Hart_WriteFunction_CMD35();
                             progressBarDisplay(Form1.SEND_CMD_CNT, Form1.SEND_CMD_index, DisplayStatus.Display);
                             
-				            serialconnect.delay_ms(500);
+				            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(Form1.SEND_CMD_CNT, Form1.SEND_CMD_index, DisplayStatus.NotDisplay);
                         }
                         else
@@ -667,7 +667,7 @@ namespace TorvoLor
                             progressBarDisplay(4, 3, DisplayStatus.Display);
                             curveXMax = float.Parse(textBox_adjustmentmin_value.Text) + 0.5f;
 
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(4, 4, DisplayStatus.NotDisplay);
                         }
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");

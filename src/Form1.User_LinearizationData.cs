@@ -38,7 +38,7 @@ namespace TorvoLor
 
                         // Pause so that any exchange already in progress when timer1 was stopped
                         // can finish before new frames go out.
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
 
                         // MultiReadFlag stays true for the whole sequence and is set back to false
                         // only after the count has been written.
@@ -186,7 +186,7 @@ namespace TorvoLor
 
                             // Pause before the count write. The progress bar is refreshed with the
                             // same index.
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
 
                         }
@@ -199,7 +199,7 @@ namespace TorvoLor
                             // point count.
                             System.Console.WriteLine("\r\n读取校准个数，(3599, 1):" + BT.ByteArrayToHexString(temp));
                             serialconnect.ReadBufferSendFunction(temp);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             // Takes the count from offset 3 of the reply buffer as a two-byte
                             // integer, only when this reply arrived (rs485_com_rcv_sign), and at
                             // most the 20 rows of the page. Without a reply the count stays 0, as
@@ -342,7 +342,7 @@ namespace TorvoLor
                             temp[3] = 0;//预留
                             Hart_WriteFunction_CMD151(temp);
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             // Hides the progress bar once the last HART step has been shown.
                             progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
 
@@ -353,7 +353,7 @@ namespace TorvoLor
                             byte[] temp = serialconnect.ModifyByteArrayGenerate(3599, (byte)needCalibrationNumbers);
                             System.Console.WriteLine("\r\n设定校准个数,(3599,1)\r\n" + BT.ByteArrayToHexString(temp));
                             serialconnect.ModifyBufferSendFunction(temp);
-                            serialconnect.delay_ms(DELAY_200);
+                            serialconnect.delay_ms(DELAY_500);
                             // Showing step 22 of 22 with NotDisplay closes the bar for the Modbus
                             // path.
                             progressBarDisplay(22, 22, DisplayStatus.NotDisplay);
@@ -416,7 +416,7 @@ namespace TorvoLor
                         timer1.Stop();
                         timer2.Stop();
 
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
 
                         MultiReadFlag = true;
 
@@ -484,7 +484,7 @@ namespace TorvoLor
                                 byte[] temp = serialconnect.ModifyByteArrayGenerate(3599, (byte)0);
                                 System.Console.WriteLine("\r\n设定校准个数,(3599,1)\r\n" + BT.ByteArrayToHexString(temp));
                                 serialconnect.ModifyBufferSendFunction(temp);
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                             }
 
 
@@ -537,7 +537,7 @@ namespace TorvoLor
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");
 
                         progressBarDisplay(22, 22, DisplayStatus.Display);
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         progressBarDisplay(22, 22, DisplayStatus.NotDisplay);
 
                         //使能了背景读取后，应该页设置一个标志位，表示此时可以后台读取数据

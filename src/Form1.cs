@@ -39,7 +39,7 @@ namespace TorvoLor
         /// </summary>
         public const int FRAME_TYPE_LONG = 1;
         // 设置延时
-        public const int DELAY_200 = 500;
+        public const int DELAY_500 = 500;
         /// <summary>
         /// Holds text built from the device response code; it is null until first assigned, so
         /// readers must not assume it is set.

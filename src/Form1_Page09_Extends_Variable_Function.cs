@@ -59,7 +59,7 @@ namespace TorvoLor
                         timer1.Stop();
                         // Waits 200 ms after stopping the timer. This lets any exchange the timer
                         // already started finish before the first request.
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
 
                         // Stays true for the whole multi-item sequence and is cleared only after
                         // the last item.
@@ -834,7 +834,7 @@ namespace TorvoLor
                         upload.Enabled = false;
                         download.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
 
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction("---------------------------------------------------------------------------------");

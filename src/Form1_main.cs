@@ -33,7 +33,7 @@ namespace TorvoLor
                         // Polling is stopped and the port given 200 ms to settle so a timer-driven
                         // read cannot mix with the write.
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
 
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction(("---------------------------------------------------------------------------------"));
@@ -51,7 +51,7 @@ namespace TorvoLor
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                                 Hart_WriteFunction_CMD136();
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 break;
                             default:
@@ -88,7 +88,7 @@ namespace TorvoLor
                     {
                         button_jump_settings.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
 
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction(("---------------------------------------------------------------------------------"));
@@ -101,7 +101,7 @@ namespace TorvoLor
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                                 Hart_WriteFunction_CMD138();
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 break;
                             default:
@@ -136,7 +136,7 @@ namespace TorvoLor
                     {
                         button_wave_loss_download_interface.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
 
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction(("---------------------------------------------------------------------------------"));
@@ -149,7 +149,7 @@ namespace TorvoLor
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                                 Hart_WriteFunction_CMD177();
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 break;
                             default:
@@ -184,7 +184,7 @@ namespace TorvoLor
                     {
                         button_jump_settings_interface.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
 
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction(("---------------------------------------------------------------------------------"));
@@ -197,7 +197,7 @@ namespace TorvoLor
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
                                 Hart_WriteFunction_CMD178();
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 break;
                             default:
@@ -227,7 +227,7 @@ namespace TorvoLor
                     {
                         button_current_output_download.Enabled = false;
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
 
                         MultiReadFlag = true;
                         serialconnect.LogRecordFunction(("---------------------------------------------------------------------------------"));
@@ -246,7 +246,7 @@ namespace TorvoLor
                                 Hart_WriteFunction_CMD176();
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
 
-                                serialconnect.delay_ms(DELAY_200);
+                                serialconnect.delay_ms(DELAY_500);
                                 progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.NotDisplay);
                                 break;
                             default:
@@ -514,7 +514,7 @@ namespace TorvoLor
                         // Polling is paused and the bus given 200 ms to settle before the clear is
                         // sent, so a timer-driven read does not share the port with this request.
                         timer1.Stop();
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
                         // Held true for the whole exchange and reset only after the log footer,
                         // marking a multi-step transfer in progress.
                         MultiReadFlag = true;
@@ -671,7 +671,7 @@ namespace TorvoLor
                         serialconnect.LogRecordFunction(("---------------------------------------------------------------------------------"));
                         // The 200 ms pause comes before polling restarts so the last reply is not
                         // confused with the first timer-driven read.
-                        serialconnect.delay_ms(DELAY_200);
+                        serialconnect.delay_ms(DELAY_500);
 
                         MultiReadFlag = false;
                         timer1.Start();

@@ -516,11 +516,11 @@ namespace TorvoLor
                     // again.
                     button.Enabled = false;
                     ModifyBufferFlag = true;
-                    delay_ms(500);
+                    delay_ms(Form1.DELAY_500);
                     COM.Write(buffer, 0, buffer.Length);
                     LogRecordFunction("send    command:  " + BT.ByteArrayToHexString(buffer));
                     nextReciveBufferLength = 8;
-                    delay_ms(500);
+                    delay_ms(Form1.DELAY_500);
                     ModifyBufferFlag = false;
                     button.Enabled = true;
                 }
@@ -811,7 +811,7 @@ namespace TorvoLor
                         byte[] byteData = null;
                         byteData = ModifyByteArrayGenerate(address, BT.IntToByteArray2(Int32.Parse(textbox.Text))[2], BT.IntToByteArray2(Int32.Parse(textbox.Text))[3]);
                         ModifyBufferSendFunction(byteData);
-                        delay_ms(500);
+                        delay_ms(Form1.DELAY_500);
                         byteData = readByteArrayGenerate(address, 1);
                         ReadBufferSendFunction(byteData);
                         // Without a good reply in time (timeout, failed check, or a send that
@@ -859,7 +859,7 @@ namespace TorvoLor
                         byte[] byteData = null;
                         byteData = ModifyByteArrayGenerate(address, BT.IntToByteArray2(Int32.Parse(textbox.Text))[2], BT.IntToByteArray2(Int32.Parse(textbox.Text))[3]);
                         ModifyBufferSendFunction(byteData);
-                        delay_ms(500);
+                        delay_ms(Form1.DELAY_500);
                         byteData = readByteArrayGenerate(address,1);
                        ReadBufferSendFunction(byteData);
                         if (!delay_ms(2000) || Form1.rs485_com_rcv_sign != 1)
@@ -906,7 +906,7 @@ namespace TorvoLor
                     // types has to match it.
                     byteData = ModifyByteArrayGenerate(address, Convert.ToSingle(textbox.Text));
                     ModifyBufferSendFunction(byteData);
-                    delay_ms(500);
+                    delay_ms(Form1.DELAY_500);
                     // One float is read as 2 registers, and its 4 bytes are taken from offset 3 of
                     // the reply.
                     byteData = readByteArrayGenerate(address, 2);
@@ -956,7 +956,7 @@ namespace TorvoLor
                     byte[] byteData = null;
                     byteData = ModifyByteArrayGenerate(address, Convert.ToSingle(textbox1.Text), Convert.ToSingle(textbox2.Text));
                     ModifyBufferSendFunction(byteData);
-                    delay_ms(500);
+                    delay_ms(Form1.DELAY_500);
                     byteData = readByteArrayGenerate(address, 4);
                     ReadBufferSendFunction(byteData);
                     if (!delay_ms(1000) || Form1.rs485_com_rcv_sign != 1)
@@ -1015,7 +1015,7 @@ namespace TorvoLor
                     byte[] byteData = null;
                     byteData = ModifyByteArrayGenerate(address, Convert.ToSingle(textbox1.Text), Convert.ToSingle(textbox2.Text), Convert.ToSingle(textbox3.Text));
                     ModifyBufferSendFunction(byteData);
-                    delay_ms(500);
+                    delay_ms(Form1.DELAY_500);
                     byteData = readByteArrayGenerate(address, 6);
                     ReadBufferSendFunction(byteData);
 
@@ -1086,7 +1086,7 @@ namespace TorvoLor
                     byte[] byteData = null;
                     byteData = ModifyByteArrayGenerate(address, (byte)combobox.SelectedIndex);
                     ModifyBufferSendFunction(byteData);
-                    delay_ms(500);
+                    delay_ms(Form1.DELAY_500);
                     byteData = readByteArrayGenerate(address, 1);
                     ReadBufferSendFunction(byteData);
                     if (!delay_ms(1000) || Form1.rs485_com_rcv_sign != 1)
@@ -1126,7 +1126,7 @@ namespace TorvoLor
                     byte[] byteData = null;
                     byteData = ModifyByteArrayGenerate(address, (byte)combobox_DataHigh.SelectedIndex,(byte)combobox_DataLow.SelectedIndex);
                     ModifyBufferSendFunction(byteData);
-                    delay_ms(500);
+                    delay_ms(Form1.DELAY_500);
                     byteData = readByteArrayGenerate(address, 1);
                     ReadBufferSendFunction(byteData);
                     if (!delay_ms(1000) || Form1.rs485_com_rcv_sign != 1)
@@ -1185,7 +1185,7 @@ namespace TorvoLor
                     byte[] byteData = null;
                     byteData = ModifyByteArrayGenerate(address, textbox.Text, length);
                     ModifyBufferSendFunction(byteData);
-                    delay_ms(500);
+                    delay_ms(Form1.DELAY_500);
                     // An odd length is rounded up to whole registers. For length 5, 3 registers, 6
                     // bytes, are read, and only the first 5 are decoded.
                     if (length % 2 == 1)
@@ -1328,7 +1328,7 @@ namespace TorvoLor
             byte[] buffer = null;
             // Up to 3 attempts are made. Each one polls the receive flag 50 times with
             // delay_ms(100), and a cancel or a system error stops the retries early.
-            Form1.hart.com.snd_loop_cnt = 3;
+            Form1.hart.com.snd_loop_cnt = Form1.SEND_LOOP_CNT;
             while (Form1.hart.com.snd_loop_cnt > 0)
             {
                 Form1.hart.com.snd_loop_cnt--;
@@ -1379,7 +1379,7 @@ namespace TorvoLor
         {
             // The same retry scheme as for HART, but each attempt polls 150 times before resending
             // the unchanged buffer.
-            Form1.hart.com.snd_loop_cnt = 3;
+            Form1.hart.com.snd_loop_cnt = Form1.SEND_LOOP_CNT;
             while (Form1.hart.com.snd_loop_cnt > 0)
             {
                 Form1.hart.com.snd_loop_cnt--;
