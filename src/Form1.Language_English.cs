@@ -553,12 +553,11 @@ namespace TorvoLor
             this.button_echo_judgement_upload.Text = "Upload";
             this.button_echo_judgement_download.Text = "Download";
 
-            // currentActiveUser is converted with Convert.ToInt16, so it must hold a value that
-            // fits a short. When it is 0, the tail, coefficient, compensation, current and
+            // When currentActiveUser is USER, the tail, coefficient, compensation, current and
             // distance calibration captions are not translated here, and those tabs keep their
             // earlier text. This block also needs tabControl3_system to have at least six pages,
             // or the TabPages indexer throws.
-            if (Convert.ToInt16(runningParameter.currentActiveUser) != 0)
+            if (runningParameter.currentActiveUser != RunningParameter.User.USER)
             {
                 this.tabControl3_system.TabPages[1].Text = "Tail setup";
                 this.groupBox_Customize3.Text = "Tail setup";

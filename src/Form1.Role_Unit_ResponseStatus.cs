@@ -13,7 +13,7 @@ namespace TorvoLor
 		/// ProgressBar throws if Value goes above Maximum. Nothing raises a value below zero, so a
 		/// negative currentValue would still throw.
 		/// </summary>
-		public void progressBarDisplay(int maxValue, int currentValue, DisplayStatus progressBar)
+		public void progressBarDisplay(int maxValue, int currentValue, DisplayStatus displayStatus)
 		{
 			progressBar_SetingParameter.Maximum = maxValue;
 			if (currentValue >= maxValue)
@@ -24,7 +24,7 @@ namespace TorvoLor
 			// Only DisplayStatus.Display locks the interface; any other value unlocks it. Every
 			// group box, the system tab control and all page buttons are switched together, so a
 			// control added to one branch must be added to the other too.
-			if (progressBar == DisplayStatus.Display)
+			if (displayStatus == DisplayStatus.Display)
 			{
 				// Bringing the progress group box to the front covers the pages while a transfer
 				// runs, and sending it back in the else branch uncovers them.
