@@ -106,9 +106,6 @@ namespace TorvoLor
                         // The register path below requests only as many points as the count gives.
                         if (com_port_flag == 1)
                         {
-                            // temp_byte5 is declared but never read in this branch.
-                            byte[] temp_byte5 = new byte[1];
-
                             // i runs from 0 to 19 and is passed as the point index, so HART points
                             // are zero based while the text boxes are numbered 1 to 20.
                             for (byte i = 0; i < 20; i++)

@@ -18,7 +18,6 @@ namespace TorvoLor
         /// </summary>
         private void button_groupbox8_downLoad_ModifyFunction()
         {
-            byte[] SendDataArray = new byte[0];
             Task task = Task.Run(() =>
             {
                 this.Invoke((EventHandler)delegate

@@ -18,7 +18,7 @@ namespace TorvoLor
             // Task.Run only moves the caller off the UI thread. The worker then blocks on the
             // synchronous Invoke until the sequence finishes, and the returned Task is never
             // awaited.
-            Task CheckConnectFunction = Task.Run(() =>
+            Task task = Task.Run(() =>
             {
                 // Invoke runs this delegate on the UI thread, so the form stays unresponsive to
                 // input until every read or write below has finished.
@@ -821,7 +821,7 @@ namespace TorvoLor
         /// </summary>
         private void button_groupbox9_2_download_Click(object sender, EventArgs e)
         {
-            Task CheckConnectFunction = Task.Run(() =>
+            Task task = Task.Run(() =>
             {
                 this.Invoke((EventHandler)(delegate
                 {
