@@ -45,7 +45,7 @@ namespace TorvoLor
 
                         // The periodic timer is stopped so that its traffic cannot land in
                         // currentReciveBuffer between a request and the parse that follows it. The
-                        // 200 ms wait lets any reply already in flight arrive first.
+                        // DELAY_500 wait lets any reply already in flight arrive first.
                         timer1.Stop();
                         serialconnect.delay_ms(DELAY_500);
 
@@ -87,7 +87,7 @@ namespace TorvoLor
                             // hidden.
                             progressBarDisplay(35, 0, DisplayStatus.Display);
 
-                            // Each reply is waited for up to 200 ms and taken only when a checked
+                            // Each reply is waited for up to DELAY_500 and taken only when a checked
                             // reply of the requested length (3 + 2 + 2 bytes here, 3 + 8 + 2 for
                             // a point) came in; otherwise the count and the boxes keep their
                             // values.
@@ -244,8 +244,8 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 5, DisplayStatus.Display);
 
-                                // Every point waits the full 200 ms, so a table of twenty points
-                                // takes at least about four seconds of blocked UI, plus the waits
+                                // Every point waits the full DELAY_500 (about 250 ms over RS-485), so a table of twenty points
+                                // takes at least about five seconds of blocked UI, plus the waits
                                 // for the count.
                                 serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)

@@ -54,7 +54,7 @@ namespace TorvoLor
                         else
                         {
                             // On the block path, the tag is always written. The date, serial
-                            // number and model are skipped when the active user is USER_PRODUCE.
+                            // number and model are skipped when the active user is USER.
                             // In that case the bar jumps from step 2 straight to its closing call.
                             progressBarDisplay(5, 1, DisplayStatus.Display);
                             // Field lengths here are 8, 8, 10 and 15. They match the limits used

@@ -57,7 +57,7 @@ namespace TorvoLor
                         // Periodic polling is stopped so its traffic does not interleave with this
                         // sequence. It is restarted once all items are done.
                         timer1.Stop();
-                        // Waits 200 ms after stopping the timer. This lets any exchange the timer
+                        // Waits DELAY_500 after stopping the timer. This lets any exchange the timer
                         // already started finish before the first request.
                         serialconnect.delay_ms(DELAY_500);
 

@@ -30,7 +30,7 @@ namespace TorvoLor
                     if (serialConnect.COM.IsOpen)
                     {
                         button_wave_loss_download.Enabled = false;
-                        // Polling is stopped and the port given 200 ms to settle so a timer-driven
+                        // Polling is stopped and the port given DELAY_500 to settle so a timer-driven
                         // read cannot mix with the write.
                         timer1.Stop();
                         serialconnect.delay_ms(DELAY_500);
@@ -511,7 +511,7 @@ namespace TorvoLor
                         button_groupbox7_refresh.Enabled = false;
                         button_switch_echo.Enabled = false;
 
-                        // Polling is paused and the bus given 200 ms to settle before the clear is
+                        // Polling is paused and the bus given DELAY_500 to settle before the clear is
                         // sent, so a timer-driven read does not share the port with this request.
                         timer1.Stop();
                         serialconnect.delay_ms(DELAY_500);
@@ -669,7 +669,7 @@ namespace TorvoLor
                                 break;
                         }
                         serialconnect.LogRecordFunction(("---------------------------------------------------------------------------------"));
-                        // The 200 ms pause comes before polling restarts so the last reply is not
+                        // The DELAY_500 pause comes before polling restarts so the last reply is not
                         // confused with the first timer-driven read.
                         serialconnect.delay_ms(DELAY_500);
 
