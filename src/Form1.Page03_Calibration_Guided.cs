@@ -21,10 +21,10 @@ namespace TorvoLor
             {
                 return;
             }
-            float real_data_1 = (float)float.Parse(textBox_real_data_1.Text);
-            float real_data_2 = (float)float.Parse(textBox_real_data_2.Text);
-            float measure_data_1 = (float)float.Parse(textBox_measure_data_1.Text);
-            float measure_data_2 = (float)float.Parse(textBox_measure_data_2.Text);
+            float real_data_1 = float.Parse(textBox_real_data_1.Text);
+            float real_data_2 = float.Parse(textBox_real_data_2.Text);
+            float measure_data_1 = float.Parse(textBox_measure_data_1.Text);
+            float measure_data_2 = float.Parse(textBox_measure_data_2.Text);
             float zero = 0;
             float k = 1;
 
@@ -82,9 +82,9 @@ namespace TorvoLor
             // Task.Run only hands the work to a pool thread, and Invoke marshals the whole body
             // straight back to the UI thread. Every control access below therefore runs on the UI
             // thread, and the pool thread waits until the body ends.
-            Task task_return = Task.Run(() =>
+            Task task = Task.Run(() =>
             {
-                this.Invoke(new EventHandler((object task_retry_receive, EventArgs task_retry_e) =>
+                this.Invoke(new EventHandler((object sender, EventArgs e) =>
                 {
                     // Page switching is locked for the whole write, and it is unlocked again at
                     // the end even when the port is closed.
@@ -179,10 +179,10 @@ namespace TorvoLor
             {
                 return;
             }
-            float real_data_1_interface = (float)float.Parse(textBox_real_data_1_interface.Text);
-            float real_data_2_interface = (float)float.Parse(textBox_real_data_2_interface.Text);
-            float measure_data_1_interface = (float)float.Parse(textBox_measure_data_1_interface.Text);
-            float measure_data_2_interface = (float)float.Parse(textBox_measure_data_2_interface.Text);
+            float real_data_1_interface = float.Parse(textBox_real_data_1_interface.Text);
+            float real_data_2_interface = float.Parse(textBox_real_data_2_interface.Text);
+            float measure_data_1_interface = float.Parse(textBox_measure_data_1_interface.Text);
+            float measure_data_2_interface = float.Parse(textBox_measure_data_2_interface.Text);
             float zero_interface = 0;
             float k_interface = 1;
 
@@ -228,9 +228,9 @@ namespace TorvoLor
             // The body runs on the UI thread through Invoke, with the same lock, stop, send and
             // restart order as the first calibration function. It sends command 165 instead of
             // 144.
-            Task task_return = Task.Run(() =>
+            Task task = Task.Run(() =>
             {
-                this.Invoke(new EventHandler((object task_retry_receive, EventArgs task_retry_e) =>
+                this.Invoke(new EventHandler((object sender, EventArgs e) =>
                 {
                     buttonPageChooseEnableFunction(false);
 
