@@ -393,9 +393,9 @@ namespace TorvoLor
                     {
                         MultiReadFlag = true;
 
-                        // Four registers are read from address RCV_DELAY_CNT, which the log text
-                        // gives as 50. They hold two floats, read from reply offsets 3 and 7.
-                        data = serialconnect.readByteArrayGenerate(RCV_DELAY_CNT, 4);
+                        // Four registers are read from address 50. They hold two floats, read from
+                        // reply offsets 3 and 7.
+                        data = serialconnect.readByteArrayGenerate(50, 4);
                         Console.WriteLine("\r\n读取量程低位与量程高位，(50, 4):" + BT.ByteArrayToHexString(data));
                         serialconnect.ReadBufferSendFunction(data);
 
@@ -803,7 +803,7 @@ namespace TorvoLor
                     }
                     else
                     {
-                        data = serialconnect.readByteArrayGenerate(RCV_DELAY_CNT, 4);
+                        data = serialconnect.readByteArrayGenerate(50, 4);
                         Console.WriteLine("\r\n读取量程低位和量程高位，(50, 4):" + BT.ByteArrayToHexString(data));
                         serialconnect.ReadBufferSendFunction(data);
 
@@ -936,9 +936,9 @@ namespace TorvoLor
                 else
                 {
                     timer1.Interval = 1000;
-                    // The log text gives the address DELAY_500 as 500. Eight registers hold the
-                    // level, empty height, percentage and current.
-                    data = serialconnect.readByteArrayGenerate(DELAY_500, 8);
+                    // Eight registers from address 500 hold the level, empty height, percentage
+                    // and current.
+                    data = serialconnect.readByteArrayGenerate(500, 8);
                     Console.WriteLine("\r\n读取料高、空高、百分比、电流，(500, 8)：\r\n" + BT.ByteArrayToHexString(data));
                     serialconnect.ReadBufferSendFunction(data);
                 }

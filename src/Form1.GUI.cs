@@ -715,15 +715,15 @@ namespace TorvoLor
                                         // letters stripped, which removes the unit suffix. The
                                         // result is the difference of two rounded display values,
                                         // not of the raw floats.
-                                        string aa = System.Text.RegularExpressions.Regex.Replace(label_status_1_value.Text, "[A-Za-z]", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);//高度1
-                                        string bb = System.Text.RegularExpressions.Regex.Replace(Label_diatanceValue.Text, "[A-Za-z]", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);//距离
-                                        float hhh = Convert.ToSingle(aa) - Convert.ToSingle(bb);
+                                        string interfaceDistanceText = System.Text.RegularExpressions.Regex.Replace(label_status_1_value.Text, "[A-Za-z]", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);//高度1
+                                        string distanceText = System.Text.RegularExpressions.Regex.Replace(Label_diatanceValue.Text, "[A-Za-z]", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);//距离
+                                        float interfaceThickness = Convert.ToSingle(interfaceDistanceText) - Convert.ToSingle(distanceText);
                                         // A negative difference is shown as 0.
-                                        if (hhh < 0)
+                                        if (interfaceThickness < 0)
                                         {
-                                            hhh = 0;
+                                            interfaceThickness = 0;
                                         }
-                                        label_status_5_value.Text = hhh.ToString(floatDisplayLength) + runningParameter.DisplayUnit;
+                                        label_status_5_value.Text = interfaceThickness.ToString(floatDisplayLength) + runningParameter.DisplayUnit;
                                         label_status_6_value.Text = hart.data_guide.base_set.dielectricconstant_set.ToString(floatDisplayLength);
                                     }
                                     else if (comboBox_application_type_value.SelectedIndex == 7)
@@ -819,7 +819,7 @@ namespace TorvoLor
                                         }
                                         // The instrument status byte is at offset 100, directly
                                         // after the fifth echo.
-                                        hart.data_pulse.quick_set.instrument_status = (byte)(data[100]);
+                                        hart.data_pulse.quick_set.instrument_status = data[100];
                                         Instrument_status_display_function();
 
 

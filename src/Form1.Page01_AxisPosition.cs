@@ -31,8 +31,8 @@ namespace TorvoLor
                         timer1.Stop();            //关闭定时刷新
 
 
-                        // Settling pause of DELAY_500 milliseconds, which is 500 ms despite the
-                        // name, before the first command goes out.
+                        // Settling pause of DELAY_500 milliseconds before the first command goes
+                        // out.
                         serialconnect.delay_ms(DELAY_500);
                         // Marks a multi-command sequence as running. It is cleared before the
                         // timer restarts.
@@ -218,8 +218,8 @@ namespace TorvoLor
                                 //定值更改
                                 if (com_port_flag == 1)
                                 {
-                                    curveStart = (float)(float.Parse(textBox_axispositionx1_value.Text));
-                                    curveXMax = (float)(float.Parse(textBox_axispositionx2_value.Text));
+                                    curveStart = float.Parse(textBox_axispositionx1_value.Text);
+                                    curveXMax = float.Parse(textBox_axispositionx2_value.Text);
                                     SEND_CMD_CNT = 1;
                                     SEND_CMD_index = 0;
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
@@ -249,7 +249,7 @@ namespace TorvoLor
                                         // square root of the dielectric constant and padded by
                                         // 0.5. For example, text "10" with a dielectric constant
                                         // of 4 gives 10 * 2 + 0.5 = 20.5.
-                                        curveXMax = Convert.ToSingle(textBox_adjustmentmin_value.Text) * (float)Math.Sqrt((float)hart.data_guide.base_set.dielectricconstant_set) + 0.5F;
+                                        curveXMax = Convert.ToSingle(textBox_adjustmentmin_value.Text) * (float)Math.Sqrt(hart.data_guide.base_set.dielectricconstant_set) + 0.5F;
                                     }
                                     catch
                                     {
@@ -420,8 +420,8 @@ namespace TorvoLor
                                 //定值更改
                                 if (com_port_flag == 1)
                                 {
-                                    curveStart = (float)(float.Parse(textBox_axispositionx1_value.Text));
-                                    curveXMax = (float)(float.Parse(textBox_axispositionx2_value.Text));
+                                    curveStart = float.Parse(textBox_axispositionx1_value.Text);
+                                    curveXMax = float.Parse(textBox_axispositionx2_value.Text);
                                     SEND_CMD_CNT = 1;
                                     SEND_CMD_index = 0;
                                     progressBarDisplay(SEND_CMD_CNT, SEND_CMD_index, DisplayStatus.Display);
@@ -436,8 +436,8 @@ namespace TorvoLor
                                     textBox_axispositionx2_value.BackColor = System.Drawing.SystemColors.Window;
                                     // The range is stored in curveStart and curveXMax before
                                     // sending, so the chart uses the new range.
-                                    curveStart = (float)(float.Parse(textBox_axispositionx1_value.Text));
-                                    curveXMax = (float)(float.Parse(textBox_axispositionx2_value.Text));
+                                    curveStart = float.Parse(textBox_axispositionx1_value.Text);
+                                    curveXMax = float.Parse(textBox_axispositionx2_value.Text);
                                     Byte[] buffer_send_valueUpdate = serialconnect.ModifyByteArrayGenerate(606, float.Parse(textBox_axispositionx1_value.Text), float.Parse(textBox_axispositionx2_value.Text));       //发送起点,切换到模拟距离计算
                                     Console.WriteLine("\r\n设置波形显示起点,(606,2)\r\n" + BT.ByteArrayToHexString(buffer_send_valueUpdate));
                                     progressBarDisplay(5, 2, DisplayStatus.Display);
@@ -487,7 +487,7 @@ namespace TorvoLor
                                 {
                                     // The range computed above, including the 0.5 end padding, is
                                     // what gets sent.
-                                    Byte[] buffer_send_valueUpdate = serialconnect.ModifyByteArrayGenerate(604, (float)curveStart, (float)curveXMax);                                  //发送指令-显示范围调整指令
+                                    Byte[] buffer_send_valueUpdate = serialconnect.ModifyByteArrayGenerate(604, curveStart, curveXMax);                                  //发送指令-显示范围调整指令
                                     Console.WriteLine("\r\n定值更改,(0x025c,2)\r\n" + BT.ByteArrayToHexString(buffer_send_valueUpdate));
                                     serialconnect.ModifyBufferSendFunction(buffer_send_valueUpdate);
                                     // The progress bar moves to 9 of 25 over about one second,

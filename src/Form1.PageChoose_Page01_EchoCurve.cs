@@ -273,10 +273,8 @@ namespace TorvoLor
                         }
                         else
                         {
-                            // The first argument is the register address 50 (see the log text); it
-                            // is passed as RCV_DELAY_CNT, so that constant must keep the value 50
-                            // for this read to hit the range registers.
-                            byte[] buffer = serialconnect.readByteArrayGenerate(RCV_DELAY_CNT, 4);
+                            // The first argument is the register address 50 (see the log text).
+                            byte[] buffer = serialconnect.readByteArrayGenerate(50, 4);
                             Console.WriteLine("\r\n读取量程低位与量程高位，(50, 4):" + BT.ByteArrayToHexString(buffer));
                             serialconnect.ReadBufferSendFunction(buffer);
                             for (int i = 0; i < 10; i++)
@@ -581,7 +579,7 @@ namespace TorvoLor
                         {
                             // Same read as in groupbox1_pageDisplay_Refresh: register 50, 4 words,
                             // returning the lower range at byte 3 and the upper range at byte 7.
-                            byte[] buffer = serialconnect.readByteArrayGenerate(RCV_DELAY_CNT, 4);
+                            byte[] buffer = serialconnect.readByteArrayGenerate(50, 4);
                             Console.WriteLine("\r\n读取量程低位和量程高位，(50, 4):" + BT.ByteArrayToHexString(buffer));
                             serialconnect.ReadBufferSendFunction(buffer);
                             for (int i = 0; i < 10; i++)
@@ -710,7 +708,7 @@ namespace TorvoLor
             }
             else
             {
-                if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[3].ToString())
+                if (comboBox_axisposition_value.Text == comboBox_axisposition_value.Items[(int)ScanType.DisplayRange].ToString())
                 {
                     if (!serialconnect.FloatInput_ValueCheck_Function(textBox_axispositionx1_value, textBox_axispositionx2_value))
                     {
