@@ -9457,7 +9457,7 @@ namespace TorvoLor
         public bool Hart_WriteFunction_CMD163()
         {
             bool OverallSituation_TX = false;
-            byte[] byteBuffer = new byte[0];
+            byte[] byteBuffer;
             SEND_CMD_index = SEND_CMD_index + 1;
             SEND_CMD_code = 0xa3;
             SEND_CMD_show = "写入尾部设置参数：";
@@ -9572,7 +9572,7 @@ namespace TorvoLor
         public bool Hart_WriteFunction_CMD165()
         {
             bool OverallSituation_TX = false;
-            byte[] byteBuffer = new byte[0];
+            byte[] byteBuffer;
             SEND_CMD_index = SEND_CMD_index + 1;
             SEND_CMD_code = 0xa5;
             SEND_CMD_show = "写入界面距离系数:";

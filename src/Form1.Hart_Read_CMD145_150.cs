@@ -56,7 +56,7 @@ namespace TorvoLor
                                 // not below the combo box's item count, WinForms throws
                                 // ArgumentOutOfRangeException, so the item list must match the
                                 // range of values the device sends.
-                                comboBox_int_01_value.SelectedIndex = (int)hart.data_pulse.extend_var_int[index];
+                                comboBox_int_01_value.SelectedIndex = hart.data_pulse.extend_var_int[index];
                                 // Resetting to the default window background clears any highlight
                                 // the field had before, which marks it as read back from the
                                 // device.
@@ -103,7 +103,7 @@ namespace TorvoLor
                                 hart.data_pulse.extend_var_int[index] = serialconnect.currentReciveBuffer[16];
                                 // This is a combo box, so the same item-count rule as for the
                                 // first field applies.
-                                comboBox_int_09_value.SelectedIndex = (int)hart.data_pulse.extend_var_int[index];
+                                comboBox_int_09_value.SelectedIndex = hart.data_pulse.extend_var_int[index];
                                 comboBox_int_09_value.BackColor = System.Drawing.SystemColors.Window;
                                 break;
                             case 9:
@@ -114,19 +114,19 @@ namespace TorvoLor
                             case 10:
                                 hart.data_pulse.extend_var_int[index] = serialconnect.currentReciveBuffer[16];
                                 // This is a combo box, so the value must be a valid item position.
-                                comboBox_int_11_value.SelectedIndex = (int)hart.data_pulse.extend_var_int[index];
+                                comboBox_int_11_value.SelectedIndex = hart.data_pulse.extend_var_int[index];
                                 comboBox_int_11_value.BackColor = System.Drawing.SystemColors.Window;
                                 break;
                             case 11:
                                 hart.data_pulse.extend_var_int[index] = serialconnect.currentReciveBuffer[16];
                                 // This is a combo box, so the value must be a valid item position.
-                                comboBox_int_12_value.SelectedIndex = (int)hart.data_pulse.extend_var_int[index];
+                                comboBox_int_12_value.SelectedIndex = hart.data_pulse.extend_var_int[index];
                                 comboBox_int_12_value.BackColor = System.Drawing.SystemColors.Window;
                                 break;
                             case 12:
                                 hart.data_pulse.extend_var_int[index] = serialconnect.currentReciveBuffer[16];
                                 // This is a combo box, so the value must be a valid item position.
-                                comboBox_int_13_value.SelectedIndex = (int)hart.data_pulse.extend_var_int[index];
+                                comboBox_int_13_value.SelectedIndex = hart.data_pulse.extend_var_int[index];
                                 comboBox_int_13_value.BackColor = System.Drawing.SystemColors.Window;
                                 break;
                             case 13:
@@ -137,13 +137,13 @@ namespace TorvoLor
                             case 14:
                                 hart.data_pulse.extend_var_int[index] = serialconnect.currentReciveBuffer[16];
                                 // This is a combo box, so the value must be a valid item position.
-                                comboBox_int_15_value.SelectedIndex = (int)hart.data_pulse.extend_var_int[index];
+                                comboBox_int_15_value.SelectedIndex = hart.data_pulse.extend_var_int[index];
                                 comboBox_int_15_value.BackColor = System.Drawing.SystemColors.Window;
                                 break;
                             case 15:
                                 hart.data_pulse.extend_var_int[index] = serialconnect.currentReciveBuffer[16];
                                 // This is a combo box, so the value must be a valid item position.
-                                comboBox_int_16_value.SelectedIndex = (int)hart.data_pulse.extend_var_int[index];
+                                comboBox_int_16_value.SelectedIndex = hart.data_pulse.extend_var_int[index];
                                 comboBox_int_16_value.BackColor = System.Drawing.SystemColors.Window;
                                 break;
                         }

@@ -495,7 +495,7 @@ namespace TorvoLor
 					}
 					else
 					{
-						textBox_softwareversion.AppendText(Convert.ToString(num[0], 16).ToUpper() + Convert.ToString(num[1], 16).ToUpper() + Convert.ToChar((int)(num[2]-10+65)).ToString());
+						textBox_softwareversion.AppendText(Convert.ToString(num[0], 16).ToUpper() + Convert.ToString(num[1], 16).ToUpper() + Convert.ToChar(num[2]-10+65).ToString());
 					}
 						textBox_softwareversion.BackColor = SystemColors.Window;
 					return true;
@@ -513,7 +513,7 @@ namespace TorvoLor
 		/// </summary>
 		public bool Hart_WriteFunction_CMD6()
 		{
-			byte[] data = new byte[0];
+			byte[] data;
 			SEND_CMD_index = SEND_CMD_index + 1;
 			SEND_CMD_code = 6;
 			SEND_CMD_show = "轮询地址下载：";

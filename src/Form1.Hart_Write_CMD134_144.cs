@@ -12,7 +12,7 @@ namespace TorvoLor
         public bool Hart_WriteFunction_CMD134()
         {
 
-            byte[] currentSendBuffer_SAFE = { };
+            byte[] currentSendBuffer_SAFE;
 
             SEND_CMD_index++;
             // 0x86 is 134 decimal, matching the method name. Each write method bumps
@@ -139,7 +139,7 @@ namespace TorvoLor
         public bool Hart_WriteFunction_CMD136()
         {
 
-            byte[] currentSendBuffer_SAFE = { };
+            byte[] currentSendBuffer_SAFE;
 
             SEND_CMD_index++;
             SEND_CMD_code = 0x88;
@@ -205,7 +205,7 @@ namespace TorvoLor
         public bool Hart_WriteFunction_CMD138()
         {
 
-            byte[] currentSendBuffer_SAFE = { };
+            byte[] currentSendBuffer_SAFE;
 
             SEND_CMD_index++;
             SEND_CMD_code = 0x8A;
@@ -301,7 +301,7 @@ namespace TorvoLor
         public bool Hart_WriteFunction_CMD140()
         {
 
-            byte[] currentSendBuffer_SAFE = { };
+            byte[] currentSendBuffer_SAFE;
 
             SEND_CMD_index++;
             SEND_CMD_code = 0x8C;
@@ -400,7 +400,7 @@ namespace TorvoLor
         public bool Hart_WriteFunction_CMD144()
         {
 
-            byte[] currentSendBuffer_SAFE = { };
+            byte[] currentSendBuffer_SAFE;
 
 
             SEND_CMD_index++;

@@ -14,7 +14,7 @@ namespace TorvoLor
         {
             // The payload is always two bytes: the parameter index followed by the new one-byte
             // value.
-            byte[] byte_senddata = new byte[0];
+            byte[] byte_senddata;
             //发送标志位
             SEND_CMD_index++;
             // SEND_CMD_code and SEND_CMD_show are shared fields read by the frame sender and then
@@ -357,9 +357,9 @@ namespace TorvoLor
         }
 
         //拓展变量定义写入
-        public bool Hart_WriteFunction_CMD148(byte index, float byte_data)
+        public bool Hart_WriteFunction_CMD148(byte index, float float_data)
         {
-            byte[] byte_senddata = new byte[0];
+            byte[] byte_senddata;
             //发送标志位
             SEND_CMD_index++;
             SEND_CMD_code = 148;
@@ -369,10 +369,10 @@ namespace TorvoLor
             byte_senddata[0] = index;             //数据序号
             // The four bytes from FloatToHex are sent in reverse order, index 3 first and index 0
             // last. Keep this order in step with Hart_ByteArrayToFloat, which decodes the reply.
-            byte_senddata[1] = BT.FloatToHex(byte_data)[3];
-            byte_senddata[2] = BT.FloatToHex(byte_data)[2];
-            byte_senddata[3] = BT.FloatToHex(byte_data)[1];
-            byte_senddata[4] = BT.FloatToHex(byte_data)[0];
+            byte_senddata[1] = BT.FloatToHex(float_data)[3];
+            byte_senddata[2] = BT.FloatToHex(float_data)[2];
+            byte_senddata[3] = BT.FloatToHex(float_data)[1];
+            byte_senddata[4] = BT.FloatToHex(float_data)[0];
 
             //CMD和数据发送
             if (serialconnect.Hart_ByteFrameArraySend(SEND_CMD_code, SEND_CMD_show, byte_senddata))
@@ -567,7 +567,7 @@ namespace TorvoLor
         //写入距离线性参数指令
         public bool Hart_WriteFunction_CMD153(int index, TextBox textbox1, TextBox textbox2)
         {
-            byte[] byte_senddata = new byte[0];
+            byte[] byte_senddata;
             //发送标志位
             SEND_CMD_index++;
             SEND_CMD_code = 153;

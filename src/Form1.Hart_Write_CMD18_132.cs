@@ -63,16 +63,16 @@ namespace TorvoLor
 			// The model text gets one extra '0' appended before packing. Sixteen characters pack
 			// into the 12 descriptor bytes at offsets 6-17. A longer or shorter result shifts
 			// where the date bytes end up or overruns the 21-byte payload.
-			string[] speed_hex = new string[textBox_instumentmodel.Text.Length + 1];
-			byte[] speed_pakage = new byte[textBox_instumentmodel.Text.Length + 1];
+			string[] model_hex = new string[textBox_instumentmodel.Text.Length + 1];
+			byte[] model_pakage = new byte[textBox_instumentmodel.Text.Length + 1];
 
 			string tempstr = textBox_instumentmodel.Text + '0';
 			for (int i = 0; i < tempstr.Length; i++)
 			{
-				speed_hex[i] = tempstr.Substring(i, 1);
-				speed_pakage[i] = serialconnect.TagToPackedASCII(speed_hex[i]);
+				model_hex[i] = tempstr.Substring(i, 1);
+				model_pakage[i] = serialconnect.TagToPackedASCII(model_hex[i]);
 			}
-			packed_hex = serialconnect.Bit6ToBit8(speed_pakage);
+			packed_hex = serialconnect.Bit6ToBit8(model_pakage);
 
 
 			// Copies every packed byte starting at offset 6. This relies on the packed descriptor
@@ -176,7 +176,7 @@ namespace TorvoLor
 				{
 					// The confirmed damping is stored as well as shown, so later reads of base_set
 					// match the device.
-					hart.data_pulse.base_set.damping_time = (float)BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 15);
+					hart.data_pulse.base_set.damping_time = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 15);
 					if (radar_type_flag == 1)
 					{
 						textBox_damping_guide_value.Text = hart.data_pulse.base_set.damping_time.ToString(floatDisplayLength);
@@ -245,8 +245,8 @@ namespace TorvoLor
 					// The first reply float is the chart start and goes to the max box. The second
 					// gets 0.5 added for the chart's X limit, and that 0.5 is removed again for
 					// the min box. For example, 10.0 sets curveXMax to 10.5 and shows 10.0.
-					curveStart = (float)BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 16);
-					curveXMax = (float)BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 20) + 0.5f;
+					curveStart = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 16);
+					curveXMax = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 20) + 0.5f;
 
 					textBox_adjustmentmin_value.Text = (curveXMax - 0.5f).ToString(floatDisplayLength);
 					textBox_adjustmentmax_value.Text = (curveStart).ToString(floatDisplayLength);
@@ -565,7 +565,7 @@ namespace TorvoLor
 			{
 				if (serialconnect.currentReciveBuffer[11] == SEND_CMD_code && serialconnect.currentReciveBuffer[12] > 2)
 				{
-					hart.data_pulse.base_set.material_speed = (float)BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 15);
+					hart.data_pulse.base_set.material_speed = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 15);
 					if (radar_type_flag == 1)
 					{
 						textBox_changespeed_guide_value.Text = hart.data_pulse.base_set.material_speed.ToString(floatDisplayLength);
@@ -669,8 +669,8 @@ namespace TorvoLor
 				if (serialconnect.currentReciveBuffer[11] == SEND_CMD_code && serialconnect.currentReciveBuffer[12] > 2)
 				{
 
-					hart.data_pulse.base_set.min_deadzone = (float)BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 15);
-					hart.data_pulse.base_set.max_deadzone = (float)BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 19);
+					hart.data_pulse.base_set.min_deadzone = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 15);
+					hart.data_pulse.base_set.max_deadzone = BT.Hart_ByteArrayToFloat(serialconnect.currentReciveBuffer, 19);
 					if (radar_type_flag == 1)
 					{
 						textBox_mindeadzone_guide_value.Text = hart.data_pulse.base_set.min_deadzone.ToString(floatDisplayLength);
