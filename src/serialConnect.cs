@@ -271,17 +271,17 @@ namespace TorvoLor
             char Address = (char)(address);
             buffer[0] = (byte)(0xaa);
             buffer[1] = (byte)(0x10);
-            buffer[2] = (byte)(BT.charToByte(Address)[0]);
-            buffer[3] = (byte)(BT.charToByte(Address)[1]);
+            buffer[2] = BT.charToByte(Address)[0];
+            buffer[3] = BT.charToByte(Address)[1];
             buffer[4] = (byte)(0x00);
             buffer[5] = (byte)(0x02);
             buffer[6] = (byte)(0x04);
             // The string is converted once for each byte. The four bytes are read from four
             // separate calls, which all get the same input.
-            buffer[7] = (byte)(BT.StringFloatToHex(floatNumber)[0]);
-            buffer[8] = (byte)(BT.StringFloatToHex(floatNumber)[1]);
-            buffer[9] = (byte)(BT.StringFloatToHex(floatNumber)[2]);
-            buffer[10] = (byte)(BT.StringFloatToHex(floatNumber)[3]);
+            buffer[7] = BT.StringFloatToHex(floatNumber)[0];
+            buffer[8] = BT.StringFloatToHex(floatNumber)[1];
+            buffer[9] = BT.StringFloatToHex(floatNumber)[2];
+            buffer[10] = BT.StringFloatToHex(floatNumber)[3];
             return CRC16_Modebus(buffer);
         }
         /// <summary>
@@ -296,15 +296,15 @@ namespace TorvoLor
             char Address = (char)(address);
             buffer[0] = (byte)(0xaa);
             buffer[1] = (byte)(0x10);
-            buffer[2] = (byte)(BT.charToByte(Address)[0]);
-            buffer[3] = (byte)(BT.charToByte(Address)[1]);
+            buffer[2] = BT.charToByte(Address)[0];
+            buffer[3] = BT.charToByte(Address)[1];
             buffer[4] = (byte)(0x00);
             buffer[5] = (byte)(0x02);
             buffer[6] = (byte)(0x04);
-            buffer[7] = (byte)(BT.FloatToHex(floatNumber)[0]);
-            buffer[8] = (byte)(BT.FloatToHex(floatNumber)[1]);
-            buffer[9] = (byte)(BT.FloatToHex(floatNumber)[2]);
-            buffer[10] = (byte)(BT.FloatToHex(floatNumber)[3]);
+            buffer[7] = BT.FloatToHex(floatNumber)[0];
+            buffer[8] = BT.FloatToHex(floatNumber)[1];
+            buffer[9] = BT.FloatToHex(floatNumber)[2];
+            buffer[10] = BT.FloatToHex(floatNumber)[3];
             return CRC16_Modebus(buffer);
         }
 
@@ -321,19 +321,19 @@ namespace TorvoLor
             char Address = (char)(address);
             buffer[0] = (byte)(0xaa);
             buffer[1] = (byte)(0x10);
-            buffer[2] = (byte)(BT.charToByte(Address)[0]);
-            buffer[3] = (byte)(BT.charToByte(Address)[1]);
+            buffer[2] = BT.charToByte(Address)[0];
+            buffer[3] = BT.charToByte(Address)[1];
             buffer[4] = (byte)(0x00);
             buffer[5] = (byte)(0x04);
             buffer[6] = (byte)(0x08);
-            buffer[7] = (byte)(BT.FloatToHex(floatNumber1)[0]);
-            buffer[8] = (byte)(BT.FloatToHex(floatNumber1)[1]);
-            buffer[9] = (byte)(BT.FloatToHex(floatNumber1)[2]);
-            buffer[10] = (byte)(BT.FloatToHex(floatNumber1)[3]);
-            buffer[11] = (byte)(BT.FloatToHex(floatNumber2)[0]);
-            buffer[12] = (byte)(BT.FloatToHex(floatNumber2)[1]);
-            buffer[13] = (byte)(BT.FloatToHex(floatNumber2)[2]);
-            buffer[14] = (byte)(BT.FloatToHex(floatNumber2)[3]);
+            buffer[7] = BT.FloatToHex(floatNumber1)[0];
+            buffer[8] = BT.FloatToHex(floatNumber1)[1];
+            buffer[9] = BT.FloatToHex(floatNumber1)[2];
+            buffer[10] = BT.FloatToHex(floatNumber1)[3];
+            buffer[11] = BT.FloatToHex(floatNumber2)[0];
+            buffer[12] = BT.FloatToHex(floatNumber2)[1];
+            buffer[13] = BT.FloatToHex(floatNumber2)[2];
+            buffer[14] = BT.FloatToHex(floatNumber2)[3];
             return CRC16_Modebus(buffer);
         }
         /// <summary>
@@ -350,23 +350,23 @@ namespace TorvoLor
             char Address = (char)(address);
             buffer[0] = (byte)(0xaa);
             buffer[1] = (byte)(0x10);
-            buffer[2] = (byte)(BT.charToByte(Address)[0]);
-            buffer[3] = (byte)(BT.charToByte(Address)[1]);
+            buffer[2] = BT.charToByte(Address)[0];
+            buffer[3] = BT.charToByte(Address)[1];
             buffer[4] = (byte)(0x00);
             buffer[5] = (byte)(0x06);
             buffer[6] = (byte)(0x0C);
-            buffer[7] = (byte)(BT.FloatToHex(floatNumber1)[0]);
-            buffer[8] = (byte)(BT.FloatToHex(floatNumber1)[1]);
-            buffer[9] = (byte)(BT.FloatToHex(floatNumber1)[2]);
-            buffer[10] = (byte)(BT.FloatToHex(floatNumber1)[3]);
-            buffer[11] = (byte)(BT.FloatToHex(floatNumber2)[0]);
-            buffer[12] = (byte)(BT.FloatToHex(floatNumber2)[1]);
-            buffer[13] = (byte)(BT.FloatToHex(floatNumber2)[2]);
-            buffer[14] = (byte)(BT.FloatToHex(floatNumber2)[3]);
-            buffer[15] = (byte)(BT.FloatToHex(floatNumber3)[0]);
-            buffer[16] = (byte)(BT.FloatToHex(floatNumber3)[1]);
-            buffer[17] = (byte)(BT.FloatToHex(floatNumber3)[2]);
-            buffer[18] = (byte)(BT.FloatToHex(floatNumber3)[3]);
+            buffer[7] = BT.FloatToHex(floatNumber1)[0];
+            buffer[8] = BT.FloatToHex(floatNumber1)[1];
+            buffer[9] = BT.FloatToHex(floatNumber1)[2];
+            buffer[10] = BT.FloatToHex(floatNumber1)[3];
+            buffer[11] = BT.FloatToHex(floatNumber2)[0];
+            buffer[12] = BT.FloatToHex(floatNumber2)[1];
+            buffer[13] = BT.FloatToHex(floatNumber2)[2];
+            buffer[14] = BT.FloatToHex(floatNumber2)[3];
+            buffer[15] = BT.FloatToHex(floatNumber3)[0];
+            buffer[16] = BT.FloatToHex(floatNumber3)[1];
+            buffer[17] = BT.FloatToHex(floatNumber3)[2];
+            buffer[18] = BT.FloatToHex(floatNumber3)[3];
             return CRC16_Modebus(buffer);
         }
 
@@ -382,8 +382,8 @@ namespace TorvoLor
             char Address = (char)(address);
             buffer[0] = (byte)(0xaa);
             buffer[1] = (byte)(0x10);
-            buffer[2] = (byte)(BT.charToByte(Address)[0]);
-            buffer[3] = (byte)(BT.charToByte(Address)[1]);
+            buffer[2] = BT.charToByte(Address)[0];
+            buffer[3] = BT.charToByte(Address)[1];
             buffer[4] = (byte)(0x00);
             buffer[5] = (byte)(0x01);
             buffer[6] = (byte)(0x02);
@@ -404,8 +404,8 @@ namespace TorvoLor
             char Address = (char)(address);
             buffer[0] = (byte)(0xaa);
             buffer[1] = (byte)(0x10);
-            buffer[2] = (byte)(BT.charToByte(Address)[0]);
-            buffer[3] = (byte)(BT.charToByte(Address)[1]);
+            buffer[2] = BT.charToByte(Address)[0];
+            buffer[3] = BT.charToByte(Address)[1];
             buffer[4] = (byte)(0x00);
             buffer[5] = (byte)(0x01);
             buffer[6] = (byte)(0x02);
@@ -428,8 +428,8 @@ namespace TorvoLor
             char Address = (char)(address);
             buffer[0] = (byte)(0xaa);
             buffer[1] = (byte)(0x10);
-            buffer[2] = (byte)(BT.charToByte(Address)[0]);
-            buffer[3] = (byte)(BT.charToByte(Address)[1]);
+            buffer[2] = BT.charToByte(Address)[0];
+            buffer[3] = BT.charToByte(Address)[1];
             buffer[4] = (byte)(0x00);
             buffer[5] = (byte)((length + 1) / 2);
             buffer[6] = (byte)((length + 1) / 2 * 2);
@@ -455,10 +455,10 @@ namespace TorvoLor
             char num = (char)(readLength);
             buffer[0] = (byte)(0xaa);
             buffer[1] = (byte)(0x03);
-            buffer[2] = (byte)(BT.charToByte(Address)[0]);
-            buffer[3] = (byte)(BT.charToByte(Address)[1]);
-            buffer[4] = (byte)(BT.charToByte(num)[0]);
-            buffer[5] = (byte)(BT.charToByte(num)[1]);
+            buffer[2] = BT.charToByte(Address)[0];
+            buffer[3] = BT.charToByte(Address)[1];
+            buffer[4] = BT.charToByte(num)[0];
+            buffer[5] = BT.charToByte(num)[1];
             return CRC16_Modebus(buffer);
         }
 
@@ -911,9 +911,8 @@ namespace TorvoLor
                     // the reply.
                     byteData = readByteArrayGenerate(address, 2);
                     ReadBufferSendFunction(byteData);
-                    bool limttimeflag = delay_ms(2000);
                     // As in the int read-back: without a good reply in time nothing is decoded.
-                    if (!limttimeflag || Form1.rs485_com_rcv_sign != 1)
+                    if (!delay_ms(2000) || Form1.rs485_com_rcv_sign != 1)
                     {
                         return false;
                     }
@@ -1343,7 +1342,7 @@ namespace TorvoLor
                 // flags, and the expected length is then worked out from byte [5], which is the
                 // HART delimiter, not a register count.
                 ReadBufferSendFunction(buffer);
-                for (int j = 0; j < 50; j++)
+                for (int j = 0; j < Form1.RCV_DELAY_CNT; j++)
                 {
                     delay_ms(100);
                     if (Form1.hart.com.rcv_sign == 1)
@@ -1453,8 +1452,7 @@ namespace TorvoLor
         public byte TagToPackedASCII(string str)
         {
             byte result = 0;
-            string i = str;
-            switch (i)
+            switch (str)
             {
                 case "@":
                     result = 0x00;

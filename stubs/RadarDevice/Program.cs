@@ -232,12 +232,12 @@ class Device
     }
 
     // ---- 测量 ----
-    float Upper => BeF(store[15], 3);
-    float Lower => BeF(store[15], 7);
+    float Upper => FloatFromBe(store[15], 3);
+    float Lower => FloatFromBe(store[15], 7);
     float Distance => Lower - Level;
     float Percent => Math.Abs(Lower - Upper) < 1e-6f ? 0f : Level / (Lower - Upper) * 100f;
     float Current => forcedCurrent != 0 ? forcedCurrent : 4f + 16f * Math.Clamp(Percent, 0f, 100f) / 100f;
-    float ProbeEnd => BeF(store[170], 0);
+    float ProbeEnd => FloatFromBe(store[170], 0);
     const float Volt = 3.3f / 255f;
 
     void Measure()
@@ -319,7 +319,7 @@ class Device
                 foreach (byte code in d) r9.AddRange(Concat(new byte[] { code, 0, 0xFA }, Be(code >= 1 && code <= diag.Length ? diag[code - 1] : 0f), new byte[1]));
                 r9.AddRange(new byte[4]);
                 return r9.ToArray();
-            case 40: forcedCurrent = d.Length >= 4 ? BeF(d, 0) : 0; return d;
+            case 40: forcedCurrent = d.Length >= 4 ? FloatFromBe(d, 0) : 0; return d;
             case 145: return new[] { (byte)i, (extInt[i] ?? new byte[1])[0] };
             case 146: if (d.Length >= 2) extInt[i] = d.Skip(1).Take(1).ToArray(); return d;
             case 147: return Concat(new[] { (byte)i }, extFloat[i] ?? new byte[4]);
@@ -330,8 +330,8 @@ class Device
                 if (d.Length >= 13) { store[175][20] = d[0]; Array.Copy(d, 1, store[175], 8, 12); }
                 return store[175];
             case 179: Clear(i); return d;
-            case 188: if (d.Length >= 8) { winStart = BeF(d, 0); winEnd = BeF(d, 4); } return d;
-            case 189: if (d.Length >= 12) FalseEdit(BeF(d, 0), BeF(d, 4), BeF(d, 8)); return d;
+            case 188: if (d.Length >= 8) { winStart = FloatFromBe(d, 0); winEnd = FloatFromBe(d, 4); } return d;
+            case 189: if (d.Length >= 12) FalseEdit(FloatFromBe(d, 0), FloatFromBe(d, 4), FloatFromBe(d, 8)); return d;
             case 184: return Enumerable.Range(0, 13).SelectMany(_ => Be(Distance)).ToArray();
             case 185: return Table185();
             case 186: return Concat(Be(Distance), Be(Peak(Distance) * Volt * 10000f), new[] { Position(Distance), Res(Peak(Distance)) });
@@ -355,7 +355,7 @@ class Device
     // [43]/[44] 参考位置%、[45+11k] 五行（F 距离、F 幅度 V、两个 ×0.0129 V 字节、标志 1=当前回波）、[100] 仪表状态
     byte[] Table185()
     {
-        float second = BeF(store[156], 12) > 0 ? BeF(store[156], 12) : Lower;   // 界面：156 写入的实际界面距离，否则罐底
+        float second = FloatFromBe(store[156], 12) > 0 ? FloatFromBe(store[156], 12) : Lower;   // 界面：156 写入的实际界面距离，否则罐底
         var t = new List<byte>();
         t.AddRange(Concat(Be(Distance), Be(Level), new byte[2]));
         t.AddRange(new[] { Position(Distance), (byte)1 });
@@ -379,13 +379,13 @@ class Device
         {
             byte[] data = f.Skip(7).Take(f[6]).ToArray();
             PutRegs(addr, data);
-            if (addr == 600 && data.Length >= 12) FalseEdit(LeF(data, 0), LeF(data, 4), LeF(data, 8));
-            if ((addr == 604 || addr == 606) && data.Length >= 8) { winStart = LeF(data, 0); winEnd = LeF(data, 4); }
-            if (addr == 68 && data.Length >= 4) forcedCurrent = LeF(data, 0);   // 强制电流（0 = 不强制），同 HART 40
+            if (addr == 600 && data.Length >= 12) FalseEdit(FloatFromLe(data, 0), FloatFromLe(data, 4), FloatFromLe(data, 8));
+            if ((addr == 604 || addr == 606) && data.Length >= 8) { winStart = FloatFromLe(data, 0); winEnd = FloatFromLe(data, 4); }
+            if (addr == 68 && data.Length >= 4) forcedCurrent = FloatFromLe(data, 0);   // 强制电流（0 = 不强制），同 HART 40
             if (addr < 54 && addr + (data.Length + 1) / 2 > 50)   // 量程 50（下限，0%）/ 52（上限，100%）
             {
-                Array.Copy(Be(LeF(regs, 100)), 0, store[15], 7, 4);
-                Array.Copy(Be(LeF(regs, 104)), 0, store[15], 3, 4);
+                Array.Copy(Be(FloatFromLe(regs, 100)), 0, store[15], 7, 4);
+                Array.Copy(Be(FloatFromLe(regs, 104)), 0, store[15], 3, 4);
             }
             if (addr >= 1000 && addr < 1400) Clear(addr == 1000 ? 0xFF : (addr - 1000) / 2);   // 写 0 清除诊断值
             return f.Take(6).ToArray();
@@ -420,9 +420,9 @@ class Device
 
     // ---- 字节 ----
     static byte[] Be(float v) { byte[] b = BitConverter.GetBytes(v); Array.Reverse(b); return b; }   // HART 浮点：高字节在前
-    static float BeF(byte[] d, int at) => BitConverter.ToSingle(new[] { d[at + 3], d[at + 2], d[at + 1], d[at] }, 0);
+    static float FloatFromBe(byte[] d, int at) => BitConverter.ToSingle(new[] { d[at + 3], d[at + 2], d[at + 1], d[at] }, 0);
     static byte[] Le(float v) => BitConverter.GetBytes(v);                                            // RS-485 浮点：低字节在前
-    static float LeF(byte[] d, int at) => BitConverter.ToSingle(d, at);
+    static float FloatFromLe(byte[] d, int at) => BitConverter.ToSingle(d, at);
     static byte[] Concat(params byte[][] parts) => parts.SelectMany(p => p).ToArray();
     static byte[] Ascii(string s, int len) => System.Text.Encoding.ASCII.GetBytes(s.PadRight(len, '\0').Substring(0, len));
 
