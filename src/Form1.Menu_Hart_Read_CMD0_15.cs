@@ -65,8 +65,8 @@ namespace TorvoLor
                         Console.WriteLine("\r\n设定显示单位,(9,newbyte)\r\n" + BT.ByteArrayToHexString(array_modified));
                         serialconnect.ModifyBufferSendFunction(array_modified);  //write param_addr index para                     
                         // The reply is awaited by a fixed delay of RCV_DELAY_CNT × 100 ms, not by
-                        // checking for a received frame. The bar counts up to 205, so each phase
-                        // fills about half of it when RCV_DELAY_CNT is around 100.
+                        // checking for a received frame. The bar counts up to 205, so the two phases
+                        // of RCV_DELAY_CNT (50) steps fill about half of it.
                         for (int i = 0; i < RCV_DELAY_CNT; i++)
                         {
                             progressBarDisplay(205, i, DisplayStatus.Display);

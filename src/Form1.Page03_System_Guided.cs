@@ -153,7 +153,7 @@ namespace TorvoLor
         /// </summary>
         private void button_tabControl3_2_sendFunction()
         {
-            Task tast_Control3_1 = Task.Run(() =>
+            Task task = Task.Run(() =>
             {
                 this.Invoke(new EventHandler(delegate
                 {
@@ -261,7 +261,7 @@ namespace TorvoLor
         /// </summary>
         private void button_tabControl3_3_1_sendFunction()
         {
-            Task tast_Control3_1 = Task.Run(() =>
+            Task task = Task.Run(() =>
             {
                 this.Invoke(new EventHandler(delegate
                 {
@@ -403,7 +403,7 @@ namespace TorvoLor
         /// </summary>
         private void button_tabControl3_4_sendFunction()
         {
-            Task tast_Control3_1 = Task.Run(() =>
+            Task task = Task.Run(() =>
             {
                 this.Invoke(new EventHandler(delegate
                 {
@@ -464,7 +464,7 @@ namespace TorvoLor
         /// </summary>
         private void button_calibration_4mA_sendFunction()
         {
-            Task tast_Control3_1 = Task.Run(() =>
+            Task task = Task.Run(() =>
             {
                 this.Invoke(new EventHandler(delegate
                 {
@@ -517,7 +517,7 @@ namespace TorvoLor
         /// </summary>
         private void button_calibration_20mA_sendFunction()
         {
-            Task tast_Control3_1 = Task.Run(() =>
+            Task task = Task.Run(() =>
             {
                 this.Invoke(new EventHandler(delegate
                 {
@@ -582,7 +582,7 @@ namespace TorvoLor
         /// </summary>
         private void button_simulation_sendFunction_guide(bool status)
         {
-            Task tast_Control3_1 = Task.Run(() =>
+            Task task = Task.Run(() =>
             {
                 this.Invoke(new EventHandler(delegate
                 {
@@ -691,7 +691,7 @@ namespace TorvoLor
         /// </summary>
         private void button_calibration_4mA_interface_sendFunction()
         {
-            Task tast_Control3_1 = Task.Run(() =>
+            Task task = Task.Run(() =>
             {
                 this.Invoke(new EventHandler(delegate
                 {
@@ -744,7 +744,7 @@ namespace TorvoLor
         /// </summary>
         private void button_calibration_20mA_interface_sendFunction()
         {
-            Task tast_Control3_1 = Task.Run(() =>
+            Task task = Task.Run(() =>
             {
                 this.Invoke(new EventHandler(delegate
                 {
@@ -804,7 +804,7 @@ namespace TorvoLor
         /// </summary>
         private void button_simulation_sendFunction_guide_interface(bool status)
         {
-            Task tast_Control3_1 = Task.Run(() =>
+            Task task = Task.Run(() =>
             {
                 this.Invoke(new EventHandler(delegate
                 {
@@ -891,7 +891,7 @@ namespace TorvoLor
         /// </summary>
         private void button_forced_current_damping_upload_sendFunction()
         {
-            Task tast_Control3_1 = Task.Run(() =>
+            Task task = Task.Run(() =>
             {
                 this.Invoke(new EventHandler(delegate
                 {
@@ -939,7 +939,7 @@ namespace TorvoLor
         /// </summary>
         private void button_forced_current_damping_download_Click(object sender, EventArgs e)
         {
-            Task tast_Control3_1 = Task.Run(() =>
+            Task task = Task.Run(() =>
             {
                 // The delegate takes explicit sender and args parameters. Invoke supplies values
                 // for them, and the body does not use them.

@@ -275,9 +275,8 @@ namespace TorvoLor
         }
 
         /// <summary>
-        /// The parameter name is inverted relative to its meaning. true starts forced current,
-        /// which locks the other groups through statusChangeFunction(false). false stops it and
-        /// restores them.
+        /// true starts forced current, which locks the other groups through
+        /// statusChangeFunction(false). false stops it and restores them.
         /// </summary>
         private void button_simulation_sendFunction(bool status)
         {
