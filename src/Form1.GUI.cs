@@ -91,10 +91,10 @@ namespace TorvoLor
                                     hart.com.rcv_index = 0;
                                 }
                                 break;
-                            // Index 5 picks the frame type: 0x06 is a read frame (FRAME_TYPE_SHORT) and 0x86
-                            // is a write frame (FRAME_TYPE_LONG). Another 0xFF leaves the index at 5 and
-                            // stores nothing, so a preamble longer than five 0xFF bytes is still
-                            // accepted.
+                            // Index 5 picks the frame type: 0x06 is a read frame
+                            // (FRAME_TYPE_SHORT) and 0x86 is a write frame (FRAME_TYPE_LONG).
+                            // Another 0xFF leaves the index at 5 and stores nothing, so a preamble
+                            // longer than five 0xFF bytes is still accepted.
                             case 5:
                                 if (data == 0x06)   //接收数组数据_下标 为 5 时
                                 {

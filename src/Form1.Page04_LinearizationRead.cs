@@ -244,9 +244,9 @@ namespace TorvoLor
                                 serialconnect.ReadBufferSendFunction(SendBuffer);
                                 progressBarDisplay(35, 5, DisplayStatus.Display);
 
-                                // Every point waits the full DELAY_500 (about 250 ms over RS-485), so a table of twenty points
-                                // takes at least about five seconds of blocked UI, plus the waits
-                                // for the count.
+                                // Every point waits the full DELAY_500 (about 250 ms over RS-485),
+                                // so a table of twenty points takes at least about five seconds of
+                                // blocked UI, plus the waits for the count.
                                 serialconnect.delay_ms(DELAY_500);
                                 if (rs485_com_rcv_sign == 1 && serialconnect.currentReciveBuffer.Length >= 13)
                                 {
