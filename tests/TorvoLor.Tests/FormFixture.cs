@@ -68,7 +68,7 @@ namespace TorvoLor.Tests
             {
                 return;
             }
-            Process.Start("kill", "-TERM " + device.Id).WaitForExit();
+            Process.Start("kill", "-TERM " + device.Id).WaitForExit(10000);   // Mono 的无时限 WaitForExit 偶尔不返回
             device.WaitForExit(10000);
             for (int i = 0; i < 50 && File.Exists(Port); i++)
             {
